@@ -1,0 +1,8 @@
+internal enum BuildMode
+{
+	/// <summary>
+	/// Either pick a cell and then a tower, or drag a tower from the UI.
+	/// </summary>
+	ClickOnCellAndChoose,
+	DragFromUI
+}

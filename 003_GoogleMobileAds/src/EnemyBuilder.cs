@@ -1,0 +1,96 @@
+using UnityEngine;
+
+/// <summary>
+/// Builds enemies from a typed pool and creates new prefab instances when none is free.
+/// </summary>
+public class EnemyBuilder : IEnemyBuilder
+{
+    private IMovePointsKeeper _movePointsKeeper;
+
+    private Vector3 _spawnPosition = new Vector3(0, 40, 0);
+    private Vector3 _spawnRandomRange;
+
+    /// <summary>
+    /// Constant false, so spawn positions always come from the grid layout branch.
+    /// </summary>
+    private const bool _positionModeRandomRange = false;
+
+    private ObjectsPool _enemiesPool;
+
+    private void CreatePool()
+    {
+        GameObject tmpObj = new GameObject();
+        tmpObj.AddComponent<ChooseEnemyPrefabRoot>().SetupPool();
+        _enemiesPool = tmpObj.GetComponent<ObjectsPool>();
+    }
+
+    private void FillPool()
+    {
+        for (int i = 0; i < 30; i++)
+            CreateEnemyFromPrefab(EnemyType.Armored);
+    }
+
+    private void CalculateSpawnRandomRange()
+    {
+        _spawnRandomRange = new Vector3(DataContainer.GetInstance().GetGridPointsXLength() * 0.8f, 0, 0);
+    }
+
+    public GameObject CreateEnemy(EnemyType type, int health, int price, IEnemyDelegate enemyDelegate)
+    {
+        if (_enemiesPool == null)
+            CreatePool();
+
+        GameObject tmpObj = _enemiesPool.GetObjectByType((int)type);
+
+        // If the pool is empty for this type a new enemy is made. It is registered in the pool and
+        // then used at once.
+        if (tmpObj == null)
+            tmpObj = CreateEnemyFromPrefab(type);
+
+        // Each enemy gets fresh move points from the keeper, which must be set before the first
+        // spawn.
+        tmpObj.GetComponent<EnemyRoad>().Initialize(health, price, _movePointsKeeper.GetNewMovePoints(), enemyDelegate);
+        tmpObj.SetActive(true);
+
+        return tmpObj;
+    }
+
+    private GameObject CreateEnemyFromPrefab(EnemyType type)
+    {
+        GameObject enemyPrefab = _enemiesPool.GetPrefabByType((int)type);
+        Vector3 randomSpawnPosition = GenerateSpawnPosition();
+        GameObject tmpObj = GameObject.Instantiate(enemyPrefab, randomSpawnPosition, enemyPrefab.transform.rotation);
+    
+        EnemyRoad component = tmpObj.AddComponent<EnemyRoad>();
+        component.enemyType = type;
+        tmpObj.SetActive(false);
+        this._enemiesPool.AddObjectToTypes((int)type, tmpObj);
+    
+        return tmpObj;
+    }
+
+    private Vector3 GenerateSpawnPosition()
+    {
+        int x, y, z;
+
+        if (_positionModeRandomRange)
+        {
+            x = (int)(-this._spawnRandomRange.x * 10 + Random.Range(0, this._spawnRandomRange.x * 10 * 2));
+            y = (int)(-this._spawnRandomRange.y * 10 + Random.Range(0, this._spawnRandomRange.y * 10));
+            z = (int)(_spawnPosition.z - Random.Range(0, this._spawnRandomRange.z));
+        }
+        else
+        {
+            // Parks pooled enemies in rows of 20 above the map. Each new object moves one step
+            // right, and each full row of 20 moves the next row 0.25 units lower.
+            x = (int)(-this._spawnRandomRange.x * 10 + (_enemiesPool.TotalObjectCount % 20) * this._spawnRandomRange.x);
+            y = (int)(_spawnPosition.y - (uint)((_enemiesPool.TotalObjectCount / 20)) * 2.5f);
+            z = (int)(_spawnPosition.z - Random.Range(0, this._spawnRandomRange.z));
+        }
+
+        // Coordinates are computed in tenths so the int casts keep one decimal place.
+        Vector3 pos = new Vector3((x / 10f), (y / 10f), z);
+
+        return pos;
+    }
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Values start at 1, so default(EnemyType) is 0 and names no member.
+/// </summary>
+public enum EnemyType
+{
+    Normal = 1,      //Фиолетовый. Если доберётся, то жизни не отнимает
+    Fast = 2,        //Зеленый - самый маленький. Ходит быстро. Однако с первого выстрела почти умирает. Минус жизнь, если добежал
+    StrongSlow = 3,       //Оранжевый, очень жирный. Ходит медленно.
+    FastAndStrong = 4,        //Красный. Ходит быстро,
+    Route = 5
+}

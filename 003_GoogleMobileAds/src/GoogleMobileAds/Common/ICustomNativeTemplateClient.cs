@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+
+namespace GoogleMobileAds.Common
+{
+    public interface ICustomNativeTemplateClient
+    {
+        string GetTemplateId();
+
+        byte[] GetImageByteArray(string key);
+
+        /// <summary>
+        /// These names are the keys that GetText and GetImageByteArray accept.
+        /// </summary>
+        List<string> GetAvailableAssetNames();
+
+        string GetText(string key);
+
+        void PerformClick(string assetName);
+
+        void RecordImpression();
+    }
+}

@@ -1,0 +1,4 @@
+public interface IAdMobHelperDelegate
+{
+    void AdWasClosed();
+}

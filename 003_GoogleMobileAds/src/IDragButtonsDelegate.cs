@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public interface IDragButtonsDelegate
+{
+    void DragMovedTo(Vector2 position);
+
+    /// <summary>
+    /// Buttons are identified by an int number, not an object.
+    /// </summary>
+    void ButtonSelected(int number);
+
+    void ButtonDeselected(int number);
+}

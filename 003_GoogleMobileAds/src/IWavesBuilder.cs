@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IWavesBuilder {
+
+    Wave CreateWave(int waveNumber);
+
+    int GetWavesCount();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MyScreenCapture : MonoBehaviour
+{
+    [SerializeField]
+    private string filenamePrefix;
+}

@@ -1,0 +1,4 @@
+public enum SoundTypes{
+    CrystallCollected = 0,
+    BigLightning,
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// None is 0, so an unset TowerTypes field reads as no tower.
+/// </summary>
+public enum TowerTypes
+{
+    None,       // Несуществует (например, этап, когда башни нет, но она почему-то отображается)
+    Simple,     // Простая
+    Rocket,      // Ракетная
+    Laser,      // Лазерная
+    Upgrade     // Усиливающая другие башни в определённом диапазоне
+}

@@ -1,0 +1,256 @@
+using UnityEngine;
+
+public class TowersHelper : MonoBehaviour
+{
+	/// <summary>
+	/// Level indexes the per-type table directly, so it must lie within 0..MaxLevel(); an unknown
+	/// type yields 0.
+	/// </summary>
+	public static float GetDamage(TowerTypes type, int level)
+	{
+		float result = 0f;
+		switch (type)
+		{
+		case TowerTypes.Simple:
+			result = TowersHelper.SIMPLE_DAMAGES[level];
+			break;
+		case TowerTypes.Rocket:
+			result = TowersHelper.ROCKET_DAMAGES[level];
+			break;
+		case TowerTypes.Laser:
+			result = TowersHelper.LASER_DAMAGES[level];
+			break;
+		case TowerTypes.Energy:
+			result = TowersHelper.ENERGY_DAMAGES[level];
+			break;
+		}
+		return result;
+	}
+
+	public static float GetRange(TowerTypes type, int level)
+	{
+		float result = 0f;
+		switch (type)
+		{
+		case TowerTypes.Simple:
+			result = TowersHelper.SIMPLE_RANGES[level];
+			break;
+		case TowerTypes.Rocket:
+			result = TowersHelper.ROCKET_RANGES[level];
+			break;
+		case TowerTypes.Laser:
+			result = TowersHelper.LASER_RANGES[level];
+			break;
+		case TowerTypes.Energy:
+			result = TowersHelper.ENERGY_RANGES[level];
+			break;
+		}
+		return result;
+	}
+
+	public static float GetFireDelay(TowerTypes type, int level)
+	{
+		float result = 0f;
+		switch (type)
+		{
+		case TowerTypes.Simple:
+			result = TowersHelper.SIMPLE_FIRE_DELAYS[level];
+			break;
+		case TowerTypes.Rocket:
+			result = TowersHelper.ROCKET_FIRE_DELAYS[level];
+			break;
+		case TowerTypes.Laser:
+			result = TowersHelper.LASER_FIRE_DELAYS[level];
+			break;
+		case TowerTypes.Energy:
+			result = TowersHelper.ENERGY_FIRE_DELAYS[level];
+			break;
+		}
+		return result;
+	}
+
+	public static float GetSlowRatio(TowerTypes type, int level)
+	{
+		return 0f;
+	}
+
+	/// <summary>
+	/// Only Energy towers have lights: 2, 3 and 4 for levels 0 to 2; any other type or level gives
+	/// 0.
+	/// </summary>
+	public static int GetLightsCount(TowerTypes type, int level)
+	{
+		int result = 0;
+		if (type == TowerTypes.Energy)
+		{
+			switch (level)
+			{
+			case 0:
+				result = 2;
+				break;
+			case 1:
+				result = 3;
+				break;
+			case 2:
+				result = 4;
+				break;
+			}
+		}
+		return result;
+	}
+
+	public static int GetPrice(TowerTypes type, int level)
+	{
+		int result = 0;
+		switch (type)
+		{
+		case TowerTypes.Simple:
+			result = TowersHelper.SIMPLE_PRICES[level];
+			break;
+		case TowerTypes.Rocket:
+			result = TowersHelper.ROCKET_PRICES[level];
+			break;
+		case TowerTypes.Laser:
+			result = TowersHelper.LASER_PRICES[level];
+			break;
+		case TowerTypes.Energy:
+			result = TowersHelper.ENERGY_PRICES[level];
+			break;
+		}
+		return result;
+	}
+
+	public static int GetSellPrice(TowerTypes type, int level)
+	{
+		// Sell refund is 60% of the current level's price, truncated toward zero; a price of 25
+		// sells for 15.
+		return (int)((float)TowersHelper.GetPrice(type, level) * 0.6f);
+	}
+
+	public static Vector2Int GetSize(TowerTypes type)
+	{
+		return new Vector2Int(1, 1);
+	}
+
+	/// <summary>
+	/// Returns null for a type with no assigned prefab.
+	/// </summary>
+	public GameObject GetTowerPrefab(TowerTypes type)
+	{
+		GameObject result = null;
+		switch (type)
+		{
+		case TowerTypes.Simple:
+			result = this.simpleTower;
+			break;
+		case TowerTypes.Rocket:
+			result = this.rocketTower;
+			break;
+		case TowerTypes.Laser:
+			result = this.laserTower;
+			break;
+		case TowerTypes.Energy:
+			result = this.energyTower;
+			break;
+		}
+		return result;
+	}
+
+	public static bool IsDistanceCircle()
+	{
+		return false;
+	}
+
+	/// <summary>
+	/// A cap of -1 means no fixed cap, so the Simple damage table length sets the top level; every
+	/// type's tables must then be at least that long.
+	/// </summary>
+	public static int MaxLevel()
+	{
+		int result;
+		if (TowersHelper.TOWER_MAX_LEVEL == -1)
+		{
+			result = TowersHelper.SIMPLE_DAMAGES.Length - 1;
+		}
+		else
+		{
+			result = TowersHelper.TOWER_MAX_LEVEL;
+		}
+		return result;
+	}
+
+	public static void ResetUpgradeTowersCount()
+	{
+		TowersHelper.s_UpgradeTowersCount = 0;
+	}
+
+	public static void UpgradeTowerBuilt()
+	{
+		TowersHelper.s_UpgradeTowersCount++;
+	}
+
+	/// <summary>
+	/// Clamped at zero so an unmatched sell cannot drive the count negative.
+	/// </summary>
+	public static void UpgradeTowerSold()
+	{
+		TowersHelper.s_UpgradeTowersCount--;
+		if (TowersHelper.s_UpgradeTowersCount < 0)
+		{
+			TowersHelper.s_UpgradeTowersCount = 0;
+		}
+	}
+
+	[Header(":::")]
+	[Header("::Simple::")]
+	[SerializeField]
+	private GameObject simpleTower;
+
+	private static float[] SIMPLE_DAMAGES;
+
+	private static float[] SIMPLE_RANGES;
+
+	private static float[] SIMPLE_FIRE_DELAYS;
+
+	private static int[] SIMPLE_PRICES;
+
+	[SerializeField]
+	[Header("::Bomb::")]
+	private GameObject rocketTower;
+
+	private static float[] ROCKET_DAMAGES;
+
+	private static float[] ROCKET_RANGES;
+
+	private static float[] ROCKET_FIRE_DELAYS;
+
+	private static int[] ROCKET_PRICES;
+
+	[SerializeField]
+	[Header("::Laser::")]
+	private GameObject laserTower;
+
+	private static float[] LASER_DAMAGES;
+
+	private static float[] LASER_RANGES;
+
+	private static float[] LASER_FIRE_DELAYS;
+
+	private static int[] LASER_PRICES;
+
+	[Header("::Laser::")]
+	[SerializeField]
+	private GameObject energyTower;
+
+	private static float[] ENERGY_DAMAGES;
+
+	private static float[] ENERGY_RANGES;
+
+	private static float[] ENERGY_FIRE_DELAYS;
+
+	private static int[] ENERGY_PRICES;
+
+	private static int s_UpgradeTowersCount;
+
+	private static int TOWER_MAX_LEVEL;
+}
