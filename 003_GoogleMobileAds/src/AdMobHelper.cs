@@ -33,4 +33,12 @@ public class AdMobHelper : MonoBehaviour
 	public void HandleOnAdClosed(object sender, EventArgs args)
 	{
 	}
+
+	public void LoadRewardedVideo()
+	{
+	}
+
+	public void ShowRewardedVideo()
+	{
+	}
 }

@@ -26,5 +26,20 @@ public enum BlockType
 	TowerLightning3,
 	TowerSniper1 = 251,
 	TowerSniper2,
-	TowerSniper3
+	TowerSniper3,
+	EmptyBlock = None,
+	Nothing = None,
+	Path = Road,
+	PathEnter = StartPoint1,
+	PathExit = EndPoint,
+	Forbidden = 3,
+	Tower = 4,
+	Overify = 5,
+	Stone = 6,
+	TowerCellTop = 30,
+	TowerCellRight,
+	TowerCellBottom,
+	TowerCellLeft,
+	WeaponInMayanFirst = 40,
+	WeaponInMayanSecond
 }

@@ -4,5 +4,8 @@ internal enum BuildMode
 	/// Either pick a cell and then a tower, or drag a tower from the UI.
 	/// </summary>
 	ClickOnCellAndChoose,
-	DragFromUI
+	DragFromUI,
+	InitialBuild,
+	InGameBuild,
+	FlightBuild
 }

@@ -114,6 +114,7 @@ public partial class EditorGrid : MonoBehaviour, ILevelGridGeneratable
     public void GenerateGrid(Vector2Int size)
     {
         _grid = new int[size.y, size.x];
+        _gridCenter = new Vector2Int(size.x / 2, size.y / 2);
         for(int i = 0; i < size.y; i++)
         {
             for(int j = 0; j < size.x; j++)

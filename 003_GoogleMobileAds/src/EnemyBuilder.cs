@@ -17,6 +17,43 @@ public class EnemyBuilder : IEnemyBuilder
 
     private ObjectsPool _enemiesPool;
 
+    private IWavesBuilder _wavesBuilder;
+
+    public EnemyBuilder(IMovePointsKeeper movePointsKeeper, IWavesBuilder wavesBuilder)
+    {
+        _movePointsKeeper = movePointsKeeper;
+        _wavesBuilder = wavesBuilder;
+    }
+
+    /// <summary>
+    /// Health of the current wave's enemy, raised for a wave of one as Constants says.
+    /// </summary>
+    public float GetEnemyHealth(EnemyType type)
+    {
+        var wave = _wavesBuilder.Get();
+        return wave.enemyHealth * Constants.GetEnemyHealthMultipler(type, wave.enemiesCount);
+    }
+
+    public float GetEnemySpeed(EnemyType type)
+    {
+        return Constants.DEFAULT_ENEMY_SPEED * Constants.GetWaveSpeedMultipler(_wavesBuilder.Get().type) * Constants.GetEnemySpeedMultipler(type);
+    }
+
+    public bool GetEnemySlowResist(EnemyType type)
+    {
+        return type == EnemyType.Boss;
+    }
+
+    public int GetEnemyDamage(EnemyType type)
+    {
+        return Mathf.Max(_wavesBuilder.Get().enemyDamage, Constants.GetEnemyDamage(type));
+    }
+
+    public int GetEnemyPrice(EnemyType type)
+    {
+        return _wavesBuilder.Get().enemyPrice;
+    }
+
     private void CreatePool()
     {
         GameObject tmpObj = new GameObject();

@@ -1,5 +1,5 @@
 /// <summary>
-/// Values start at 1, so default(EnemyType) is 0 and names no member.
+/// Named values start at 1; default(EnemyType) is 0, NONE.
 /// </summary>
 public enum EnemyType
 {
@@ -7,5 +7,17 @@ public enum EnemyType
     Fast = 2,        //Зеленый - самый маленький. Ходит быстро. Однако с первого выстрела почти умирает. Минус жизнь, если добежал
     StrongSlow = 3,       //Оранжевый, очень жирный. Ходит медленно.
     FastAndStrong = 4,        //Красный. Ходит быстро,
-    Route = 5
+    Route = 5,
+    NONE = 0,
+    Default = Normal,
+    StrongAndSlow = StrongSlow,
+    Strong = 6,
+    Slow,
+    Boss,
+    Healer,
+    Armored,
+    SMALL,
+    MEDIUM,
+    LARGE,
+    SPIDER
 }

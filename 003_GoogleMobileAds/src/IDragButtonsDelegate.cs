@@ -10,4 +10,9 @@ public interface IDragButtonsDelegate
     void ButtonSelected(int number);
 
     void ButtonDeselected(int number);
+
+    bool DraggedButtonStarted(int number, Vector3 position);
+    bool DraggedButtonMoved(int number, Vector3 position);
+    bool DraggedButtonDropped(int number, Vector3 position);
+    void DraggedButtonStopped(int number);
 }

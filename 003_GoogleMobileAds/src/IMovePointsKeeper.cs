@@ -19,4 +19,22 @@ public interface IMovePointsKeeper
     /// Returns the direction towards the last point.
     /// </summary>
     Vector3 GetLastMoveDirection();
+
+    float GetLastMovePointDistance();
+
+    MovePoint GetNextMovePoint(int number);
+
+    int GetPointsCount();
+
+    Vector3 GetNextMovePosition(Vector3 position);
+
+    float GetSpawnArrowScale();
+
+    Vector3[] GetNewMovePoints();
+}
+
+public struct MovePoint
+{
+    public int number;
+    public Vector3 position;
 }

@@ -347,4 +347,93 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
     public void DragMovedTo(Vector2 position)
     {
     }
+
+    public bool DraggedButtonStarted(int number, Vector3 position)
+    {
+        return false;
+    }
+
+    public bool DraggedButtonMoved(int number, Vector3 position)
+    {
+        return false;
+    }
+
+    public bool DraggedButtonDropped(int number, Vector3 position)
+    {
+        return false;
+    }
+
+    public void DraggedButtonStopped(int number)
+    {
+    }
+
+    public void UpdateUI()
+    {
+    }
+
+    public void RestartAndUnpause()
+    {
+    }
+
+    public void NextWaveCalled(int waveNumber, string description)
+    {
+    }
+
+    public void ShowStageIncreaseText()
+    {
+    }
+
+    public void ShowGameOverWindow(int waveNumber)
+    {
+    }
+
+    public void SetSelectedTower(TowerController tower)
+    {
+    }
+
+    public void RestartOnGameOver()
+    {
+    }
+
+    public void ShowWinWindow(int stars)
+    {
+    }
+
+    public void ShowEndlessModeEndGame(int waveNumber)
+    {
+    }
+
+    public void SetWavesPanelVisible(bool visible)
+    {
+    }
+
+    public void SetWavesArray(int[] waves)
+    {
+    }
+
+    public void SetSpecialAbilityController(SpecialAbilitiesController controller)
+    {
+    }
+
+    public void SetAvailableTowers(TowerController[] towers)
+    {
+    }
+
+    public Tween RemoveDescriptionPanel()
+    {
+        return new Tween(this, RemoveHintAboutStartGame);
+    }
+
+    public void LastLevelCompleted()
+    {
+    }
+
+    public IEnumerator AnimateStarsInResult(int stars)
+    {
+        yield break;
+    }
+
+    public void ActivateStartGameButton()
+    {
+    }
 }

@@ -4,6 +4,22 @@ using UnityEngine;
 
 public class LevelBuilder2d : MonoBehaviour
 {
+    public enum WeaponType
+    {
+        Default,
+        MayanFirst,
+        MayanSecond
+    }
+
+    public static LevelBuilder2d Instance;
+
+    /// <summary>
+    /// The level grid of the scene, which LevelGrid generates and fills.
+    /// </summary>
+    public EditorGrid Grid;
+
+    private LevelData _levelData;
+
     [SerializeField] private LevelObjectPrefabAndIDPair[] _gameObjectPrefabs;
     [SerializeField] [Space(20)] private GameObject _ground;
     [SerializeField] private GameObject _road;
@@ -80,7 +96,29 @@ public class LevelBuilder2d : MonoBehaviour
     
     public void SetLevelData(LevelData levelData)
     {
-        
+        Instance = this;
+        _levelData = levelData;
+    }
+
+    public int GetLevelNumber()
+    {
+        return LevelsKeeper.Instance.GetCurrentLevelNumber();
+    }
+
+    public void StartLoadingNextLevel()
+    {
+    }
+
+    public void CreateDecoration(BlockType type)
+    {
+    }
+
+    public void AddDecorationAndLevelData(Vector3 cellPosition, Vector3 clickPosition, Vector2Int gridPosition, BlockType type)
+    {
+    }
+
+    public void AddTowerAndLevelData(TowerTypes tower, WeaponType type)
+    {
     }
     
     /// <summary>

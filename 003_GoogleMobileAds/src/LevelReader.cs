@@ -1,3 +1,7 @@
+using System.IO;
+using System.Xml.Serialization;
+using UnityEngine;
+
 internal class LevelReader
 {
     /// <summary>
@@ -5,6 +9,21 @@ internal class LevelReader
     /// </summary>
     public static LevelData GetLevelData(int level)
     {
-        return null;
+        var path = GetLevelPath(level);
+        if (!File.Exists(path))
+            return null;
+        using (var reader = new StreamReader(path))
+            return (LevelData)new XmlSerializer(typeof(LevelData)).Deserialize(reader);
+    }
+
+    /// <summary>
+    /// Levels ship as Levels/MyLevel{level}.xml beside the game, in the editor's save format; a file
+    /// of that name in Application.persistentDataPath/Levels is read first.
+    /// </summary>
+    public static string GetLevelPath(int level)
+    {
+        var name = "MyLevel" + level + ".xml";
+        var saved = Path.Combine(Application.persistentDataPath, "Levels", name);
+        return File.Exists(saved) ? saved : Path.Combine(System.AppContext.BaseDirectory, "Levels", name);
     }
 }

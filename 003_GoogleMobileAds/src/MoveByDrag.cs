@@ -17,4 +17,12 @@ public class MoveByDrag : MonoBehaviour
     private bool _hasBounds;
 
     private bool _leaveStartDragArea;
+
+    public void UpdateLimits()
+    {
+    }
+
+    public void ShowUnlockedFlightTowers()
+    {
+    }
 }

@@ -91,6 +91,47 @@ public class SpecialAbilitiesController : MonoBehaviour, IDropItemDelegate, IDra
 	{
 	}
 
+	public bool DraggedButtonStarted(int number, Vector3 position)
+	{
+		return false;
+	}
+
+	public bool DraggedButtonMoved(int number, Vector3 position)
+	{
+		return false;
+	}
+
+	public bool DraggedButtonDropped(int number, Vector3 position)
+	{
+		return false;
+	}
+
+	public void DraggedButtonStopped(int number)
+	{
+	}
+
+	public void SetTowers(TowersKeeper towersKeeper)
+	{
+		this._towersKeeper = towersKeeper;
+	}
+
+	public void SetGameDelegate(GameController gameDelegate)
+	{
+		this._gameDelegate = gameDelegate;
+	}
+
+	public void AddKillChargesAndUpdateUI(int charges)
+	{
+	}
+
+	public void AddWaveSurviveBonusChargesAndUpdateUI()
+	{
+	}
+
+	private TowersKeeper _towersKeeper;
+
+	private GameController _gameDelegate;
+
 	[SerializeField]
 	private GameObject _itemPrefabToDrop;
 

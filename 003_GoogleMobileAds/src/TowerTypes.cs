@@ -7,5 +7,17 @@ public enum TowerTypes
     Simple,     // Простая
     Rocket,      // Ракетная
     Laser,      // Лазерная
-    Upgrade     // Усиливающая другие башни в определённом диапазоне
+    Upgrade,     // Усиливающая другие башни в определённом диапазоне
+    Energy,
+    NONE = None,
+    Bow = Simple,
+    RocketTurret = Rocket,
+    Prism = Laser,
+    TeslaCoil = Energy,
+    Canon,
+    Sniper,
+    Vulcan,
+    Mortar,
+    Flamethrower,
+    PoisonSyringe
 }

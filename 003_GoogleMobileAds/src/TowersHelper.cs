@@ -156,6 +156,73 @@ public class TowersHelper : MonoBehaviour
 		return result;
 	}
 
+	/// <summary>
+	/// The tower prefab behind a type, or null for a type this scene does not offer.
+	/// </summary>
+	public TowerController GetPrefabOfTower(TowerTypes type)
+	{
+		var prefab = this.GetTowerPrefab(type);
+		return prefab == null ? null : prefab.GetComponent<TowerController>();
+	}
+
+	public void PrepareTowers()
+	{
+		TowersHelper.ResetUpgradeTowersCount();
+	}
+
+	public void SetTowerDelegate(EditorGrid grid)
+	{
+		this._towerDelegate = grid;
+	}
+
+	public void SetTowerUpgradeLevelOpened(int level)
+	{
+		TowersHelper.TOWER_MAX_LEVEL = level;
+	}
+
+	/// <summary>
+	/// Tower prefabs in interface button order; a type without a prefab is left out.
+	/// </summary>
+	public TowerController[] GetTowersForInterface()
+	{
+		return this.GetTowers();
+	}
+
+	public TowerController[] GetTowers()
+	{
+		var towers = new System.Collections.Generic.List<TowerController>();
+		foreach (var type in new[] { TowerTypes.Simple, TowerTypes.Rocket, TowerTypes.Laser, TowerTypes.Energy })
+		{
+			var tower = this.GetPrefabOfTower(type);
+			if (tower != null)
+				towers.Add(tower);
+		}
+		return towers.ToArray();
+	}
+
+	/// <summary>
+	/// The tower an editor tower or weapon block stands for, or null for other blocks.
+	/// </summary>
+	public TowerInfo GetTowerInfoByButtonType(BlockType type)
+	{
+		if (type == BlockType.TowerCellTop || type == BlockType.TowerCellRight || type == BlockType.TowerCellBottom || type == BlockType.TowerCellLeft)
+			return new TowerInfo { tower = TowerTypes.Simple };
+		if (type == BlockType.WeaponInMayanFirst || type == BlockType.WeaponInMayanSecond)
+			return new TowerInfo { tower = TowerTypes.Energy };
+		return null;
+	}
+
+	/// <summary>
+	/// The object the editor shows for a block: the decoration prefab for that block type.
+	/// </summary>
+	public GameObject GetTowerBySecondaryTextureType(BlockType type)
+	{
+		foreach (var pair in this.decorations)
+			if (pair.type == type)
+				return pair.prefab;
+		return this.decorations.Length > 0 ? this.decorations[0].prefab : null;
+	}
+
 	public static bool IsDistanceCircle()
 	{
 		return false;
@@ -251,6 +318,11 @@ public class TowersHelper : MonoBehaviour
 	private static int[] ENERGY_PRICES;
 
 	private static int s_UpgradeTowersCount;
+
+	[SerializeField]
+	private LevelObjectPrefabAndIDPair[] decorations = new LevelObjectPrefabAndIDPair[0];
+
+	private EditorGrid _towerDelegate;
 
 	private static int TOWER_MAX_LEVEL;
 }

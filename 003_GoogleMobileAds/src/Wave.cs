@@ -25,6 +25,15 @@ public struct Wave {
     /// Reading this as EnemyType by casting the int does not work, because the numbers differ.
     /// </summary>
     public WaveType type;       // На какого же врага грешить?
+
+    public int SmallBotCount;
+    public int MediumBotCount;
+    public int LargeBotCount;
+    public int SpiderCount;
+
+    public float AppearingRate;
+    public float DelayRate;
+    public float DelayRateFromMinToMax;
 };
 
 
@@ -39,5 +48,11 @@ public enum WaveType
     Slow,           // (ПОКА НЕ ИСПОЛЬЗУЕТСЯ) Розовый, достаточно маленький. Ходит очень медленно. Минус жизни, если добежал
     StrongSlow,     // Оранжевый, очень жирный. Ходит медленно.
     FastAndStrong,          // Красный. Ходит быстро,
-    Route           // Враг с альтернативным передвижением
+    Route,           // Враг с альтернативным передвижением
+    Default = Normal,
+    StrongAndSlow = StrongSlow,
+    Strong = 7,
+    Boss,
+    Healer,
+    Armored
 }

@@ -2,6 +2,42 @@ using UnityEngine;
 
 public class WavesBuilder : IWavesBuilder
 {
+	private int _currentWaveNumber;
+
+	private Wave _currentWave;
+
+	public WavesBuilder(int level)
+	{
+		_level = level;
+	}
+
+	public int AddWave()
+	{
+		_currentWaveNumber++;
+		_currentWave = CreateWave(_currentWaveNumber);
+		return _currentWave.enemiesCount;
+	}
+
+	public Wave Get()
+	{
+		return _currentWave;
+	}
+
+	public float GetRepeatTime()
+	{
+		return Constants.GetEnemySpawnRepeatTime(_currentWave.type);
+	}
+
+	public float GetDelayRate()
+	{
+		return 0f;
+	}
+
+	public string GetFriendlyDescription()
+	{
+		return _currentWave.enemiesCount + " x " + _currentWave.type;
+	}
+
 	private int GetEnemiesCount(WaveType waveType)
 	{
 		return 0;
