@@ -14,10 +14,16 @@ public class AdMobHelper : MonoBehaviour
 
 	public void Start()
 	{
+		RequestInterstitial();
 	}
 
 	private void RequestInterstitial()
 	{
+		if (PlayerPrefs.GetInt("adsOn", 1) == 0)
+			return;
+		_interstitial = new InterstitialAd(_adId.ToString());
+		_interstitial.OnAdClosed += HandleOnAdClosed;
+		_interstitial.LoadAd(new AdRequest.Builder().Build());
 	}
 
 	/// <summary>
@@ -25,6 +31,11 @@ public class AdMobHelper : MonoBehaviour
 	/// </summary>
 	public void ShowInterstitial(IAdMobHelperDelegate newDelegate = null)
 	{
+		_delegate = newDelegate;
+		if (_interstitial != null && _interstitial.IsLoaded())
+			_interstitial.Show();
+		else if (_delegate != null)
+			_delegate.AdWasClosed();
 	}
 
 	/// <summary>
@@ -32,13 +43,21 @@ public class AdMobHelper : MonoBehaviour
 	/// </summary>
 	public void HandleOnAdClosed(object sender, EventArgs args)
 	{
+		if (_delegate != null)
+			_delegate.AdWasClosed();
+		if (sender == _interstitial)
+			RequestInterstitial();
 	}
 
 	public void LoadRewardedVideo()
 	{
+		if (PlayerPrefs.GetInt("adsOn", 1) != 0)
+			RewardBasedVideoAd.Instance.LoadAd(new AdRequest.Builder().Build(), _adId.ToString());
 	}
 
 	public void ShowRewardedVideo()
 	{
+		if (RewardBasedVideoAd.Instance.IsLoaded())
+			RewardBasedVideoAd.Instance.Show();
 	}
 }

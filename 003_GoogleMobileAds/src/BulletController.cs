@@ -53,14 +53,28 @@ public class BulletController : MonoBehaviour
 
 	private void Start()
 	{
+		this._tr = base.transform;
 	}
 
 	private void Update()
 	{
+		if (this._target == null || !this._target.gameObject.activeInHierarchy)
+		{
+			UnityEngine.Object.Destroy(base.gameObject);
+			return;
+		}
+		Vector3 direction = this._target.position - this._tr.position;
+		if (direction.magnitude <= this._hitDistance)
+		{
+			this.HitTarget();
+			return;
+		}
+		this.MoveToTarget(this.speed * Time.deltaTime, direction);
 	}
 
 	private void MoveToTarget(float distance, Vector3 direction)
 	{
+		this._tr.position += direction.normalized * Mathf.Min(distance, direction.magnitude);
 	}
 
 	private float GetSignedAngle()
@@ -80,13 +94,34 @@ public class BulletController : MonoBehaviour
 
 	private void HitTarget()
 	{
+		if (this._splashRange > 0f)
+		{
+			this.HitSplash(this._splashRange);
+		}
+		else
+		{
+			this._target.GetComponent<EnemyController>().SetDamage(this.Damage, this.SlowRatio);
+		}
+		if (this._explosionEffect != null)
+		{
+			UnityEngine.Object.Destroy(UnityEngine.Object.Instantiate<GameObject>(this._explosionEffect, this._tr.position, Quaternion.identity), 1f);
+		}
+		UnityEngine.Object.Destroy(base.gameObject);
 	}
 
 	private void HitSplash(float range)
 	{
+		foreach (EnemyController enemy in UnityEngine.Object.FindObjectsOfType<EnemyController>())
+		{
+			if (Vector2.Distance(enemy.transform.position, this._tr.position) <= range)
+			{
+				enemy.SetDamage(this.Damage, this.SlowRatio);
+			}
+		}
 	}
 
 	public void SetTarget(Transform target)
 	{
+		this._target = target;
 	}
 }

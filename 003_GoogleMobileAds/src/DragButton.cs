@@ -71,6 +71,7 @@ public class DragButton : MonoBehaviour, IDragHandler, IPointerDownHandler
 
         // Runs after every drop attempt that gets this far, whether it succeeded or not.
         Delegate.DraggedButtonStopped(_type);
+        _dragActive = false;
     }
 
     private bool IsPointerOverUIObject(Vector2 position)

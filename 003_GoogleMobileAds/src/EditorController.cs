@@ -99,6 +99,8 @@ public class EditorController : MonoBehaviour, ILevelGridDelegate
 
     public void GridClicked(Vector3 cellPosition, Vector3 clickPosition, Vector2Int gridPosition, BlockType type)
     {
+        if (_buildMode == 2)
+            type = _currentBlockType;
         if(_buildMode == 2)
         {
             if(type != BlockType.EmptyBlock)
@@ -227,7 +229,7 @@ public class EditorController : MonoBehaviour, ILevelGridDelegate
         if (_decorationObjects.Count > 0)
         {
             Destroy(_decorationObjects[_decorationObjects.Count - 1]);
-            _levelData.block[_levelData.gridSize.y - (int)_decorationObjects[_decorationObjects.Count - 1].transform.position.y, (int)_decorationObjects[_decorationObjects.Count - 1].transform.position.x + _levelData.gridSize.x / 2] = 0;
+            _levelData.block[_levelData.gridSize.y / 2 + Mathf.RoundToInt(_decorationObjects[_decorationObjects.Count - 1].transform.position.y / 3.2f), Mathf.RoundToInt(_decorationObjects[_decorationObjects.Count - 1].transform.position.x / 3.2f) + _levelData.gridSize.x / 2] = 0;
 
 
             // The object is removed from the list only after its block cell is cleared, because

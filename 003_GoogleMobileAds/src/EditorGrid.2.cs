@@ -18,6 +18,14 @@ public partial class EditorGrid
         get { return new Vector2(3.2f, 3.2f); }
     }
 
+    /// <summary>
+    /// Rows and columns, in the order grid positions use.
+    /// </summary>
+    public Vector2Int GetGridSize()
+    {
+        return new Vector2Int(_grid.GetLength(0), _grid.GetLength(1));
+    }
+
     public void Initialize(ILevelGridDelegate gridDelegate)
     {
         SetDelegate(gridDelegate);
@@ -47,7 +55,7 @@ public partial class EditorGrid
 
     public bool IsCellEmpty(Vector2Int gridPosition)
     {
-        return _grid[gridPosition.x, gridPosition.y] == (int)BlockType.EmptyBlock;
+        return gridPosition.x >= 0 && gridPosition.y >= 0 && gridPosition.x < _grid.GetLength(0) && gridPosition.y < _grid.GetLength(1) && _grid[gridPosition.x, gridPosition.y] == (int)BlockType.EmptyBlock;
     }
 
     public Vector3 GetSnappedPositionFromRealTowerPosition(Vector3 position)

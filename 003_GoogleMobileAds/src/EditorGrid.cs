@@ -26,6 +26,8 @@ public partial class EditorGrid : MonoBehaviour, ILevelGridGeneratable
 
     private void Update()
     {
+        if (_cursorTransform != null && _grid != null && Input.GetMouseButton(0))
+            _cursorTransform.position = ConvertWorldPositionToCenterCellPosition(Camera.main.ScreenToWorldPoint(Input.mousePosition));
     }
 
     private void OnMouseDown()
@@ -52,11 +54,10 @@ public partial class EditorGrid : MonoBehaviour, ILevelGridGeneratable
 
     private bool IsCellsAvaliableForBuild(Vector2Int position, Vector2Int size)
     {
-        if (_grid == null)
+        if (_grid == null || position.x < 0 || position.y < 0 || position.x >= _grid.GetLength(0) || position.y >= _grid.GetLength(1))
             return false;
 
-        // Checks the size.x by size.y cells centred on position. A start index below zero ends the
-        // loop at once, which reports the cells as available.
+        // Checks the size.x by size.y cells centred on position.
         for(int i = position.x - size.x / 2; i >= 0 && i < position.x + size.x / 2 && i < _grid.GetLength(0); i++)
         {
             for(int j = position.y - size.y / 2; j >= 0 && j < position.y + size.y / 2 && j < _grid.GetLength(1); j++)

@@ -123,7 +123,7 @@ public partial class EnemyController : MonoBehaviour
         {
             GoOutMoving(distanceBetweenLastPointAndEndPoint);
         }
-        else if (currentDistance <= _moveShift - c_GoInDistance)
+        else if (currentDistance > _moveShift + c_GoInDistance)
         {
             GoInMoving();
         }
@@ -278,16 +278,18 @@ public partial class EnemyController : MonoBehaviour
     public void SetInitialMovePointPosition(Vector3 position)
     {
         _targetMovePosition = position;
+        _currentMovePointNumber = -1;
+        _passedDistance = 0;
         _lastDistance = Vector3.SqrMagnitude(transform.position - _targetMovePosition);
     }
 
     /// <summary>
-    /// Must be called before the enemy is enabled for its health to take effect, because OnEnable
-    /// copies _maxHealth into _health.
+    /// Also refills health, as the spawner calls it after the enemy is enabled.
     /// </summary>
     public void SetInitial(float health, float speed, bool slowResist, int damage, int price)
     {
         _maxHealth = health;
+        _health = health;
         _speed = speed;
         _slowResist = slowResist;
         _price = price;

@@ -20,8 +20,7 @@ public class EnemySpawner : MonoBehaviour
     private System.Collections.Generic.List<EnemyType> _enemiesToSpawnList;
 
     /// <summary>
-    /// SetWave and both setters must run before Start, which reads the wave and the move point
-    /// keeper.
+    /// The move point keeper must be set before Start; SetWave runs it again for every wave.
     /// </summary>
     private void Start()
     {
@@ -118,6 +117,13 @@ public class EnemySpawner : MonoBehaviour
         // second. This writes to the shared wave object.
         _currentWave.AppearingRate = 1f / repeatTime;
         _currentWave.DelayRate = delayRate;
+        CancelInvoke(nameof(SpawnEnemy));
+        Start();
+    }
+
+    public void SetWavesBuilder(IWavesBuilder wavesBuilder)
+    {
+        _enemyBuilder = new EnemyBuilder(_movePointsKeeper, wavesBuilder);
     }
 
     public void SetEnemyDelegate(IEnemyDelegate enemyDelegate)

@@ -75,6 +75,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         Instantiate(_levelGridPrefab);
 
         _builder = Instantiate(_levelBuilderPrefab).GetComponent<LevelBuilder2d>();
+        _builder.Delegate = this;
 
         _gridController = FindObjectOfType<EditorGrid>();
         _interfaceController = FindObjectOfType<InterfaceController>();
@@ -88,6 +89,12 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         
         // The builder is instantiated above, so its level number can be read here.
         _waveBuilder = LevelsKeeper.Instance.GetWaveBuiderForLevel(_builder.GetLevelNumber());
+        _maxWave = _waveBuilder.GetWavesCount();
+        foreach (var spawner in _enemySpawners)
+        {
+            spawner.SetEnemyDelegate(this);
+            spawner.SetWavesBuilder(_waveBuilder);
+        }
         _admobHelper.LoadRewardedVideo();
         _towersHelper.SetTowerDelegate(LevelBuilder2d.Instance.Grid);
         
@@ -95,6 +102,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         
         // Sets gold, lives and the time scale from the level settings before StartGame runs.
         ResetValues();
+        StartGame();
     }
 
     public void StartGame()
@@ -167,6 +175,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         _towersHelper.PrepareTowers();
 
         _builder.Grid.Setup(_towersKeeper, _towersHelper.GetTowers());
+        _builder.Grid.SetCursorTransform(_cursorTransform);
     }
 
     private void ResetValues()
@@ -290,6 +299,9 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         {
             return;
         }
+        _selectedGridCellPosition = _gridController.ConvertWorldPositionToGridPositionInCells(_cursorTransform.position);
+        if (!IsCellEmpty(_selectedGridCellPosition))
+            return;
         BuyTower(_selectedTower, _selectedGridCellPosition);
     }
 
@@ -359,7 +371,6 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         if (_lives <= 0)
         {
             CancelInvoke(nameof(StartNextWave));
-            SaveLevelToGameDataAndAnalytics(LevelsKeeper.Instance.GetCurrentLevelNumber(), 0, _lives, _gold, LevelsKeeper.Instance.GetCurrentLevelNumber());
             if (IsEndlessMode())
             {
                 if (_currentWave == LevelsKeeper.Instance.GetHighestWaveCount())
@@ -372,6 +383,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
             }
             else
                 _interfaceController.ShowGameOverWindow(_currentWave);
+            SaveLevelToGameDataAndAnalytics(LevelsKeeper.Instance.GetCurrentLevelNumber(), 0, _lives, _gold, LevelsKeeper.Instance.GetCurrentLevelNumber());
         }
     }
 
@@ -388,6 +400,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
             _soundController.PlaySoundEffect(Sounds.EnemyDie);
 
         _specialAbilitiesController.AddKillChargesAndUpdateUI(20 + price);
+        _specialAbilitiesController.TryDropChanceAndDropItem(position);
         
         FXManager.Instance.CreateEffect(FXType.EnemyDie, position);
     }
@@ -403,12 +416,16 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         }
         
         _enemiesToKillToStartNewWave--;
-        // The last kill or escape of a wave starts the next wave immediately.
+        // The last kill or escape of a wave starts the next wave immediately, or wins after the last wave.
         if (_enemiesToKillToStartNewWave == 0)
         {
             _specialAbilitiesController.AddWaveSurviveBonusChargesAndUpdateUI();
             SoundController.Instance.PlaySoundEffect(Sounds.LevelCompleted, 0.3f);
-            StartNextWave();
+            WaveEnded();
+            if (_currentWave >= _maxWave)
+                SaveLevelToGameDataAndAnalytics(LevelsKeeper.Instance.GetCurrentLevelNumber(), 0, _lives, _gold, _currentWave);
+            else
+                StartNextWave();
         }
     }
 
@@ -451,6 +468,11 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
     private void StartNextWave()
     {
         //Это приходится делать так как нельзя послылать UnityEvent без параметров в инспекторе
+        if (TutorialController.Instance.GetSelectedLevel() == 0 && _currentWave == 0) 
+        {
+            _tutorialState = 0;
+            _tutorials[_tutorialState].SetActive(true);
+        }
         if (TutorialController.Instance.GetSelectedLevel() == 0 && _currentWave == 3) 
         {
             TutorialController.Instance.NextTutorialState2();
@@ -520,6 +542,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
                 spawner.SetWave( _waveBuilder.Get(), _waveBuilder.GetRepeatTime(), _waveBuilder.GetDelayRate());
             }
         }
+        _interfaceController.SetWave(_currentWave, _waveBuilder.GetWavesCount(), _waveBuilder.Get().enemyHealth, Constants.ConvertWaveTypeToEnemyType(_waveBuilder.Get().type), 0, EnemyType.NONE, IsEndlessMode());
     }
 
     private void SaveLevelToGameDataAndAnalytics(int levelNumber, int starsCount, int lives, int gold, int waveNumber)
@@ -589,9 +612,10 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
     {
         if(_selectedTower != null)
         {
-            _selectedTower.Upgrade();
-            
             ChangeGold(-_selectedTower.GetPriceForNextUpgrade());
+            
+            _selectedTower.Upgrade();
+            _interfaceController.SetSelectedTower(_selectedTower);
             _interfaceController.UpdateUI();
             _soundController.PlaySoundEffect(Sounds.Tower_upgrade);
         }
@@ -629,6 +653,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
 
     public void AdWasClosed()
     {
+        s_AdShowed = true;
         _interfaceController.RestartOnGameOver();
     }
     
@@ -677,6 +702,13 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
 
     public void RestartClickedAfterGameOver()
     {
+        // The first call shows the restart ad; the restart after it calls again and goes on.
+        s_AdShowed = !s_AdShowed;
+        if (s_AdShowed)
+        {
+            ShowRestartAd();
+            return;
+        }
         GameObject complited = TutorialController.Instance.RestartGame();
         LevelsKeeper.Instance.RestartLevel(_currentWave);
         _interfaceController.RestartAndUnpause();
@@ -736,7 +768,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
             
             LevelsKeeper.Instance.SaveEndlessProgress(_currentWave);
             
-            GetComponentInChildren<LevelBuilder2d>().StartLoadingNextLevel();
+            _builder.StartLoadingNextLevel();
             RestartGame();
         }
     }

@@ -68,6 +68,9 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
     private GameObject _looseGameScreen;
 
     [SerializeField]
+    private GameObject _lastLevelScreen;
+
+    [SerializeField]
     private Sprite _enemyIconSimple;
 
     [SerializeField]
@@ -151,6 +154,7 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     private void Start()
     {
+        ShowHintAboutStartGame();
     }
 
     private void Update()
@@ -162,18 +166,23 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
     /// </summary>
     public void ShowHintNumber(int number = 0)
     {
+        for (int i = 0; i < _tutorialNode.transform.childCount; i++)
+            _tutorialNode.transform.GetChild(i).gameObject.SetActive(i == number);
     }
 
     private void ShowHintAboutStartGame()
     {
+        _startGameHint.SetActive(true);
     }
 
     public void HideHintAboutStartGame()
     {
+        _startGameHint.SetActive(false);
     }
 
     public void RemoveHintAboutStartGame()
     {
+        Destroy(_startGameHint);
     }
 
     private void ShowCurrentTowerPanel(int sellPrice, float damage, float attackDelay, float slowRatio, Vector2 position)
@@ -186,6 +195,8 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     public void ShowCurrentTowerPanelWithUpgradePrice(int upgradePrice, int sellPrice, float damage, float attackDelay, float slowRatio)
     {
+        UpdateUpgradeTowerPrice(upgradePrice);
+        _currentTowerPanel.Show(damage, attackDelay, sellPrice, upgradePrice);
     }
 
     public void ShowTowersPanel(bool show)
@@ -198,6 +209,7 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     public void HideCurrentTowerPanel()
     {
+        _currentTowerPanel.Hide();
     }
 
     public void HighlightTowerButton(int buttonNumber)
@@ -210,14 +222,17 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     public void BuyTowerButton()
     {
+        _delegate.BuySelectedTower();
     }
 
     public void SelectBuyTowerButton(int type)
     {
+        _delegate.PreviewTower(type);
     }
 
     public void CancelBuildButton()
     {
+        _delegate.DeselectTower();
     }
 
     public void DeselectCurrentTowerButton()
@@ -226,59 +241,87 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     public void UpgradeButton()
     {
+        if (_upgradePrice > 0 && _delegate.GetGold() >= _upgradePrice)
+            _delegate.UpgradeTower();
     }
 
     public void SellButton()
     {
+        _delegate.SellTower();
     }
 
     public void SpeedButton(Image buttonImage)
     {
+        buttonImage.sprite = _speedButtonsSprites[_delegate.ChangeSpeed()];
     }
 
     public void RestartButtonOnPause()
     {
+        _delegate.RestartClickedOnPause();
     }
 
     public void RestartButtonAfterGameOver()
     {
+        _delegate.RestartClickedAfterGameOver();
     }
 
     public void MainMenuButton()
     {
+        _delegate.MainMenuClicked();
     }
 
     public void NextTrackButton()
     {
+        FindObjectOfType<MusicPlayer>().ChangeTrack(1);
     }
 
     public void PreviousTrackButton()
     {
+        FindObjectOfType<MusicPlayer>().ChangeTrack(-1);
     }
 
+    /// <summary>
+    /// Shows the popup background once the paused frame is drawn.
+    /// </summary>
     private IEnumerator RecordFrame()
     {
-        return null;
+        yield return new WaitForEndOfFrame();
+        _popupBackgroundGeneratedImage.gameObject.SetActive(true);
     }
 
     public void PauseButton()
     {
+        _delegate.PauseGame(true);
+        foreach (var hidden in _objectsToHideWhilePause)
+            hidden.SetActive(false);
+        foreach (var hidden in _objectsToHideWhilePauseAndDontShowBack)
+            hidden.SetActive(false);
+        _pausePanel.SetActive(true);
+        StartCoroutine(RecordFrame());
     }
 
     public void ResumeButton()
     {
+        _delegate.PauseGame(false);
+        foreach (var hidden in _objectsToHideWhilePause)
+            hidden.SetActive(true);
+        _pausePanel.SetActive(false);
+        _popupBackgroundGeneratedImage.gameObject.SetActive(false);
     }
 
     public void ShowInAppsPanel()
     {
+        _inAppsPanel.SetActive(true);
     }
 
     public void CloseInAppsPanel()
     {
+        _inAppsPanel.SetActive(false);
     }
 
     public void NextLevelButton()
     {
+        _delegate.NextLevelClicked();
     }
 
     /// <summary>
@@ -286,22 +329,30 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
     /// </summary>
     public void ShowWinScreen(int stars, int level, int waveNumber = 0)
     {
+        _winGameScreen.gameObject.SetActive(true);
+        _winGameScreen.Setup(stars, level, waveNumber);
     }
 
     public void ShowLooseScreen(int level, int waveNumber = 0)
     {
+        _looseGameScreen.SetActive(true);
+        _looseGameScreen.GetComponent<LooseGameScreenController>().Setup(level, waveNumber);
     }
 
     public void SetDelegate(IInterfaceControllerDelegate newDelegate)
     {
+        _delegate = newDelegate;
     }
 
     public void SetGold(int gold)
     {
+        _currentGold = gold;
+        _goldText.text = gold.ToString();
     }
 
     public void SetLives(int lives)
     {
+        _livesText.text = lives.ToString();
     }
 
     public void SetTowerOpened(int number)
@@ -310,10 +361,15 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     private void UpdatePricesDictionary()
     {
+        if (_buttonPricesDictionary == null)
+            return;
+        foreach (var pair in _buttonPricesDictionary)
+            pair.Key.GetComponentInChildren<Text>().text = pair.Value.ToString();
     }
 
     public void UpdateUpgradeTowerPrice(int price)
     {
+        _upgradePrice = price;
     }
 
     /// <summary>
@@ -322,10 +378,12 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
     /// </summary>
     public void SetWave(int waveNumber, int maxWaveNumber, int health1, EnemyType type1, int health2, EnemyType type2, bool isEndlessMode = false)
     {
+        _newWavePanelController.SetEnemies(waveNumber, maxWaveNumber, type1, health1, type2, health2, isEndlessMode);
     }
 
     public void SetEndlessModeStarsCount(int stars)
     {
+        _starsPanelForEndlessMode.Show(stars);
     }
 
     /// <summary>
@@ -333,15 +391,21 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
     /// </summary>
     private Sprite GetEnemyIconByType(EnemyType type)
     {
-        return null;
+        if (type == EnemyType.Fast || type == EnemyType.FastAndStrong)
+            return _enemyIconFast;
+        if (type == EnemyType.Slow || type == EnemyType.StrongSlow)
+            return _enemyIconSlow;
+        return _enemyIconSimple;
     }
 
     public void ButtonSelected(int number)
     {
+        SelectBuyTowerButton(number);
     }
 
     public void ButtonDeselected(int number)
     {
+        CancelBuildButton();
     }
 
     public void DragMovedTo(Vector2 position)
@@ -350,33 +414,42 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     public bool DraggedButtonStarted(int number, Vector3 position)
     {
-        return false;
+        _delegate.TowerDragStarted(number);
+        return _delegate.PreviewTower(number);
     }
 
     public bool DraggedButtonMoved(int number, Vector3 position)
     {
-        return false;
+        return true;
     }
 
     public bool DraggedButtonDropped(int number, Vector3 position)
     {
-        return false;
+        var gold = _delegate.GetGold();
+        _delegate.BuySelectedTower();
+        return _delegate.GetGold() < gold;
     }
 
     public void DraggedButtonStopped(int number)
     {
+        _delegate.TowerDragEnded(number);
+        _delegate.DeselectTower();
     }
 
     public void UpdateUI()
     {
+        UpdatePricesDictionary();
     }
 
     public void RestartAndUnpause()
     {
+        _pausePanel.SetActive(false);
+        _popupBackgroundGeneratedImage.gameObject.SetActive(false);
     }
 
     public void NextWaveCalled(int waveNumber, string description)
     {
+        _wavesText.text = "Wave " + waveNumber;
     }
 
     public void ShowStageIncreaseText()
@@ -385,26 +458,43 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     public void ShowGameOverWindow(int waveNumber)
     {
+        _gameOver = true;
+        _delegate.PauseGame(true);
+        ShowLooseScreen(LevelsKeeper.Instance.GetCurrentLevelNumber(), waveNumber);
     }
 
     public void SetSelectedTower(TowerController tower)
     {
+        if (tower == null)
+        {
+            HideCurrentTowerPanel();
+            return;
+        }
+        ShowCurrentTowerPanelWithUpgradePrice(tower.GetPriceForNextUpgrade(), tower.GetSellPrice(), tower.GetAttackDamage(), tower.GetAttackDelay(), tower.GetSlowRatio());
     }
 
     public void RestartOnGameOver()
     {
+        _delegate.RestartClickedAfterGameOver();
     }
 
     public void ShowWinWindow(int stars)
     {
+        ShowWinScreen(stars, LevelsKeeper.Instance.GetCurrentLevelNumber());
     }
 
     public void ShowEndlessModeEndGame(int waveNumber)
     {
+        _gameOver = true;
+        _delegate.PauseGame(true);
+        var level = LevelsKeeper.Instance.GetCurrentLevelNumber();
+        _winGameScreenSurvival.gameObject.SetActive(true);
+        _winGameScreenSurvival.Setup(Constants.GetStarsCountForEndlessLevel(level, waveNumber), level, waveNumber);
     }
 
     public void SetWavesPanelVisible(bool visible)
     {
+        _wavesText.gameObject.SetActive(visible);
     }
 
     public void SetWavesArray(int[] waves)
@@ -417,6 +507,10 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     public void SetAvailableTowers(TowerController[] towers)
     {
+        _buttonPricesDictionary = new Dictionary<GameButton, int>();
+        for (int i = 0; i < towers.Length && i < _towerButtons.Length; i++)
+            _buttonPricesDictionary[_towerButtons[i].GetComponent<GameButton>()] = towers[i].GetStartPrice();
+        UpdatePricesDictionary();
     }
 
     public Tween RemoveDescriptionPanel()
@@ -426,14 +520,20 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     public void LastLevelCompleted()
     {
+        _lastLevelScreen.SetActive(true);
     }
 
+    /// <summary>
+    /// Gives the win window its stars the frame after it opened.
+    /// </summary>
     public IEnumerator AnimateStarsInResult(int stars)
     {
-        yield break;
+        yield return null;
+        _winGameScreen.Setup(stars, LevelsKeeper.Instance.GetCurrentLevelNumber());
     }
 
     public void ActivateStartGameButton()
     {
+        ShowHintAboutStartGame();
     }
 }

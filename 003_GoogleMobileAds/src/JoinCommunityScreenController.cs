@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Screen shown to invite players to join the community; both button handlers have empty bodies, so
-/// clicks change nothing.
+/// Screen shown to invite players to join the community.
 /// </summary>
 public class JoinCommunityScreenController : MonoBehaviour
 {
@@ -19,11 +18,14 @@ public class JoinCommunityScreenController : MonoBehaviour
 
     public void LazyClicked()
     {
-        
+        AnalyticsHelper.DeveloperCommunityScreenDone(false);
+        gameObject.SetActive(false);
     }
     
     public void GoClicked()
     {
-        
+        gameObject.SetActive(false);
+        AnalyticsHelper.DeveloperCommunityScreenDone(true);
+        Application.OpenURL(Constants.VK_GROUP_LINK);
     }
 }

@@ -42,38 +42,93 @@ public class LevelBuilder2d : MonoBehaviour
     
     private Dictionary<BlockType, LevelObjectPrefabWithSettings> _gameObjectPrefabsDictionary;
 
+    private void Awake()
+    {
+        SetLevelData(LevelReader.GetLevelData(GetLevelNumber()));
+        Grid = FindObjectOfType<EditorGrid>();
+        LevelGrid = Grid;
+        BuildLevel(_levelData);
+    }
+
+    private void Start()
+    {
+        Delegate?.LevelBuildingFinished();
+    }
+
     /// <summary>
     /// Both list parameters may be omitted and then default to null.
     /// </summary>
     public GameObject[,] BuildLevel(LevelData levelData, List<GameObject> decorationObjectsList = null,
         List<GameObject> towerObjectsList = null)
     {
-        return null;
+        _levelData = levelData;
+        LevelGrid.GenerateGrid(levelData.gridSize);
+        var objects = new GameObject[levelData.gridSize.y, levelData.gridSize.x];
+        if (levelData.block != null)
+            for (int i = 0; i < levelData.gridSize.y; i++)
+                for (int j = 0; j < levelData.gridSize.x; j++)
+                    if (levelData.block[i, j] != (int)BlockType.EmptyBlock)
+                        objects[i, j] = BuildCell(levelData.block[i, j], new Vector2Int(i, j));
+        for (int p = 0; p < levelData.path.Count; p++)
+        {
+            var pathFinder = new PathFinder();
+            var path = levelData.path[p];
+            for (int k = 0; k < path.Count; k++)
+            {
+                var type = k == 0 ? (int)BlockType.StartPoint1 + p : k == path.Count - 1 ? (int)BlockType.EndPoint : (int)BlockType.Road;
+                var position = ConvertGridPositionToWorld(path[k], _levelPosition);
+                pathFinder.AddMovePoint(position, k);
+                objects[path[k].x, path[k].y] = CreateObjectAtPosition(type, position, pathFinder);
+                LevelGrid.FillCell(path[k], (int)BlockType.Forbidden);
+            }
+        }
+        return objects;
     }
 
     private Vector3 ConvertGridPositionToWorld(Vector2Int gridPosition, Vector2 offset)
     {
-        return new Vector3();
+        return new Vector3((gridPosition.y - _levelData.gridSize.x / 2) * 3.2f + offset.x, (gridPosition.x - _levelData.gridSize.y / 2) * 3.2f + offset.y, 0);
     }
     
     public Vector2Int ConvertWorldPositionToGridPositionInCells(Vector3 worldPoint)
     {
-        return new Vector2Int();
+        return new Vector2Int(_levelData.gridSize.y / 2 + Mathf.RoundToInt((worldPoint.y - _levelPosition.y) / 3.2f), _levelData.gridSize.x / 2 + Mathf.RoundToInt((worldPoint.x - _levelPosition.x) / 3.2f));
     }
 
+    /// <summary>
+    /// Road, start and end points come from their own prefabs; a start point walks the path finder's points.
+    /// </summary>
     private GameObject CreateObjectAtPosition(int objectType, Vector3 currentPosition, PathFinder pathFinder = null, bool mergeToOneCell = false)
     {
-        return null;
+        var type = (BlockType)objectType;
+        var prefab = type == BlockType.Road ? _road : type == BlockType.EndPoint ? endPoint
+            : type >= BlockType.StartPoint1 && type <= BlockType.StartPoint4 ? startPoint : GetPrefabs()[type].prefab;
+        var obj = Instantiate(prefab, currentPosition, Quaternion.identity, transform);
+        if (pathFinder != null && obj.GetComponent<EnemySpawner>() != null)
+            obj.GetComponent<EnemySpawner>().SetMovePointsKeeper(pathFinder);
+        return obj;
     }
 
     private GameObject CreateObjectInsideCellAtPosition(int objectType, Vector3 currentPosition)
     {
-        return null;
+        return CreateObjectAtPosition(objectType, ConvertGridPositionToWorld(ConvertWorldPositionToGridPositionInCells(currentPosition), _levelPosition));
     }
 
     public GameObject BuildCell(int objectType, Vector2Int gridPosition)
     {
-        return null;
+        LevelGrid.FillCell(gridPosition, objectType);
+        return GetPrefabs().ContainsKey((BlockType)objectType) ? CreateObjectAtPosition(objectType, ConvertGridPositionToWorld(gridPosition, _levelPosition)) : null;
+    }
+
+    private Dictionary<BlockType, LevelObjectPrefabWithSettings> GetPrefabs()
+    {
+        if (_gameObjectPrefabsDictionary == null)
+        {
+            _gameObjectPrefabsDictionary = new Dictionary<BlockType, LevelObjectPrefabWithSettings>();
+            foreach (var pair in _gameObjectPrefabs ?? new LevelObjectPrefabAndIDPair[0])
+                _gameObjectPrefabsDictionary[pair.type] = new LevelObjectPrefabWithSettings { prefab = pair.prefab, isFlipped = pair.isFlipped };
+        }
+        return _gameObjectPrefabsDictionary;
     }
     
     /// <summary>
@@ -81,17 +136,21 @@ public class LevelBuilder2d : MonoBehaviour
     /// </summary>
     public TowerController AddTower(TowerTypes towerType, int level, Vector2Int gridPosition, bool activate)
     {
-        return null;
+        LevelGrid.FillCell(gridPosition, (int)BlockType.Tower);
+        return AddTower(towerType, level, (Vector2)ConvertGridPositionToWorld(gridPosition, _levelPosition), activate);
     }
 
     private TowerController AddTower(TowerTypes towerType, int level, Vector2 position, bool activate)
     {
-        return null;
+        var tower = Instantiate(BuildTowersHelper.GetPrefabOfTower(towerType), position, Quaternion.identity, transform);
+        tower.Upgrade(level);
+        tower.gameObject.SetActive(activate);
+        return tower;
     }
 
     public GameObject AddLevelObject(BlockType type, Vector2 position)
     {
-        return null;
+        return CreateObjectInsideCellAtPosition((int)type, position);
     }
     
     public void SetLevelData(LevelData levelData)
@@ -107,6 +166,7 @@ public class LevelBuilder2d : MonoBehaviour
 
     public void StartLoadingNextLevel()
     {
+        SetLevelData(LevelReader.GetLevelData(GetLevelNumber()));
     }
 
     public void CreateDecoration(BlockType type)
@@ -115,6 +175,7 @@ public class LevelBuilder2d : MonoBehaviour
 
     public void AddDecorationAndLevelData(Vector3 cellPosition, Vector3 clickPosition, Vector2Int gridPosition, BlockType type)
     {
+        _levelData.block[gridPosition.x, gridPosition.y] = (int)type;
     }
 
     public void AddTowerAndLevelData(TowerTypes tower, WeaponType type)

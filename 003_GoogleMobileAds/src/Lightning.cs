@@ -37,43 +37,81 @@ public class Lightning : MonoBehaviour
 
     private void Setup()
     {
+        _lineRenderer1 = GetComponent<LineRenderer>();
+        _hitTargets = new List<Transform>();
+        _currentTime = 0;
     }
     private void Update()
     {
+        _currentTime += Time.deltaTime;
+        if (_currentTime >= _jumpMaxTime && !JumpNext())
+            RemoveSelfAndAllLightnings();
     }
 
     private void RemoveSelfAndAllLightnings()
     {
-       
+        Destroy(gameObject);
     }
 
     private void SetDamageToTarget()
     {
-       
+        _targetController.SetDamage(Damage, 1f);
     }
 
     private bool JumpNext()
     {
-        return false;
+        _currentTime = 0;
+        Jumps--;
+        if (Jumps <= 0 || !FindNextTarget())
+            return false;
+        ContinueLightning(_previousPosition, _targetPosition);
+        SetDamageToTarget();
+        return true;
     }
 
     private bool FindNextTarget()
     {
-        return false;
+        EnemyController next = null;
+        foreach (var enemy in FindObjectsOfType<EnemyController>())
+            if (!_hitTargets.Contains(enemy.transform) && Vector3.Distance(enemy.transform.position, _targetPosition) <= JumpDistance
+                && (next == null || Vector3.Distance(enemy.transform.position, _targetPosition) < Vector3.Distance(next.transform.position, _targetPosition)))
+                next = enemy;
+        if (next == null)
+            return false;
+        _previousPosition = _targetPosition;
+        _targetController = next;
+        _targetTransform = next.transform;
+        _targetPosition = _targetTransform.position;
+        _hitTargets.Add(_targetTransform);
+        return true;
     }
 
     private void StartLightning(Vector3 startPoint, Vector3 endPoint)
     {
-        
+        if (_lineRenderer1 == null)
+            return;
+        _lineRenderer1.positionCount = 2;
+        _lineRenderer1.SetPosition(0, startPoint);
+        _lineRenderer1.SetPosition(1, endPoint);
     }
 
     private void ContinueLightning(Vector3 previousPoint, Vector3 nextPoint)
     {
-        
+        if (_lineRenderer1 == null)
+            return;
+        _lineRenderer1.positionCount++;
+        _lineRenderer1.SetPosition(_lineRenderer1.positionCount - 1, nextPoint);
     }
     
     public void SetTarget(Transform target, Vector3 startPoint)
     {
-       
+        Setup();
+        _targetTransform = target;
+        _targetController = target.GetComponent<EnemyController>();
+        _targetPosition = target.position;
+        _previousPosition = FromSky ? _targetPosition + Vector3.up * 20f : startPoint;
+        _hitTargets.Add(target);
+        StartLightning(_previousPosition, _targetPosition);
+        SetDamageToTarget();
     }
 }

@@ -10,5 +10,16 @@ public class LocalizeObjectsSwitcher : MonoBehaviour
 
 	private void Start()
 	{
+		GameObject shown = this._main;
+		foreach (LanguageObjectPair pair in this._pairs)
+		{
+			pair.Object.SetActive(false);
+			if (pair.Language == Application.systemLanguage)
+			{
+				shown = pair.Object;
+			}
+		}
+		this._main.SetActive(false);
+		shown.SetActive(true);
 	}
 }

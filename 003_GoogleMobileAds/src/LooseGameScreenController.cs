@@ -14,5 +14,8 @@ public class LooseGameScreenController : MonoBehaviour
 	/// </summary>
 	public void Setup(int levelNumber, int waveNumber = 0)
 	{
+		gameObject.SetActive(true);
+		_levelText.text = levelNumber.ToString();
+		_waveText.text = waveNumber.ToString();
 	}
 }

@@ -93,41 +93,8 @@ public class MainMenuController : MonoBehaviour, IPurchaserDelegate
 
     private void SetupPage()
     {
-        string text = PlayerPrefs.GetString("progress65");
-        for (int i = text.Length; i < 65; i++)
-        {
-            text += "0";
-        }
-        int starsCount = 0;
-        int skullsCount = 0;
-        int starsMultiplier = 1;
-        for (int j = 0; j < 65; j++)
-        {
-            if (text[j] == '2' || text[j] == '3')
-            {
-                starsMultiplier *= 3;
-            }
-            if (text[j] != '3')
-            {
-                for (int k = 0; k < 6; k++)
-                {
-                    int index = j * 6 + k;
-                    if (text[j] != '0' && text[index] == '1')
-                    {
-                        skullsCount++;
-                    }
-                    else if (text[j] != '0' && text[index] == '2')
-                    {
-                        starsCount++;
-                        skullsCount++;
-                    }
-                }
-            }
-            else
-            {
-                starsCount += (text[j * 6 + 5] - '0') * starsMultiplier;
-            }
-        }
+        int starsCount = PlayerPrefs.GetInt("stars");
+        int skullsCount = PlayerPrefs.GetInt("skulls");
         if (starsCount > 195)
         {
             this._normalModeButton.GetComponent<Button>().interactable = false;
@@ -176,11 +143,13 @@ public class MainMenuController : MonoBehaviour, IPurchaserDelegate
 
     public void ShareButton()
     {
+        AnalyticsHelper.ShareClicked(PlayerPrefs.GetInt("stars"));
         AndroidKeyboardListener.ShareContent("https://play.google.com/store/apps/details?id=");
     }
 
     public void RateUsButton()
     {
+        AnalyticsHelper.RateUsClicked(PlayerPrefs.GetInt("stars"));
         Application.OpenURL("https://play.google.com/store/apps/details?id=");
     }
 
@@ -237,11 +206,13 @@ public class MainMenuController : MonoBehaviour, IPurchaserDelegate
 
     public void VKButtonClicked()
     {
+        AnalyticsHelper.VKButtonClicked();
         Application.OpenURL("https://vk.com/");
     }
 
     public void InstagramButtonClicked()
     {
+        AnalyticsHelper.InstagramButtonClicked();
         Application.OpenURL("https://instagram.com/example/");
     }
 

@@ -13,6 +13,9 @@ public class ParallaxObject : MonoBehaviour
 
 	private void Start()
 	{
+		_cameraTransform = Camera.main.transform;
+		_cameraPreviousPosition = _cameraTransform.position;
+		_selfTransform = transform;
 	}
 
 	/// <summary>
@@ -20,9 +23,12 @@ public class ParallaxObject : MonoBehaviour
 	/// </summary>
 	private void LateUpdate()
 	{
+		_selfTransform.position += (_cameraTransform.position - _cameraPreviousPosition) * _parallaxFactor;
+		_cameraPreviousPosition = _cameraTransform.position;
 	}
 
 	public void SetParallaxFactor(float value)
 	{
+		_parallaxFactor = value;
 	}
 }

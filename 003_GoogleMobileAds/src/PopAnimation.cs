@@ -22,6 +22,7 @@ public class PopAnimation : MonoBehaviour
     public void DisappearAndGoNextLevel(GameController gameController)
     {
         _gameController = gameController;
+        gameObject.SetActive(true);
         _time = 0;
         _direction = -1;
     }

@@ -13,12 +13,14 @@ public class RateUsScreenController : MonoBehaviour
 
     public void LazyClicked()
     {
-        UnityEngine.Object.Destroy(this);
+        AnalyticsHelper.DeveloperRateUsDone(false);
+        base.gameObject.SetActive(false);
     }
 
     public void RateUsClicked()
     {
-        this.LazyClicked();
-        Application.OpenURL("https://play.google.com/store/apps/details?id=");
+        base.gameObject.SetActive(false);
+        AnalyticsHelper.DeveloperRateUsDone(true);
+        Application.OpenURL(Constants.GetCurrentPlatformAppLink());
     }
 }

@@ -12,5 +12,7 @@ public class ScaleInElementsAnimator : MonoBehaviour
 
 	public void Show(int number)
 	{
+		for (; _elementsAnimated < number && _elementsAnimated < _elements.Length; _elementsAnimated++)
+			_elements[_elementsAnimated].SetActive(true);
 	}
 }

@@ -5,34 +5,50 @@ public class SpecialAbilitiesController : MonoBehaviour, IDropItemDelegate, IDra
 {
 	private void Start()
 	{
+		SetLightningPrice(Constants.LIGHTNING_ABILITY_PRICE);
+		_skillReload = c_DefaultSkillReload;
+		SetObjectToDisableWhileDraggingAbility(_moveByDragCamera);
+		foreach (var button in _skillsButtons)
+			button.GetComponent<DragButton>().Delegate = this;
+		SyncCrystals();
+		SetTimer(0f);
 	}
 
 	private void Update()
 	{
+		if (_lightningTimer > 0f)
+			SetTimer(_lightningTimer - Time.deltaTime);
 	}
 
 	public void SetLightningDamage(float damage)
 	{
+		_lightningDamage = damage;
 	}
 
 	public void SetLightningPrice(int price)
 	{
+		_skillPrice = price;
 	}
 
 	public void TryDropChanceAndDropItem(Vector3 position)
 	{
+		if (Random.value < 0.1f)
+			DropItem(position);
 	}
 
 	private void DropItem(Vector3 position)
 	{
+		Instantiate(_itemPrefabToDrop, position, Quaternion.identity).GetComponent<DropItemController>().Delegate = this;
 	}
 
 	public void ItemCollected()
 	{
+		AddCrystals(_skillPrice);
 	}
 
 	public void AddCrystals(int count)
 	{
+		SetCrystals(_crystals + count);
 	}
 
 	/// <summary>
@@ -40,22 +56,29 @@ public class SpecialAbilitiesController : MonoBehaviour, IDropItemDelegate, IDra
 	/// </summary>
 	public void SpendCrystals(int count)
 	{
+		SetCrystals(_crystals - count);
 	}
 
 	private void SetCrystals(int count)
 	{
+		GameDataController.Instance.SetCrystals(count);
+		SyncCrystals();
 	}
 
 	private void SyncCrystals()
 	{
+		_crystals = GameDataController.Instance.GetCrystals();
+		UpdateCounterText(_crystals);
 	}
 
 	private void UpdateCounterText(int count)
 	{
+		_crystalsCounterText.text = count.ToString();
 	}
 
 	public void SetObjectToDisableWhileDraggingAbility(MonoBehaviour scriptToDisableWhileDraggingAbility)
 	{
+		_scriptToDisableWhileDraggingAbility = scriptToDisableWhileDraggingAbility;
 	}
 
 	public void ButtonSelected(int number)
@@ -73,15 +96,27 @@ public class SpecialAbilitiesController : MonoBehaviour, IDropItemDelegate, IDra
 
 	private void SetTimer(float newTime)
 	{
+		_lightningTimer = Mathf.Max(newTime, 0f);
+		_lightningTimerText.text = _lightningTimer > 0f ? Mathf.CeilToInt(_lightningTimer).ToString() : "";
+		_lightningPrice.SetActive(_lightningTimer <= 0f);
 	}
 
 	private void CreateLightning(Vector3 position)
 	{
+		var lightning = Instantiate(_lightningPrefab, position, Quaternion.identity).GetComponent<Lightning>();
+		lightning.Damage = _lightningDamage;
+		lightning.SetTarget(FindNearlestTarget(position), position);
 	}
 
 	private Transform FindNearlestTarget(Vector2 position)
 	{
-		return null;
+		Transform nearest = null;
+		foreach (var enemy in FindObjectsOfType<EnemyController>())
+		{
+			if (nearest == null || Vector2.Distance(enemy.transform.position, position) < Vector2.Distance(nearest.position, position))
+				nearest = enemy.transform;
+		}
+		return nearest;
 	}
 
 	/// <summary>
@@ -93,21 +128,34 @@ public class SpecialAbilitiesController : MonoBehaviour, IDropItemDelegate, IDra
 
 	public bool DraggedButtonStarted(int number, Vector3 position)
 	{
-		return false;
+		if (_crystals < _skillPrice || _lightningTimer > 0f)
+			return false;
+		_currentAbility = number;
+		_scriptToDisableWhileDraggingAbility.enabled = false;
+		return DraggedButtonMoved(number, position);
 	}
 
 	public bool DraggedButtonMoved(int number, Vector3 position)
 	{
-		return false;
+		_lightningCursour.SetActive(true);
+		_lightningCursour.transform.position = new Vector3(position.x, position.y, 0f);
+		return true;
 	}
 
 	public bool DraggedButtonDropped(int number, Vector3 position)
 	{
-		return false;
+		if (_crystals < _skillPrice || _lightningTimer > 0f || FindNearlestTarget(position) == null)
+			return false;
+		CreateLightning(position);
+		SpendCrystals(_skillPrice);
+		SetTimer(_skillReload);
+		return true;
 	}
 
 	public void DraggedButtonStopped(int number)
 	{
+		_lightningCursour.SetActive(false);
+		_scriptToDisableWhileDraggingAbility.enabled = true;
 	}
 
 	public void SetTowers(TowersKeeper towersKeeper)
@@ -122,10 +170,12 @@ public class SpecialAbilitiesController : MonoBehaviour, IDropItemDelegate, IDra
 
 	public void AddKillChargesAndUpdateUI(int charges)
 	{
+		AddCrystals(charges);
 	}
 
 	public void AddWaveSurviveBonusChargesAndUpdateUI()
 	{
+		AddCrystals(_skillPrice);
 	}
 
 	private TowersKeeper _towersKeeper;

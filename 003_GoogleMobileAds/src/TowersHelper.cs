@@ -71,7 +71,7 @@ public class TowersHelper : MonoBehaviour
 
 	public static float GetSlowRatio(TowerTypes type, int level)
 	{
-		return 0f;
+		return type == TowerTypes.Laser ? 0.7f - 0.1f * (float)level : 1f;
 	}
 
 	/// <summary>
@@ -177,7 +177,7 @@ public class TowersHelper : MonoBehaviour
 
 	public void SetTowerUpgradeLevelOpened(int level)
 	{
-		TowersHelper.TOWER_MAX_LEVEL = level;
+		TowersHelper.TOWER_MAX_LEVEL = Mathf.Min(level, TowersHelper.SIMPLE_DAMAGES.Length - 1);
 	}
 
 	/// <summary>
@@ -273,49 +273,49 @@ public class TowersHelper : MonoBehaviour
 	[SerializeField]
 	private GameObject simpleTower;
 
-	private static float[] SIMPLE_DAMAGES;
+	private static float[] SIMPLE_DAMAGES = new float[] { 10f, 18f, 30f };
 
-	private static float[] SIMPLE_RANGES;
+	private static float[] SIMPLE_RANGES = new float[] { 2f, 2.5f, 3f };
 
-	private static float[] SIMPLE_FIRE_DELAYS;
+	private static float[] SIMPLE_FIRE_DELAYS = new float[] { 0.8f, 0.7f, 0.6f };
 
-	private static int[] SIMPLE_PRICES;
+	private static int[] SIMPLE_PRICES = new int[] { 25, 30, 45 };
 
 	[SerializeField]
 	[Header("::Bomb::")]
 	private GameObject rocketTower;
 
-	private static float[] ROCKET_DAMAGES;
+	private static float[] ROCKET_DAMAGES = new float[] { 25f, 45f, 70f };
 
-	private static float[] ROCKET_RANGES;
+	private static float[] ROCKET_RANGES = new float[] { 2.5f, 3f, 3.5f };
 
-	private static float[] ROCKET_FIRE_DELAYS;
+	private static float[] ROCKET_FIRE_DELAYS = new float[] { 2f, 1.8f, 1.6f };
 
-	private static int[] ROCKET_PRICES;
+	private static int[] ROCKET_PRICES = new int[] { 40, 50, 70 };
 
 	[SerializeField]
 	[Header("::Laser::")]
 	private GameObject laserTower;
 
-	private static float[] LASER_DAMAGES;
+	private static float[] LASER_DAMAGES = new float[] { 6f, 10f, 15f };
 
-	private static float[] LASER_RANGES;
+	private static float[] LASER_RANGES = new float[] { 2f, 2.5f, 3f };
 
-	private static float[] LASER_FIRE_DELAYS;
+	private static float[] LASER_FIRE_DELAYS = new float[] { 0.5f, 0.45f, 0.4f };
 
-	private static int[] LASER_PRICES;
+	private static int[] LASER_PRICES = new int[] { 35, 45, 60 };
 
 	[Header("::Laser::")]
 	[SerializeField]
 	private GameObject energyTower;
 
-	private static float[] ENERGY_DAMAGES;
+	private static float[] ENERGY_DAMAGES = new float[] { 15f, 25f, 40f };
 
-	private static float[] ENERGY_RANGES;
+	private static float[] ENERGY_RANGES = new float[] { 2f, 2.5f, 3f };
 
-	private static float[] ENERGY_FIRE_DELAYS;
+	private static float[] ENERGY_FIRE_DELAYS = new float[] { 1.5f, 1.3f, 1.1f };
 
-	private static int[] ENERGY_PRICES;
+	private static int[] ENERGY_PRICES = new int[] { 50, 60, 80 };
 
 	private static int s_UpgradeTowersCount;
 

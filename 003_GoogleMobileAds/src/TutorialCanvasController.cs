@@ -4,14 +4,20 @@ public class TutorialCanvasController : MonoBehaviour
 {
 	private void Start()
 	{
+		_tapToContinueText.SetActive(false);
+		Invoke(nameof(ShowTapToContinue), 1f);
 	}
 
 	private void ShowTapToContinue()
 	{
+		_tapToContinueText.SetActive(true);
+		_tapActive = true;
 	}
 
 	private void Update()
 	{
+		if (_tapActive && Input.GetMouseButtonDown(0))
+			gameObject.SetActive(false);
 	}
 
 	[SerializeField]

@@ -9,6 +9,7 @@ public class WavesBuilder : IWavesBuilder
 	public WavesBuilder(int level)
 	{
 		_level = level;
+		_currentGoldPerEnemyHealthAt1Wave = 1f;
 	}
 
 	public int AddWave()
@@ -40,32 +41,62 @@ public class WavesBuilder : IWavesBuilder
 
 	private int GetEnemiesCount(WaveType waveType)
 	{
-		return 0;
+		return waveType == WaveType.Default ? 5 + _currentWaveNumber / 2 : 5 + _currentWaveNumber / 3;
 	}
 
 	private int GetEnemyDamage(WaveType waveType)
 	{
-		return 0;
+		return Constants.GetEnemyDamage(Constants.ConvertWaveTypeToEnemyType(waveType));
 	}
 
 	public int GetWavesCount()
 	{
-		return 0;
+		return LevelsKeeper.Instance.IsEndlessMode() ? c_maxWaveNumber : c_defaultMaxWaveForDifficultyCoefficient;
 	}
 
 	public Wave CreateWave(int waveNumber)
 	{
-		return default(Wave);
+		if (!_healthArrayGenerated)
+		{
+			_wavesHealthArray = GenerateHealthArray(Constants.GetStartGold(_level), _currentGoldPerEnemyHealthAt1Wave, GetEnemiesCount(WaveType.Default), c_startGoldForKill, c_goldForKillIncreasePerWave, c_goldForKillIncreasePerWaveAfter20);
+			_healthArrayGenerated = true;
+		}
+		var wave = Mathf.Clamp(waveNumber, 1, c_maxWaveNumber);
+		var type = GetWaveType(wave);
+		var count = GetEnemiesCount(type);
+		return new Wave
+		{
+			number = wave,
+			type = type,
+			enemiesCount = count,
+			defaultEnemiesCount = count,
+			SmallBotCount = count,
+			enemyHealth = _wavesHealthArray[wave - 1],
+			enemyPrice = (int)(c_startGoldForKill + Mathf.Min(wave, 20) * c_goldForKillIncreasePerWave + Mathf.Max(wave - 20, 0) * c_goldForKillIncreasePerWaveAfter20),
+			enemyDamage = GetEnemyDamage(type)
+		};
 	}
 
+	/// <summary>
+	/// Health of one enemy per wave: the gold the player can have spent by that wave, spread over the wave's enemies
+	/// and lowered by the difficulty factor.
+	/// </summary>
 	private int[] GenerateHealthArray(int startGold, float goldPerEnemyHealthAt1Wave, int enemiesPerWave, int startGoldForKill, float goldForKillIncreasePerWave, float goldForKillIncreasePerWaveAfrer20)
 	{
-		return null;
+		var healths = new int[c_maxWaveNumber];
+		float gold = startGold;
+		for (int i = 0; i < c_maxWaveNumber; i++)
+		{
+			var coefficient = Mathf.Pow(i < 15 ? c_difficultyCoefficientBefore15 : c_difficultyCoefficientAfter15, i);
+			healths[i] = Mathf.Max(1, (int)(gold * goldPerEnemyHealthAt1Wave * coefficient / enemiesPerWave));
+			gold += enemiesPerWave * (startGoldForKill + Mathf.Min(i + 1, 20) * goldForKillIncreasePerWave + Mathf.Max(i - 19, 0) * goldForKillIncreasePerWaveAfrer20);
+		}
+		return healths;
 	}
 
 	private WaveType GetWaveType(int waveNumber)
 	{
-		return default(WaveType);
+		return waveNumber % 5 == 0 ? WaveType.Strong : waveNumber % 3 == 0 ? WaveType.Fast : WaveType.Default;
 	}
 
 	/// <summary>

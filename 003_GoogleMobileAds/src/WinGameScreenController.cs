@@ -1,3 +1,4 @@
+using Landetor.Code.Shared.Constants;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -5,6 +6,15 @@ public class WinGameScreenController : MonoBehaviour
 {
 	private void Update()
 	{
+		if (_starsAnimated >= _starsCount)
+			return;
+		_timeToNextStar -= Time.unscaledDeltaTime;
+		if (_timeToNextStar > 0f)
+			return;
+		_starsAnimated++;
+		_starsPanel.Show(_starsAnimated);
+		_soundController.PlaySoundEffect(Sounds.Tick);
+		_timeToNextStar = 0.5f;
 	}
 
 	/// <summary>
@@ -12,6 +22,14 @@ public class WinGameScreenController : MonoBehaviour
 	/// </summary>
 	public void Setup(int starsCount, int levelNumber, int waveNumber = 0)
 	{
+		gameObject.SetActive(true);
+		_levelText.text = levelNumber.ToString();
+		_waveText.text = waveNumber.ToString();
+		_victoryText.SetActive(starsCount > 0);
+		_starsCount = starsCount;
+		_starsAnimated = 0;
+		_timeToNextStar = 0.5f;
+		_soundController = SoundController.Instance;
 	}
 
 	[SerializeField]

@@ -19,12 +19,14 @@ public static class Mathf
     public static float Clamp01(float v) => Clamp(v, 0f, 1f);
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static float Sqrt(float f) => (float)Math.Sqrt(f);
+    public static float Pow(float f, float p) => (float)Math.Pow(f, p);
     public static float Sin(float f) => (float)Math.Sin(f);
     public static float Cos(float f) => (float)Math.Cos(f);
     public static float Asin(float f) => (float)Math.Asin(f);
     public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
     public static float Floor(float f) => (float)Math.Floor(f);
     public static int RoundToInt(float f) => (int)Math.Round(f);
+    public static int CeilToInt(float f) => (int)Math.Ceiling(f);
     public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0f, length);
 }
 

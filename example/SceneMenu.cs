@@ -1,0 +1,67 @@
+// Scene "MainMenu": MainMenuController with its panels, buttons and texts, the Purchaser, and the select-level panel.
+using System.Linq;
+using BraraRel.Localization;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    [Scene(Landetor.Code.Shared.Constants.Scenes.MenuScene)]
+    private static void MainMenu()
+    {
+        LevelParts.Add("Main Camera", null, true, typeof(Camera)).tag = "MainCamera";
+        MainMenuController menu = LevelParts.Add("MainMenu").AddComponent<MainMenuController>();
+        Purchaser purchaser = LevelParts.Add("Purchaser").AddComponent<Purchaser>();
+        Transform canvas = LevelParts.Add("Canvas").transform;
+        Transform main = LevelParts.Add("MainMenuPanel", canvas).transform;
+        Inspector.Set(menu, "_mainMenuPanel", main.gameObject);
+        Inspector.Set(menu, "_normalModeButton", MenuButton("StartButton", main, "play", menu.StartButton));
+        Inspector.Set(menu, "_endlessModeButtonUnlocked", MenuButton("SurvivalButton", main, "survival", menu.SurvivalButton));
+        Inspector.Set(menu, "_endlessModeButtonLocked", MenuButton("SurvivalButtonLocked", main, "survival_locked", menu.SurvivalButtonLocked));
+        GameObject noAds = MenuButton("NoAdsButton", main, "no_ads", menu.NoAdsClicked);
+        Inspector.Set(menu, "_noAdButton", noAds);
+        Inspector.Set(menu, "_noAdPriceText", LevelParts.Text("NoAdsPriceText", noAds.transform));
+        MenuButton("RestoreButton", main, null, purchaser.RestorePurchases);
+        MenuButton("RateUsButton", main, "rate_us", menu.RateUsButton);
+        MenuButton("ShareButton", main, "share", menu.ShareButton);
+        Inspector.Set(menu, "_vkButton", MenuButton("VKButton", main, null, menu.VKButtonClicked));
+        Inspector.Set(menu, "_facebookButton", MenuButton("InstagramButton", main, null, menu.InstagramButtonClicked));
+        MenuButton("SoundtracksButton", main, null, menu.SoundtracksClicked);
+        MenuButton("MiniTDButton", main, null, menu.MiniTDLinkClicked);
+        MenuButton("MiniTD2Button", main, null, menu.MiniTD2LinkClicked);
+        MenuButton("SkyTDButton", main, null, menu.SkyTDLinkClicked);
+        Inspector.Set(menu, "_starsText", LevelParts.Text("StarsText", main));
+        Inspector.Set(menu, "_skullsText", LevelParts.Text("SkullsText", main));
+        Inspector.Set(menu, "_versionText", LevelParts.Text("VersionText", main));
+        LocalizeObjectsSwitcher logo = LevelParts.Add("Logo", main).AddComponent<LocalizeObjectsSwitcher>();
+        Inspector.Set(logo, "_main", LevelParts.Text("LogoEnglish", logo.transform, "Mini TD 3").gameObject);
+        GameObject russian = LevelParts.Text("LogoRussian", logo.transform, "Мини TD 3").gameObject;
+        Inspector.Set(logo, "_pairs", new[] { SystemLanguage.Russian, SystemLanguage.Ukrainian, SystemLanguage.Belarusian }.Select(l => new LanguageObjectPair { Language = l, Object = russian }).ToArray());
+
+        GameObject select = LevelParts.Add("SelectLevelPanel", canvas, false);
+        Inspector.Set(menu, "_selectLevelPanel", select);
+        MenuLocalized("SelectLevelTitle", select.transform, "select_level");
+        LevelButtons(select.transform);
+        Inspector.Set(menu, "_iOSPanel", LevelParts.Add("iOSPanel", canvas, false));
+        GameObject error = LevelParts.Add("ErrorPanel", canvas, false);
+        Inspector.Set(menu, "_errorPanel", error);
+        MenuButton("ErrorOkButton", error.transform, null, menu.DeactivateErrorPanel);
+    }
+
+    private static GameObject MenuButton(string name, Transform parent, string key, UnityAction onClick)
+    {
+        GameObject go = LevelParts.Add(name, parent, true, typeof(Image), typeof(Button));
+        go.GetComponent<Button>().onClick.AddListener(onClick);
+        if (key != null)
+        {
+            MenuLocalized(name + "Text", go.transform, key);
+        }
+        return go;
+    }
+
+    private static void MenuLocalized(string name, Transform parent, string key)
+    {
+        LevelParts.Text(name, parent).gameObject.AddComponent<Localize>().localizationKey = key;
+    }
+}

@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Jobs 1-4, 9 and 20: play a shipped level (level 1: a 7x5 map, road from cell (2,0) to the exit at (2,6)).</summary>
+public class LevelTests
+{
+    private static GameSession Level(int selected = 0, Action<GameSession> prepare = null)
+    {
+        GameController.SelectedLevel = selected;
+        GameController.s_CurrentMode = 0;
+        return new GameSession("Level1", prepare).Run("frames 5");
+    }
+
+    private static bool Open(string name) => Engine.SceneObjects.Any(o => o.name == name && o.activeInHierarchy);
+
+    private static List<EnemyController> Enemies => UnityEngine.Object.FindObjectsOfType<EnemyController>().ToList();
+
+    private static void RunUntil(Func<bool> done, int maxFrames = 20000, Action eachFrame = null)
+    {
+        for (int i = 0; i < maxFrames && !done(); i++)
+        {
+            eachFrame?.Invoke();
+            Engine.Frame(Program.FrameTime);
+        }
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void StartBuildsTheShippedMapAndShowsGoldLivesAndTheRateScreen()
+    {
+        using (var session = Level())
+        {
+            EditorGrid grid = LevelBuilder2d.Instance.Grid;
+            Assert.Equal(new Vector3(-9.6f, 0, 0), GameSession.Find<EnemySpawner>().transform.position);
+            Assert.Equal(new Vector3(9.6f, 0, 0), GameSession.Find<EndPoint>().transform.position);
+            Assert.False(grid.IsCellEmpty(new Vector2Int(3, 3)));
+            Assert.True(grid.IsCellEmpty(new Vector2Int(2, 3)));
+            Assert.Equal("40", session.Text("GoldText"));
+            Assert.Equal("20", session.Text("LivesText"));
+            Assert.True(Open("RateUsScreen"));
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+
+    [Fact]
+    public void WaveOneIsAnnouncedItsEnemiesWalkThePathAndEscapedOnesLowerLivesThenWaveTwoStarts()
+    {
+        using (var session = Level())
+        {
+            Assert.Equal("Wave 1", session.Text("WavesText"));
+            RunUntil(() => Enemies.Count > 0);
+            EnemyController enemy = Enemies[0];
+            float startX = enemy.transform.position.x;
+            session.Run("frames 90");
+            Assert.True(enemy.transform.position.x > startX + 2f);
+
+            RunUntil(() => session.Text("WavesText") == "Wave 2");
+            Assert.Equal("14", session.Text("LivesText"));
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+
+    [Fact]
+    public void WithoutTowersTheGameOverWindowOpensAtZeroLivesWithLevelAndWave()
+    {
+        using (var session = Level())
+        {
+            session.Run("press GameController ChangeSpeed");
+            RunUntil(() => Open("GameOverWindow"));
+
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Equal("1", session.Text("GameOverWindowLevelText"));
+            Assert.Equal(session.Text("WavesText").Split(' ')[1], session.Text("GameOverWindowWaveText"));
+            Assert.Contains("[log] Lives are less than 0", session.Lines);
+        }
+    }
+
+    [Fact]
+    public void SurvivingTheLastWaveOpensTheWinWindowAndSavesTheProgress()
+    {
+        using (var session = Level())
+        {
+            session.Run("press GameController ChangeSpeed");
+            RunUntil(() => Open("WinWindow"), 20000, () => Enemies.ForEach(e => e.SetDamage(float.MaxValue, 1)));
+            session.Run("frames 2");
+
+            Assert.Equal("Wave 20", session.Text("WavesText"));
+            Assert.Equal(3, PlayerPrefs.GetInt("LevelStars1"));
+            Assert.Equal(3, PlayerPrefs.GetInt("stars"));
+            Assert.StartsWith("1", PlayerPrefs.GetString("progress65"));
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+
+    [Theory]
+    [InlineData("RestartClickedAfterGameOver", 1, "LevelSelect", 1)]
+    [InlineData("MainMenuClicked", 1, "MainMenu", 1)]
+    [InlineData("NextLevelClicked", 0, "LevelSelect", 1)]
+    [InlineData("NextLevelClicked", 2, "Level1", 2)]
+    public void RestartMainMenuAndNextLevelLoadTheirScenesAndTheLastLevelShowsItsScreen(string method, int selected, string scene, int selectedAfter)
+    {
+        using (var session = Level(selected))
+        {
+            session.Run("press GameController " + method, "frames 1");
+
+            Assert.Equal(scene, Engine.ActiveScene);
+            Assert.Equal(selectedAfter, GameController.SelectedLevel);
+            Assert.Equal(scene == "Level1", Open("LastLevelScreen"));
+        }
+    }
+
+    [Fact]
+    public void ALevelFileInTheEditorFormatIsReadAndBuildsThatMap()
+    {
+        var blocks = new int[3, 5];
+        blocks[2, 4] = (int)BlockType.Stone;
+        var saved = new LevelData
+        {
+            level = 1, gridSize = new Vector2Int(5, 3), block = blocks,
+            path = new List<List<Vector2Int>> { new List<Vector2Int> { new Vector2Int(0, 0), new Vector2Int(1, 0), new Vector2Int(1, 1), new Vector2Int(1, 4) } }
+        };
+        using (var session = Level(0, s =>
+        {
+            Directory.CreateDirectory(Path.Combine(s.DataDir, "Levels"));
+            using (var writer = new StreamWriter(Path.Combine(s.DataDir, "Levels", "MyLevel1.xml")))
+                new XmlSerializer(typeof(LevelData)).Serialize(writer, saved);
+        }))
+        {
+            EditorGrid grid = LevelBuilder2d.Instance.Grid;
+            Assert.Equal(new Vector3(-6.4f, -3.2f, 0), GameSession.Find<EnemySpawner>().transform.position);
+            Assert.Equal(new Vector3(6.4f, 0, 0), GameSession.Find<EndPoint>().transform.position);
+            Assert.False(grid.IsCellEmpty(new Vector2Int(2, 4)));
+            Assert.False(grid.IsCellEmpty(new Vector2Int(1, 1)));
+            Assert.True(grid.IsCellEmpty(new Vector2Int(0, 1)));
+        }
+    }
+
+    [Theory]
+    [InlineData(1, 5, WaveType.Default, 1)]
+    [InlineData(3, 6, WaveType.Fast, 1)]
+    [InlineData(5, 6, WaveType.Strong, 1)]
+    [InlineData(8, 9, WaveType.Default, 1)]
+    public void TheWaveTableGivesCountTypeAndDamageAndHealthGrows(int wave, int count, WaveType type, int damage)
+    {
+        var builder = new WavesBuilder(1);
+        Wave previous = default;
+        for (int i = 1; i <= wave; i++)
+        {
+            previous = builder.Get();
+            Assert.Equal(builder.AddWave(), builder.Get().enemiesCount);
+        }
+        Wave current = builder.Get();
+        Assert.Equal((wave, count, type, damage), (current.number, current.enemiesCount, current.type, current.enemyDamage));
+        Assert.Equal(count, current.SmallBotCount);
+        Assert.True(current.enemyHealth >= previous.enemyHealth && current.enemyPrice >= 8);
+        GameController.s_CurrentMode = 0;
+        Assert.Equal(20, builder.GetWavesCount());
+        GameController.s_CurrentMode = 1;
+        Assert.Equal(100, builder.GetWavesCount());
+        GameController.s_CurrentMode = 0;
+    }
+
+    [Theory]
+    [InlineData(20, 3)]
+    [InlineData(10, 2)]
+    [InlineData(9, 1)]
+    public void SavedLevelStarsFollowLivesLeftAndKeepTheBest(int lives, int stars)
+    {
+        using (new GameSession("MainMenu"))
+        {
+            GameController.SelectedLevel = 1;
+            GameController.s_CurrentMode = 0;
+            Assert.Equal(stars, LevelsKeeper.Instance.SaveLevel(lives));
+            LevelsKeeper.Instance.SaveLevel(1);
+            Assert.Equal(stars, PlayerPrefs.GetInt("LevelStars2"));
+            Assert.Equal(stars, PlayerPrefs.GetInt("stars"));
+            Assert.Equal("01", PlayerPrefs.GetString("progress65").Substring(0, 2));
+        }
+    }
+}
