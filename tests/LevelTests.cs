@@ -101,7 +101,7 @@ public class LevelTests
     [InlineData("RestartClickedAfterGameOver", 1, "LevelSelect", 1)]
     [InlineData("MainMenuClicked", 1, "MainMenu", 1)]
     [InlineData("NextLevelClicked", 0, "LevelSelect", 1)]
-    [InlineData("NextLevelClicked", 2, "Level1", 2)]
+    [InlineData("NextLevelClicked", 7, "Level1", 7)]
     public void RestartMainMenuAndNextLevelLoadTheirScenesAndTheLastLevelShowsItsScreen(string method, int selected, string scene, int selectedAfter)
     {
         using (var session = Level(selected))

@@ -14,6 +14,7 @@ public class ClickSound : MonoBehaviour, IPointerDownHandler, IEventSystemHandle
 
 	private void Start()
 	{
+		this._button = base.GetComponent<Button>();
 	}
 
 	/// <summary>
@@ -21,9 +22,11 @@ public class ClickSound : MonoBehaviour, IPointerDownHandler, IEventSystemHandle
 	/// </summary>
 	public void OnPointerDown(PointerEventData eventData)
 	{
+		this.PlaySound();
 	}
 
 	private void PlaySound()
 	{
+		AudioSource.PlayClipAtPoint(this._button != null && !this._button.interactable ? this._soundFail : this._sound, base.transform.position);
 	}
 }

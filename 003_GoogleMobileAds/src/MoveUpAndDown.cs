@@ -20,9 +20,15 @@ public class MoveUpAndDown : MonoBehaviour
 
 	private void Start()
 	{
+		this._tr = base.transform;
+		this._startY = this._tr.localPosition.y;
+		this._maxSpeed = this._speed = this._acceleration;
 	}
 
 	private void Update()
 	{
+		this._movingUp = this._tr.localPosition.y < this._startY;
+		this._speed = Mathf.Clamp(this._speed + (this._movingUp ? this._acceleration : -this._acceleration) * Time.deltaTime, -this._maxSpeed, this._maxSpeed);
+		this._tr.localPosition += new Vector3(0f, this._speed * Time.deltaTime, 0f);
 	}
 }

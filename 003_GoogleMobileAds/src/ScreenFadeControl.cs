@@ -10,5 +10,16 @@ public class ScreenFadeControl : MonoBehaviour
 	/// </summary>
 	private void OnPostRender()
 	{
+		this.fadeMaterial.SetPass(0);
+		GL.PushMatrix();
+		GL.LoadOrtho();
+		GL.Begin(GL.QUADS);
+		GL.Color(this.fadeMaterial.color);
+		GL.Vertex3(0f, 0f, 0f);
+		GL.Vertex3(1f, 0f, 0f);
+		GL.Vertex3(1f, 1f, 0f);
+		GL.Vertex3(0f, 1f, 0f);
+		GL.End();
+		GL.PopMatrix();
 	}
 }

@@ -1,10 +1,16 @@
 using Mopsicus.InfiniteScroll;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class TestKek : MonoBehaviour
 {
 	private void Start()
 	{
+		this._scroll.OnFill += this.OnFillItem;
+		this._scroll.OnHeight += this.OnHeightItem;
+		this._scroll.OnWidth += this.OnWidthItem;
+		this._scroll.OnPull += this.OnPullItem;
+		this._scroll.InitData(20);
 	}
 
 	/// <summary>
@@ -12,16 +18,17 @@ public class TestKek : MonoBehaviour
 	/// </summary>
 	private void OnFillItem(int index, GameObject item)
 	{
+		item.GetComponentInChildren<Text>().text = index.ToString();
 	}
 
 	private int OnHeightItem(int index)
 	{
-		return 0;
+		return 100;
 	}
 
 	private int OnWidthItem(int index)
 	{
-		return 0;
+		return 100;
 	}
 
 	/// <summary>
@@ -29,6 +36,7 @@ public class TestKek : MonoBehaviour
 	/// </summary>
 	private void OnPullItem(InfiniteScroll.Direction direction)
 	{
+		Debug.Log(direction.ToString());
 	}
 
 	[SerializeField]

@@ -1,4 +1,6 @@
 using UnityEngine;
+using Landetor.Code.Shared.Constants;
+using UnityEngine.SceneManagement;
 
 public class TestLevelSceneController : MonoBehaviour
 {
@@ -15,5 +17,6 @@ public class TestLevelSceneController : MonoBehaviour
 	/// </summary>
 	public void CloseClicked()
 	{
+		SceneManager.LoadScene(Scenes.MenuScene);
 	}
 }

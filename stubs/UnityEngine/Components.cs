@@ -115,6 +115,24 @@ public class Material : Object
 
     public Material(string name) => this.name = name;
     public Material(Material source) => (name, color) = (source.name, source.color);
+
+    public bool SetPass(int pass) => true;
+}
+
+/// <summary>Draws nothing: keeps the vertices and colour of the last shape drawn (Begin ... End).</summary>
+public static class GL
+{
+    public const int QUADS = 7;
+    public static readonly List<Vector3> Vertices = new List<Vector3>();
+    public static Color LastColor;
+
+    public static void PushMatrix() { }
+    public static void PopMatrix() { }
+    public static void LoadOrtho() { }
+    public static void Begin(int mode) => Vertices.Clear();
+    public static void Color(Color c) => LastColor = c;
+    public static void Vertex3(float x, float y, float z) => Vertices.Add(new Vector3(x, y, z));
+    public static void End() { }
 }
 
 /// <summary>A named blank placeholder.</summary>
