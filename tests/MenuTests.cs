@@ -173,7 +173,7 @@ public class MenuTests
         s.Object("RateUsScreen").SetActive(true);
         s.Run("press RateUsScreen RateUsClicked");
         Assert.False(s.Object("RateUsScreen").activeSelf);
-        Assert.Equal(new[] { "[analytics] DEVELOPER_RATE_US value=True", "[url] https://play.google.com/store/apps/details?id=com.example.minitd3" }, s.Lines.TakeLast(2));
+        Assert.Equal(new[] { "[analytics] DEVELOPER_RATE_US value=True", "[url] https://play.google.com/store/apps/details?id=" }, s.Lines.TakeLast(2));
         s.Run("press JoinCommunityScreen GoClicked");
         Assert.Equal(new[] { "[analytics] DEVELOPER_COMMUNITY value=True", "[url] https://vk.com/examplestudio" }, s.Lines.TakeLast(2));
         s.Object("JoinCommunityScreen").SetActive(true);

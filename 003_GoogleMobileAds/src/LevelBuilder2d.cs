@@ -20,6 +20,8 @@ public class LevelBuilder2d : MonoBehaviour
 
     private LevelData _levelData;
 
+    private Vector2Int _lastDecorationCell;
+
     [SerializeField] private LevelObjectPrefabAndIDPair[] _gameObjectPrefabs;
     [SerializeField] [Space(20)] private GameObject _ground;
     [SerializeField] private GameObject _road;
@@ -176,10 +178,17 @@ public class LevelBuilder2d : MonoBehaviour
     public void AddDecorationAndLevelData(Vector3 cellPosition, Vector3 clickPosition, Vector2Int gridPosition, BlockType type)
     {
         _levelData.block[gridPosition.x, gridPosition.y] = (int)type;
+        _lastDecorationCell = gridPosition;
     }
 
+    /// <summary>
+    /// The level data gets a tower of that type in the cell decorated last.
+    /// </summary>
     public void AddTowerAndLevelData(TowerTypes tower, WeaponType type)
     {
+        if (_levelData.towers == null)
+            _levelData.towers = new List<LevelData.TowerObject>();
+        _levelData.towers.Add(new LevelData.TowerObject { position = _lastDecorationCell, type = tower });
     }
     
     /// <summary>

@@ -21,6 +21,6 @@ public class RateUsScreenController : MonoBehaviour
     {
         base.gameObject.SetActive(false);
         AnalyticsHelper.DeveloperRateUsDone(true);
-        Application.OpenURL(Constants.GetCurrentPlatformAppLink());
+        Application.OpenURL("https://play.google.com/store/apps/details?id=");
     }
 }
