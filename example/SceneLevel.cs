@@ -43,7 +43,7 @@ public sealed class LevelParts
 
 public static partial class Scenes
 {
-    static partial void AddTowerParts(LevelParts parts);
+    static partial void AddTowerParts(LevelParts p);
     static partial void AddControlParts(LevelParts parts);
 
     [Scene(Landetor.Code.Shared.Constants.Scenes.GameScene)]

@@ -35,8 +35,8 @@ public static partial class Scenes
         Inspector.Set(menu, "_skullsText", LevelParts.Text("SkullsText", main));
         Inspector.Set(menu, "_versionText", LevelParts.Text("VersionText", main));
         LocalizeObjectsSwitcher logo = LevelParts.Add("Logo", main).AddComponent<LocalizeObjectsSwitcher>();
-        Inspector.Set(logo, "_main", LevelParts.Text("LogoEnglish", logo.transform, "Mini TD 3").gameObject);
-        GameObject russian = LevelParts.Text("LogoRussian", logo.transform, "Мини TD 3").gameObject;
+        Inspector.Set(logo, "_main", LevelParts.Text("LogoEnglish", logo.transform, "Logo").gameObject);
+        GameObject russian = LevelParts.Text("LogoRussian", logo.transform, "Логотип").gameObject;
         Inspector.Set(logo, "_pairs", new[] { SystemLanguage.Russian, SystemLanguage.Ukrainian, SystemLanguage.Belarusian }.Select(l => new LanguageObjectPair { Language = l, Object = russian }).ToArray());
 
         GameObject select = LevelParts.Add("SelectLevelPanel", canvas, false);

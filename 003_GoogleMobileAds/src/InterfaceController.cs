@@ -154,6 +154,7 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     private void Start()
     {
+        _levelNumberText.text = LevelsKeeper.Instance.GetCurrentLevelNumber().ToString();
         ShowHintAboutStartGame();
     }
 

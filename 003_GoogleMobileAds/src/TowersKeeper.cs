@@ -19,7 +19,6 @@ public class TowersKeeper : MonoBehaviour
 			_gameObjectsGrid = grown;
 		}
 		_gameObjectsGrid[arrayIndex.x, arrayIndex.y] = tower;
-		UpdateTowers();
 	}
 
 	public void RemoveTowerFromTowersArray(TowerController towerToRemove)
@@ -30,7 +29,6 @@ public class TowersKeeper : MonoBehaviour
 			for (int j = 0; j < _gameObjectsGrid.GetLength(1); j++)
 				if (_gameObjectsGrid[i, j] == towerToRemove)
 					_gameObjectsGrid[i, j] = null;
-		UpdateTowers();
 	}
 
 	public TowerController GetTower(Vector2Int gridPosition)
