@@ -125,6 +125,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         }
         _moveByDragCamera.UpdateLimits();
         
+        AnalyticsHelper.LevelStart(LevelsKeeper.Instance.GetCurrentLevelNumber());
         _gridController.Initialize(this);
 
         // AddWave returns how many kills finish the wave; DecreaseEnemiesCount counts it down.
@@ -550,6 +551,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         // The stars shown come from _totalStars, which only ResetValues sets, to 0.
         if (lives > 0)
         {
+            AnalyticsHelper.LevelComplete(levelNumber, lives, gold);
             SoundController.Instance.PlaySoundEffect(Sounds.LevelCompleted);
             var stars = LevelsKeeper.Instance.SaveLevel(lives);
             if (stars > 0)
@@ -578,6 +580,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         }
         else
         {
+            AnalyticsHelper.LevelFail(levelNumber, _currentWave, lives);
             _gold = 0;
             _lives = GetStartLives();
             _currentWave = 0;
