@@ -68,7 +68,6 @@ public static partial class Scenes
         GameObject crystal = LevelParts.Prefab("Crystal", typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(DropItemController));
         crystal.GetComponent<CircleCollider2D>().radius = 1f;
         Inspector.Set(abilities, "_itemPrefabToDrop", crystal);
-        abilities.SetLightningDamage(100f);
 
         foreach (GameObject panel in Inspector.Get<GameObject[]>(parts.Game, "_tutorials"))
         {

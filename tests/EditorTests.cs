@@ -45,8 +45,6 @@ public class EditorTests
         using var s = new GameSession("Level1", g =>
         {
             Program.Run(new[] { "Editor" }, new StringReader(EditStoneAndPath));
-            Directory.CreateDirectory(Path.Combine(g.DataDir, "Levels"));
-            File.Copy(Path.Combine(g.DataDir, "MyLevel1.xml"), Path.Combine(g.DataDir, "Levels", "MyLevel1.xml"));
         });
         s.Run("frames 2");
 

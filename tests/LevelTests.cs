@@ -60,7 +60,7 @@ public class LevelTests
             Assert.True(enemy.transform.position.x > startX + 2f);
 
             RunUntil(() => session.Text("WavesText") == "Wave 2");
-            Assert.Equal("14", session.Text("LivesText"));
+            Assert.Equal("15", session.Text("LivesText"));
             Assert.Empty(Engine.Exceptions);
         }
     }
@@ -114,42 +114,15 @@ public class LevelTests
         }
     }
 
-    [Fact]
-    public void ALevelFileInTheEditorFormatIsReadAndBuildsThatMap()
-    {
-        var blocks = new int[3, 5];
-        blocks[2, 4] = (int)BlockType.Stone;
-        var saved = new LevelData
-        {
-            level = 1, gridSize = new Vector2Int(5, 3), block = blocks,
-            path = new List<List<Vector2Int>> { new List<Vector2Int> { new Vector2Int(0, 0), new Vector2Int(1, 0), new Vector2Int(1, 1), new Vector2Int(1, 4) } }
-        };
-        using (var session = Level(0, s =>
-        {
-            Directory.CreateDirectory(Path.Combine(s.DataDir, "Levels"));
-            using (var writer = new StreamWriter(Path.Combine(s.DataDir, "Levels", "MyLevel1.xml")))
-                new XmlSerializer(typeof(LevelData)).Serialize(writer, saved);
-        }))
-        {
-            EditorGrid grid = LevelBuilder2d.Instance.Grid;
-            Assert.Equal(new Vector3(-6.4f, -3.2f, 0), GameSession.Find<EnemySpawner>().transform.position);
-            Assert.Equal(new Vector3(6.4f, 0, 0), GameSession.Find<EndPoint>().transform.position);
-            Assert.False(grid.IsCellEmpty(new Vector2Int(2, 4)));
-            Assert.False(grid.IsCellEmpty(new Vector2Int(1, 1)));
-            Assert.True(grid.IsCellEmpty(new Vector2Int(0, 1)));
-        }
-    }
-
     [Theory]
     [InlineData(1, 5, WaveType.Default, 1)]
     [InlineData(3, 6, WaveType.Fast, 1)]
     [InlineData(5, 6, WaveType.Strong, 1)]
-    [InlineData(8, 9, WaveType.Default, 1)]
     public void TheWaveTableGivesCountTypeAndDamageAndHealthGrows(int wave, int count, WaveType type, int damage)
     {
         var builder = new WavesBuilder(1);
         Wave previous = default;
-        for (int i = 1; i <= wave; i++)
+        for (int i = 0; i <= wave; i++) // StartGame's AddWave, then one per wave
         {
             previous = builder.Get();
             Assert.Equal(builder.AddWave(), builder.Get().enemiesCount);

@@ -11,9 +11,8 @@ public class TowerTests
         GameController.SelectedLevel = levelNumber - 1;
         return new GameSession("Level1", s =>
         {
-            Directory.CreateDirectory(Path.Combine(s.DataDir, "Levels"));
             string road = string.Concat(Enumerable.Range(0, 8).Select(c => "<Vector2Int><x>3</x><y>" + c + "</y></Vector2Int>"));
-            File.WriteAllText(Path.Combine(s.DataDir, "Levels", "MyLevel" + levelNumber + ".xml"),
+            File.WriteAllText(Path.Combine(s.DataDir, "MyLevel" + levelNumber + ".xml"),
                 "<LevelData><level>" + levelNumber + "</level><gridSize><x>8</x><y>6</y></gridSize><path><ArrayOfVector2Int>" + road + "</ArrayOfVector2Int></path></LevelData>");
         }).Run("frames 10");
     }

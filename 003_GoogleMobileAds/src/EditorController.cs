@@ -99,10 +99,9 @@ public class EditorController : MonoBehaviour, ILevelGridDelegate
 
     public void GridClicked(Vector3 cellPosition, Vector3 clickPosition, Vector2Int gridPosition, BlockType type)
     {
-        if (_buildMode == 2)
-            type = _currentBlockType;
         if(_buildMode == 2)
         {
+            type = _currentBlockType;
             if(type != BlockType.EmptyBlock)
             {
                 _builder.AddDecorationAndLevelData(cellPosition, clickPosition, gridPosition, type);

@@ -57,7 +57,8 @@ public partial class EditorGrid : MonoBehaviour, ILevelGridGeneratable
         if (_grid == null || position.x < 0 || position.y < 0 || position.x >= _grid.GetLength(0) || position.y >= _grid.GetLength(1))
             return false;
 
-        // Checks the size.x by size.y cells centred on position.
+        // Checks the size.x by size.y cells centred on position. A start index below zero ends the
+        // loop at once, which reports the cells as available.
         for(int i = position.x - size.x / 2; i >= 0 && i < position.x + size.x / 2 && i < _grid.GetLength(0); i++)
         {
             for(int j = position.y - size.y / 2; j >= 0 && j < position.y + size.y / 2 && j < _grid.GetLength(1); j++)

@@ -17,7 +17,7 @@ public class FakeGameController : MonoBehaviour, ILevelBuilderDelegate, IEnemyDe
     private void Start()
     {
         Instantiate(_levelGridPrefab);
-        Instantiate(_levelBuilderPrefab).GetComponent<LevelBuilder2d>().Delegate = this;
+        Instantiate(_levelBuilderPrefab);
         
         // Gathers the spawners placed by the instantiated prefabs, so it must run after both
         // Instantiate calls.

@@ -1,7 +1,7 @@
 public partial class GameController
 {
     /// <summary>
-    /// Scene and mode of the last level played; the main menu reads them to reopen level select.
+    /// Scene and mode that the main menu reads to reopen level select; mode 0 is the normal mode.
     /// </summary>
     public static int s_CurrentScene;
 

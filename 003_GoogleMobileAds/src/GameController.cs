@@ -361,11 +361,11 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
     
     public void EnemyGone(int damage)
     {
-        DecreaseEnemiesCount();
-
         _lives -= damage;
         _interfaceController.SetLives(_lives);
         _soundController.PlaySoundEffect(Sounds.HitCastle);
+
+        DecreaseEnemiesCount();
 
         // In endless mode the endless result is saved only when the wave reached equals the
         // highest saved wave count.
@@ -417,8 +417,9 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         }
         
         _enemiesToKillToStartNewWave--;
-        // The last kill or escape of a wave starts the next wave immediately, or wins after the last wave.
-        if (_enemiesToKillToStartNewWave == 0)
+        // The last kill or escape of a wave, with lives left, starts the next wave immediately, or
+        // wins after the last wave.
+        if (_enemiesToKillToStartNewWave == 0 && _lives > 0)
         {
             _specialAbilitiesController.AddWaveSurviveBonusChargesAndUpdateUI();
             SoundController.Instance.PlaySoundEffect(Sounds.LevelCompleted, 0.3f);

@@ -5,8 +5,8 @@ using UnityEngine.UI;
 using MK.Glow.Legacy;
 
 /// <summary>
-/// HUD controller that also acts as the drag-button delegate, so tower-button selection and drag
-/// events arrive through ButtonSelected, ButtonDeselected and DragMovedTo.
+/// HUD controller that also acts as the drag-button delegate, so tower-button selection arrives
+/// through ButtonSelected and ButtonDeselected, and drag events through the DraggedButton calls.
 /// </summary>
 public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 {

@@ -17,13 +17,13 @@ internal class LevelReader
     }
 
     /// <summary>
-    /// Levels ship as Levels/MyLevel{level}.xml beside the game, in the editor's save format; a file
-    /// of that name in Application.persistentDataPath/Levels is read first.
+    /// Levels ship as Levels/MyLevel{level}.xml beside the game, in the editor's save format; a level
+    /// the editor saved (Application.persistentDataPath/MyLevel{level}.xml) is read first.
     /// </summary>
     public static string GetLevelPath(int level)
     {
         var name = "MyLevel" + level + ".xml";
-        var saved = Path.Combine(Application.persistentDataPath, "Levels", name);
+        var saved = Path.Combine(Application.persistentDataPath, name);
         return File.Exists(saved) ? saved : Path.Combine(System.AppContext.BaseDirectory, "Levels", name);
     }
 }

@@ -6,6 +6,7 @@ public class SpecialAbilitiesController : MonoBehaviour, IDropItemDelegate, IDra
 	private void Start()
 	{
 		SetLightningPrice(Constants.LIGHTNING_ABILITY_PRICE);
+		SetLightningDamage(c_DefaultLightningDamage);
 		_skillReload = c_DefaultSkillReload;
 		SetObjectToDisableWhileDraggingAbility(_moveByDragCamera);
 		foreach (var button in _skillsButtons)
@@ -124,6 +125,8 @@ public class SpecialAbilitiesController : MonoBehaviour, IDropItemDelegate, IDra
 	/// </summary>
 	public void DragMovedTo(Vector2 position)
 	{
+		_lightningCursour.SetActive(true);
+		_lightningCursour.transform.position = new Vector3(position.x, position.y, 0f);
 	}
 
 	public bool DraggedButtonStarted(int number, Vector3 position)
@@ -137,8 +140,7 @@ public class SpecialAbilitiesController : MonoBehaviour, IDropItemDelegate, IDra
 
 	public bool DraggedButtonMoved(int number, Vector3 position)
 	{
-		_lightningCursour.SetActive(true);
-		_lightningCursour.transform.position = new Vector3(position.x, position.y, 0f);
+		DragMovedTo(position);
 		return true;
 	}
 
@@ -236,6 +238,8 @@ public class SpecialAbilitiesController : MonoBehaviour, IDropItemDelegate, IDra
 	/// Default reload time for abilities, in seconds.
 	/// </summary>
 	private const float c_DefaultSkillReload = 40f;
+
+	private const float c_DefaultLightningDamage = 100f;
 
 	private float _skillReload;
 }

@@ -12,10 +12,14 @@ public class WavesBuilder : IWavesBuilder
 		_currentGoldPerEnemyHealthAt1Wave = 1f;
 	}
 
+	/// <summary>
+	/// GameController.StartGame adds wave 0 before its first StartNextWave adds wave 1; CreateWave
+	/// gives wave 0 the first wave's values, so the waves played follow the HUD's wave numbers.
+	/// </summary>
 	public int AddWave()
 	{
-		_currentWaveNumber++;
 		_currentWave = CreateWave(_currentWaveNumber);
+		_currentWaveNumber++;
 		return _currentWave.enemiesCount;
 	}
 
