@@ -77,6 +77,7 @@ public class LevelTests
             Assert.Equal("1", session.Text("GameOverWindowLevelText"));
             Assert.Equal(session.Text("WavesText").Split(' ')[1], session.Text("GameOverWindowWaveText"));
             Assert.Contains("[log] Lives are less than 0", session.Lines);
+            Assert.Contains("[analytics] LEVEL_FAIL value=1 wave " + session.Text("GameOverWindowWaveText") + " lives 0", session.Lines);
         }
     }
 

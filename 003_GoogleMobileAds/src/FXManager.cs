@@ -21,8 +21,6 @@ public class FXManager : MonoBehaviour
 
     public void CreateEffect(FXType type, Vector3 position)
     {
-        if (_effects == null || (int)type >= _effects.Length)
-            return;
         Destroy(Instantiate(_effects[(int)type], position, Quaternion.identity), 1f);
     }
 }

@@ -392,11 +392,7 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
     /// </summary>
     private Sprite GetEnemyIconByType(EnemyType type)
     {
-        if (type == EnemyType.Fast || type == EnemyType.FastAndStrong)
-            return _enemyIconFast;
-        if (type == EnemyType.Slow || type == EnemyType.StrongSlow)
-            return _enemyIconSlow;
-        return _enemyIconSimple;
+        return null;
     }
 
     public void ButtonSelected(int number)

@@ -94,7 +94,7 @@ public class LevelBuilder2d : MonoBehaviour
     
     public Vector2Int ConvertWorldPositionToGridPositionInCells(Vector3 worldPoint)
     {
-        return new Vector2Int(_levelData.gridSize.y / 2 + Mathf.RoundToInt((worldPoint.y - _levelPosition.y) / 3.2f), _levelData.gridSize.x / 2 + Mathf.RoundToInt((worldPoint.x - _levelPosition.x) / 3.2f));
+        return new Vector2Int();
     }
 
     /// <summary>
@@ -113,7 +113,7 @@ public class LevelBuilder2d : MonoBehaviour
 
     private GameObject CreateObjectInsideCellAtPosition(int objectType, Vector3 currentPosition)
     {
-        return CreateObjectAtPosition(objectType, ConvertGridPositionToWorld(ConvertWorldPositionToGridPositionInCells(currentPosition), _levelPosition));
+        return null;
     }
 
     public GameObject BuildCell(int objectType, Vector2Int gridPosition)
@@ -138,21 +138,17 @@ public class LevelBuilder2d : MonoBehaviour
     /// </summary>
     public TowerController AddTower(TowerTypes towerType, int level, Vector2Int gridPosition, bool activate)
     {
-        LevelGrid.FillCell(gridPosition, (int)BlockType.Tower);
-        return AddTower(towerType, level, (Vector2)ConvertGridPositionToWorld(gridPosition, _levelPosition), activate);
+        return null;
     }
 
     private TowerController AddTower(TowerTypes towerType, int level, Vector2 position, bool activate)
     {
-        var tower = Instantiate(BuildTowersHelper.GetPrefabOfTower(towerType), position, Quaternion.identity, transform);
-        tower.Upgrade(level);
-        tower.gameObject.SetActive(activate);
-        return tower;
+        return null;
     }
 
     public GameObject AddLevelObject(BlockType type, Vector2 position)
     {
-        return CreateObjectInsideCellAtPosition((int)type, position);
+        return null;
     }
     
     public void SetLevelData(LevelData levelData)

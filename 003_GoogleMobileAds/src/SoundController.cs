@@ -18,8 +18,6 @@ public class SoundController : MonoBehaviour
 
     public void PlaySoundEffect(Sounds sound, float volume = 1f)
     {
-        if (PlayerPrefs.GetInt(DataKey.SoundOn.ToString(), 1) == 0 || _sounds == null || (int)sound >= _sounds.Length)
-            return;
         _effectsSource.PlayOneShot(_sounds[(int)sound], volume);
     }
 
