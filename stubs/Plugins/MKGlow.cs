@@ -3,10 +3,6 @@ namespace MK.Glow
 {
     public struct RenderDimension
     {
-        public int width;
-        public int height;
-
-        public RenderDimension(int width, int height) => (this.width, this.height) = (width, height);
     }
 }
 

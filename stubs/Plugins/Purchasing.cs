@@ -88,14 +88,12 @@ public class ProductDefinition
 
 public class ProductMetadata
 {
-    public string localizedPriceString { get; }
-    public string localizedTitle { get; }
     public string isoCurrencyCode { get; }
     public decimal localizedPrice { get; }
 
     public ProductMetadata(string priceString, string title, string currencyCode, decimal localizedPrice)
     {
-        (localizedPriceString, localizedTitle, isoCurrencyCode, this.localizedPrice) = (priceString, title, currencyCode, localizedPrice);
+        (isoCurrencyCode, this.localizedPrice) = (currencyCode, localizedPrice);
     }
 }
 

@@ -8,7 +8,6 @@ namespace UnityEngine;
 /// <summary>Orthographic only: world = position + (screen - screen centre) * 2 * orthographicSize / pixelHeight; z passes through.</summary>
 public class Camera : Behaviour
 {
-    public bool orthographic = true;
     public float orthographicSize = 5f;
 
     /// <summary>The first active, enabled camera tagged "MainCamera".</summary>
@@ -36,7 +35,6 @@ public class Renderer : Component
     public bool enabled = true;
     public int sortingOrder;
     public string sortingLayerName = "Default";
-    public Material material;
 }
 
 public class SpriteRenderer : Renderer
@@ -44,7 +42,6 @@ public class SpriteRenderer : Renderer
     public Sprite sprite;
     public Color color = Color.white;
     public bool flipX;
-    public bool flipY;
     public Vector2 size = Vector2.one;
 }
 
@@ -54,7 +51,6 @@ public class LineRenderer : Renderer
 
     public Color startColor = Color.white;
     public Color endColor = Color.white;
-    public float startWidth = 1f;
     public float widthMultiplier = 1f;
 
     public int positionCount
@@ -73,24 +69,18 @@ public class LineRenderer : Renderer
         _positions[index] = position;
     }
 
-    public Vector3 GetPosition(int index) => _positions[index];
-
     public void SetPositions(Vector3[] positions)
     {
         Array.Copy(positions, _positions, Math.Min(positions.Length, _positions.Length));
     }
 }
 
-/// <summary>Records parameters and the last state played; plays nothing.</summary>
+/// <summary>Records parameters; plays nothing.</summary>
 public class Animator : Behaviour
 {
     [NonSerialized] public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-    [NonSerialized] public string lastPlayed;
 
     public void SetTrigger(string name) => parameters[name] = true;
-    public void SetBool(string name, bool value) => parameters[name] = value;
-    public void SetInteger(string name, int value) => parameters[name] = value;
-    public void Play(string stateName, int layer = -1, float normalizedTime = 0f) => lastPlayed = stateName;
 }
 
 /// <summary>A named blank placeholder.</summary>
@@ -100,21 +90,11 @@ public class Sprite : Object
 }
 
 /// <summary>A named blank placeholder.</summary>
-public class Texture2D : Object
-{
-    public int width;
-    public int height;
-
-    public Texture2D(int width, int height) => (this.width, this.height) = (width, height);
-}
-
-/// <summary>A named blank placeholder.</summary>
 public class Material : Object
 {
     public Color color = Color.white;
 
     public Material(string name) => this.name = name;
-    public Material(Material source) => (name, color) = (source.name, source.color);
 
     public bool SetPass(int pass) => true;
 }
@@ -138,8 +118,6 @@ public static class GL
 /// <summary>A named blank placeholder.</summary>
 public class AudioClip : Object
 {
-    public float length;
-
     public AudioClip(string name) => this.name = name;
 }
 
@@ -147,11 +125,8 @@ public class AudioClip : Object
 public class AudioSource : Behaviour
 {
     public AudioClip clip;
-    public float volume = 1f;
     public bool loop;
     public bool mute;
-
-    public bool isPlaying { get; private set; }
 
     private bool Ready()
     {
@@ -167,7 +142,6 @@ public class AudioSource : Behaviour
     {
         if (Ready() && clip != null)
         {
-            isPlaying = true;
             if (!mute)
             {
                 Engine.Print("[sound] " + clip.name);
@@ -183,8 +157,9 @@ public class AudioSource : Behaviour
         }
     }
 
-    public void Stop() => isPlaying = false;
-    public void Pause() => isPlaying = false;
+    public void Stop()
+    {
+    }
 
     public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
     {
@@ -205,8 +180,6 @@ public abstract class Collider2D : Behaviour
     internal Vector2 Center => (Vector2)transform.position + new Vector2(offset.x * transform.lossyScale.x, offset.y * transform.lossyScale.y);
     internal abstract Vector2 HalfSize { get; }
     internal virtual float Radius => -1f;
-
-    public Bounds bounds => new Bounds(new Vector3(Center.x, Center.y, transform.position.z), HalfSize * 2f);
 
     public bool OverlapPoint(Vector2 p) => Radius >= 0f ? (p - Center).sqrMagnitude <= Radius * Radius
         : Math.Abs(p.x - Center.x) <= HalfSize.x && Math.Abs(p.y - Center.y) <= HalfSize.y;

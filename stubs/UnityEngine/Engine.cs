@@ -27,7 +27,6 @@ public static class Engine
     public static readonly List<string> BuildScenes = new List<string>();
     /// <summary>While true, EventSystem.RaycastAll reports one hit: the pointer is over UI.</summary>
     public static bool PointerOverUI;
-    public static int ExceptionCount;
     public static readonly List<string> Exceptions = new List<string>();
     public static string ActiveScene { get; private set; } = "";
 
@@ -177,7 +176,6 @@ public static class Engine
     public static void ReportException(string where, Exception e)
     {
         string line = where + ": " + e.GetType().Name + ": " + e.Message;
-        ExceptionCount++;
         Exceptions.Add(line);
         Print("[exception] " + line);
         string first = e.StackTrace?.Split('\n').Select(s => s.Trim()).FirstOrDefault(s => s.Length > 0);
@@ -200,7 +198,7 @@ public static class Engine
         touching.Clear();
         pendingScene = null;
         ActiveScene = "";
-        nextOrder = ExceptionCount = 0;
+        nextOrder = 0;
         Exceptions.Clear();
         mouse = default;
         mouseHeld = mouseDown = mouseUp = PointerOverUI = false;
@@ -435,7 +433,6 @@ public static class Engine
     }
 
     internal static void CancelInvoke(MonoBehaviour b, string name) => invokes.RemoveAll(i => ReferenceEquals(i.target, b) && (name == null || i.name == name));
-    internal static bool IsInvoking(MonoBehaviour b, string name) => invokes.Any(i => ReferenceEquals(i.target, b) && (name == null || i.name == name));
 
     // Scaled time; a repeating invoke fires as often as its rate fits into the frame.
     private static void RunInvokes()

@@ -30,12 +30,11 @@ public class EventSystem : MonoBehaviour
         raycastResults.Clear();
         if (Engine.PointerOverUI)
         {
-            raycastResults.Add(new RaycastResult { gameObject = gameObject });
+            raycastResults.Add(new RaycastResult());
         }
     }
 
     public bool IsPointerOverGameObject() => Engine.PointerOverUI;
-    public bool IsPointerOverGameObject(int pointerId) => Engine.PointerOverUI;
 }
 
 public class BaseEventData
@@ -49,7 +48,6 @@ public class PointerEventData : BaseEventData
 {
     public Vector2 position;
     public Vector2 delta;
-    public int pointerId;
 
     public PointerEventData(EventSystem eventSystem) : base(eventSystem)
     {
@@ -58,7 +56,6 @@ public class PointerEventData : BaseEventData
 
 public struct RaycastResult
 {
-    public GameObject gameObject;
 }
 
 public interface IEventSystemHandler
@@ -75,34 +72,9 @@ public interface IPointerUpHandler : IEventSystemHandler
     void OnPointerUp(PointerEventData eventData);
 }
 
-public interface IPointerClickHandler : IEventSystemHandler
-{
-    void OnPointerClick(PointerEventData eventData);
-}
-
-public interface IPointerEnterHandler : IEventSystemHandler
-{
-    void OnPointerEnter(PointerEventData eventData);
-}
-
-public interface IPointerExitHandler : IEventSystemHandler
-{
-    void OnPointerExit(PointerEventData eventData);
-}
-
-public interface IBeginDragHandler : IEventSystemHandler
-{
-    void OnBeginDrag(PointerEventData eventData);
-}
-
 public interface IDragHandler : IEventSystemHandler
 {
     void OnDrag(PointerEventData eventData);
-}
-
-public interface IEndDragHandler : IEventSystemHandler
-{
-    void OnEndDrag(PointerEventData eventData);
 }
 
 public enum EventTriggerType
@@ -111,8 +83,7 @@ public enum EventTriggerType
 }
 
 /// <summary>Runs the callbacks of its entries for the pointer events it receives.</summary>
-public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler,
-    IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
+public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
 {
     [Serializable]
     public class TriggerEvent : UnityEvent<BaseEventData>
@@ -139,12 +110,7 @@ public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
         }
     }
 
-    public virtual void OnPointerEnter(PointerEventData eventData) => Execute(EventTriggerType.PointerEnter, eventData);
-    public virtual void OnPointerExit(PointerEventData eventData) => Execute(EventTriggerType.PointerExit, eventData);
     public virtual void OnPointerDown(PointerEventData eventData) => Execute(EventTriggerType.PointerDown, eventData);
     public virtual void OnPointerUp(PointerEventData eventData) => Execute(EventTriggerType.PointerUp, eventData);
-    public virtual void OnPointerClick(PointerEventData eventData) => Execute(EventTriggerType.PointerClick, eventData);
-    public virtual void OnBeginDrag(PointerEventData eventData) => Execute(EventTriggerType.BeginDrag, eventData);
     public virtual void OnDrag(PointerEventData eventData) => Execute(EventTriggerType.Drag, eventData);
-    public virtual void OnEndDrag(PointerEventData eventData) => Execute(EventTriggerType.EndDrag, eventData);
 }

@@ -4,19 +4,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-    }
-
     /// <summary>LoadScene asks Engine.SceneLoader to build the scene (at the end of the frame when called inside one).</summary>
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
         public static void LoadScene(int sceneBuildIndex) => Engine.LoadScene(Engine.BuildScenes[sceneBuildIndex]);
-
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene, buildIndex = Engine.BuildScenes.IndexOf(Engine.ActiveScene) };
     }
 }
 
@@ -32,9 +24,9 @@ namespace UnityEngine.Bindings
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class NativeHeaderAttribute : Attribute
     {
-        public string Header { get; set; }
-
-        public NativeHeaderAttribute(string header) => Header = header;
+        public NativeHeaderAttribute(string header)
+        {
+        }
     }
 }
 
@@ -61,7 +53,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
 
         public void Invoke()
         {
@@ -75,7 +66,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
 
         public void Invoke(T0 arg0)
         {

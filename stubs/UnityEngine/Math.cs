@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: vectors, quaternion, colour, bounds and Mathf (not Unity's code; only the members this game calls).
+// Stand-in for the Unity engine: vectors, quaternion, colour and Mathf (not Unity's code; only the members this game calls).
 using System;
 
 namespace UnityEngine;
@@ -17,7 +17,6 @@ public static class Mathf
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
     public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     public static float Clamp01(float v) => Clamp(v, 0f, 1f);
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static float Sqrt(float f) => (float)Math.Sqrt(f);
     public static float Pow(float f, float p) => (float)Math.Pow(f, p);
     public static float Sin(float f) => (float)Math.Sin(f);
@@ -42,18 +41,12 @@ public struct Vector2
 
     public float magnitude => Mathf.Sqrt(x * x + y * y);
     public float sqrMagnitude => x * x + y * y;
-    public Vector2 normalized => magnitude > 1E-05f ? this / magnitude : zero;
 
     public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-    public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
     public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-    public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1E-10f;
-    public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
     public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
 
@@ -69,7 +62,6 @@ public struct Vector3
     public float z;
 
     public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
-    public Vector3(float x, float y) => (this.x, this.y, z) = (x, y, 0f);
 
     public static Vector3 zero => new Vector3(0f, 0f, 0f);
     public static Vector3 one => new Vector3(1f, 1f, 1f);
@@ -88,9 +80,7 @@ public struct Vector3
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-    public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
     public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
     public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1E-10f;
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -121,11 +111,8 @@ public struct Vector2Int
 
     public static Vector2Int zero => new Vector2Int(0, 0);
 
-    public static Vector2Int operator +(Vector2Int a, Vector2Int b) => new Vector2Int(a.x + b.x, a.y + b.y);
-    public static Vector2Int operator -(Vector2Int a, Vector2Int b) => new Vector2Int(a.x - b.x, a.y - b.y);
     public static bool operator ==(Vector2Int a, Vector2Int b) => a.x == b.x && a.y == b.y;
     public static bool operator !=(Vector2Int a, Vector2Int b) => !(a == b);
-    public static implicit operator Vector2(Vector2Int v) => new Vector2(v.x, v.y);
 
     public override bool Equals(object o) => o is Vector2Int v && this == v;
     public override int GetHashCode() => HashCode.Combine(x, y);
@@ -207,9 +194,7 @@ public struct Color
     public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
     public static Color white => new Color(1f, 1f, 1f);
-    public static Color red => new Color(1f, 0f, 0f);
     public static Color blue => new Color(0f, 0f, 1f);
-    public static Color clear => new Color(0f, 0f, 0f, 0f);
 
     public static implicit operator Color(Vector4 v) => new Color(v.x, v.y, v.z, v.w);
     public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
@@ -232,14 +217,6 @@ public struct Color32
     public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 
     public override string ToString() => "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
-}
-
-public struct Bounds
-{
-    public Vector3 center;
-    public Vector3 size;
-
-    public Bounds(Vector3 center, Vector3 size) => (this.center, this.size) = (center, size);
 }
 
 internal static class Fmt

@@ -81,7 +81,6 @@ public sealed class GameObject : Object
     }
 
     public Transform transform { get; }
-    public GameObject gameObject => this;
     public bool activeSelf => selfActive;
     public bool activeInHierarchy => selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
     internal bool IsPrefab => prefab || (transform.parent != null && transform.parent.gameObject.IsPrefab);
@@ -107,8 +106,6 @@ public sealed class GameObject : Object
             : new T[0];
     }
 
-    public T GetComponentInParent<T>() => GetComponent<T>() ?? (transform.parent == null ? default : transform.parent.gameObject.GetComponentInParent<T>());
-
     public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
     public Component AddComponent(Type type) => Engine.AddComponent(this, type);
 
@@ -125,12 +122,6 @@ public class Component : Object
     public GameObject gameObject => go;
     public Transform transform => go.transform;
 
-    public string tag
-    {
-        get => go.tag;
-        set => go.tag = value;
-    }
-
     public override string name
     {
         get => go.name;
@@ -138,11 +129,7 @@ public class Component : Object
     }
 
     public T GetComponent<T>() => go.GetComponent<T>();
-    public Component GetComponent(Type type) => go.GetComponent(type);
-    public T[] GetComponents<T>() => go.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-    public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
 }
 
 public class Behaviour : Component
@@ -176,15 +163,9 @@ public class MonoBehaviour : Behaviour
 
     public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, -1f);
     public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-    public void CancelInvoke() => Engine.CancelInvoke(this, null);
     public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-    public bool IsInvoking() => Engine.IsInvoking(this, null);
-    public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
     public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-    public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, routine);
-    public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, routine);
-    public void StopAllCoroutines() => Engine.StopCoroutines(this, null);
 }
 
 // World position = parent's world position + local position (parent rotation and scale do not move children).
@@ -212,12 +193,6 @@ public class Transform : Component
         set => localPos = parentT == null ? value : value - parentT.position;
     }
 
-    public Quaternion localRotation
-    {
-        get => localRot;
-        set => localRot = value;
-    }
-
     public Quaternion rotation
     {
         get => parentT == null ? localRot : parentT.rotation * localRot;
@@ -228,12 +203,6 @@ public class Transform : Component
     {
         get => rotation.eulerAngles;
         set => rotation = Quaternion.Euler(value);
-    }
-
-    public Vector3 localEulerAngles
-    {
-        get => localRot.eulerAngles;
-        set => localRot = Quaternion.Euler(value);
     }
 
     public Vector3 localScale

@@ -43,14 +43,13 @@ public static class Time
     }
 }
 
-/// <summary>Seeded from the environment variable GAME_SEED when set (else from the clock), or by InitState.</summary>
+/// <summary>Seeded from the environment variable GAME_SEED when set (else from the clock).</summary>
 public static class Random
 {
     private static System.Random _rng;
 
     private static System.Random Rng => _rng ??= int.TryParse(Environment.GetEnvironmentVariable("GAME_SEED"), out int s) ? new System.Random(s) : new System.Random();
 
-    public static void InitState(int seed) => _rng = new System.Random(seed);
     internal static void Restart() => _rng = null;
 
     public static float value => (float)Rng.NextDouble();
@@ -65,7 +64,6 @@ public static class Debug
     public static void Log(object message) => Engine.Print("[log] " + Text(message));
     public static void LogWarning(object message) => Engine.Print("[warning] " + Text(message));
     public static void LogError(object message) => Engine.Print("[error] " + Text(message));
-    public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 }
 
 /// <summary>Kept in PlayerPrefs.txt (JSON: key -> [kind, value]) under Application.persistentDataPath; loaded lazily, written on every change.</summary>
@@ -102,24 +100,10 @@ public static class PlayerPrefs
     }
 
     public static void SetInt(string key, int value) => Set(key, value);
-    public static void SetFloat(string key, float value) => Set(key, value);
     public static void SetString(string key, string value) => Set(key, value ?? "");
     public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-    public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
     public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
     public static bool HasKey(string key) => Values.ContainsKey(key);
-
-    public static void DeleteKey(string key)
-    {
-        Values.Remove(key);
-        Save();
-    }
-
-    public static void DeleteAll()
-    {
-        Values.Clear();
-        Save();
-    }
 
     public static void Save()
     {
@@ -151,7 +135,6 @@ public static class Application
     private static SystemLanguage? _language;
 
     public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-    public static string version = "1.0";
 
     public static string persistentDataPath
     {
@@ -163,8 +146,6 @@ public static class Application
             return dir;
         }
     }
-
-    public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
 
     /// <summary>Set by a test until Engine.Reset; else read from the environment each time.</summary>
     public static RuntimePlatform platform
@@ -205,7 +186,6 @@ public static class Input
     public static bool GetMouseButtonUp(int button) => button == 0 && Engine.mouseUp;
     public static bool GetMouseButton(int button) => button == 0 && Engine.mouseHeld;
     public static bool GetKeyDown(KeyCode key) => Engine.keys.Contains(key);
-    public static bool GetKey(KeyCode key) => Engine.keys.Contains(key);
 }
 
 public class YieldInstruction

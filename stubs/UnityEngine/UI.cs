@@ -21,7 +21,6 @@ public class Text : MaskableGraphic
 public class Image : MaskableGraphic
 {
     public Sprite sprite;
-    public float fillAmount = 1f;
 }
 
 public class Selectable : MonoBehaviour
