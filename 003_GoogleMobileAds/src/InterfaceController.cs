@@ -120,6 +120,11 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     private int _upgradePrice;
 
+    /// <summary>
+    /// The wave NextWaveCalled announced last, for the win screen.
+    /// </summary>
+    private int _waveNumber;
+
     private Vector2 _screenSize;
 
     /// <summary>
@@ -447,6 +452,7 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
     public void NextWaveCalled(int waveNumber, string description)
     {
         _wavesText.text = "Wave " + waveNumber;
+        _waveNumber = waveNumber;
     }
 
     public void ShowStageIncreaseText()
@@ -477,7 +483,7 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     public void ShowWinWindow(int stars)
     {
-        ShowWinScreen(stars, LevelsKeeper.Instance.GetCurrentLevelNumber());
+        ShowWinScreen(stars, LevelsKeeper.Instance.GetCurrentLevelNumber(), _waveNumber);
     }
 
     public void ShowEndlessModeEndGame(int waveNumber)
@@ -526,7 +532,7 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
     public IEnumerator AnimateStarsInResult(int stars)
     {
         yield return null;
-        _winGameScreen.Setup(stars, LevelsKeeper.Instance.GetCurrentLevelNumber());
+        _winGameScreen.Setup(stars, LevelsKeeper.Instance.GetCurrentLevelNumber(), _waveNumber);
     }
 
     public void ActivateStartGameButton()
