@@ -39,6 +39,7 @@ public partial class EditorGrid
     public void Setup(TowersKeeper towersKeeper, TowerController[] towers)
     {
         _towersKeeper = towersKeeper;
+        towersKeeper.SetGridSize(GetGridSize());
     }
 
     public GridCell GetCell(Vector2Int gridPosition)

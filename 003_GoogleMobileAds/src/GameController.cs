@@ -544,7 +544,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
                 spawner.SetWave( _waveBuilder.Get(), _waveBuilder.GetRepeatTime(), _waveBuilder.GetDelayRate());
             }
         }
-        _interfaceController.SetWave(_currentWave, _waveBuilder.GetWavesCount(), _waveBuilder.Get().enemyHealth, Constants.ConvertWaveTypeToEnemyType(_waveBuilder.Get().type), 0, EnemyType.NONE, IsEndlessMode());
+        _interfaceController.SetWave(_currentWave, _maxWave, _waveBuilder.Get().enemyHealth, Constants.ConvertWaveTypeToEnemyType(_waveBuilder.Get().type), 0, EnemyType.NONE, IsEndlessMode());
     }
 
     private void SaveLevelToGameDataAndAnalytics(int levelNumber, int starsCount, int lives, int gold, int waveNumber)

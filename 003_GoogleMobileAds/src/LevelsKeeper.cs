@@ -120,7 +120,7 @@ public class LevelsKeeper
     /// </summary>
     public LevelSettings NextLevelAndGetSettings()
     {
-        if (LevelReader.GetLevelData(GetCurrentLevelNumber() + 1) == null)
+        if (!System.IO.File.Exists(LevelReader.GetLevelPath(GetCurrentLevelNumber() + 1)))
             return null;
         GameController.SelectedLevel++;
         wasAttempted = false;

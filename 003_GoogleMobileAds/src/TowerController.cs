@@ -158,9 +158,7 @@ public class TowerController : MonoBehaviour, ITower
 
     public void Sell()
     {
-        var keeper = FindObjectOfType<TowersKeeper>();
-        if (keeper != null)
-            keeper.RemoveTowerFromTowersArray(this);
+        FindObjectOfType<TowersKeeper>().RemoveTowerFromTowersArray(this);
         LevelBuilder2d.Instance.Grid.ClearCell(_gridPosition);
         Destroy();
     }

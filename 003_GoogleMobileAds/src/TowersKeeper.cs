@@ -7,34 +7,27 @@ public class TowersKeeper : MonoBehaviour
 		return Instantiate(towerPrefab.gameObject).GetComponent<TowerController>();
 	}
 
+	/// <summary>
+	/// The towers array gets the grid's size, so every grid position indexes it.
+	/// </summary>
+	public void SetGridSize(Vector2Int size)
+	{
+		_gameObjectsGrid = new TowerController[size.x, size.y];
+	}
+
 	public void AddTowerToTowersArray(TowerController tower, Vector2Int arrayIndex)
 	{
-		if (_gameObjectsGrid == null || _gameObjectsGrid.GetLength(0) <= arrayIndex.x || _gameObjectsGrid.GetLength(1) <= arrayIndex.y)
-		{
-			var grown = new TowerController[Mathf.Max(arrayIndex.x + 1, _gameObjectsGrid == null ? 0 : _gameObjectsGrid.GetLength(0)), Mathf.Max(arrayIndex.y + 1, _gameObjectsGrid == null ? 0 : _gameObjectsGrid.GetLength(1))];
-			if (_gameObjectsGrid != null)
-				for (int i = 0; i < _gameObjectsGrid.GetLength(0); i++)
-					for (int j = 0; j < _gameObjectsGrid.GetLength(1); j++)
-						grown[i, j] = _gameObjectsGrid[i, j];
-			_gameObjectsGrid = grown;
-		}
 		_gameObjectsGrid[arrayIndex.x, arrayIndex.y] = tower;
 	}
 
 	public void RemoveTowerFromTowersArray(TowerController towerToRemove)
 	{
-		if (_gameObjectsGrid == null)
-			return;
-		for (int i = 0; i < _gameObjectsGrid.GetLength(0); i++)
-			for (int j = 0; j < _gameObjectsGrid.GetLength(1); j++)
-				if (_gameObjectsGrid[i, j] == towerToRemove)
-					_gameObjectsGrid[i, j] = null;
+		var position = towerToRemove.GetGridPosition();
+		_gameObjectsGrid[position.x, position.y] = null;
 	}
 
 	public TowerController GetTower(Vector2Int gridPosition)
 	{
-		if (_gameObjectsGrid == null || gridPosition.x < 0 || gridPosition.y < 0 || gridPosition.x >= _gameObjectsGrid.GetLength(0) || gridPosition.y >= _gameObjectsGrid.GetLength(1))
-			return null;
 		return _gameObjectsGrid[gridPosition.x, gridPosition.y];
 	}
 
