@@ -123,9 +123,12 @@ public static class Program
             return;
         }
         PointerEventData data = new PointerEventData(EventSystem.current) { position = ScreenPoint(go.transform.position) };
+        Engine.PointerOverUI = true;
         Engine.Frame(FrameTime, () =>
         {
+            // A tap: pointer down and up over the object, then the click.
             Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+            Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
             Button button = go.GetComponent<Button>();
             if (button != null && !(button.interactable && button.isActiveAndEnabled))
             {
@@ -140,6 +143,7 @@ public static class Program
                 Call(go, method, arg);
             }
         });
+        Engine.PointerOverUI = false;
     }
 
     // The first public METHOD (of a component or the GameObject) that ARG fits.

@@ -65,8 +65,9 @@ public static partial class Scenes
         GameObject lightning = LevelParts.Prefab("AbilityLightning", typeof(LineRenderer), typeof(Lightning));
         Inspector.Set(lightning.GetComponent<Lightning>(), "FromSky", true);
         Inspector.Set(abilities, "_lightningPrefab", lightning);
-        GameObject crystal = LevelParts.Prefab("Crystal", typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(DropItemController));
+        GameObject crystal = LevelParts.Prefab("Crystal", typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(DropItemController), typeof(MoveUpAndDown));
         crystal.GetComponent<CircleCollider2D>().radius = 1f;
+        Inspector.Set(crystal.GetComponent<MoveUpAndDown>(), "_acceleration", 0.5f);
         Inspector.Set(abilities, "_itemPrefabToDrop", crystal);
 
         foreach (GameObject panel in Inspector.Get<GameObject[]>(parts.Game, "_tutorials"))
@@ -80,7 +81,6 @@ public static partial class Scenes
 
         GameObject music = LevelParts.Add("MusicPlayer", null, true, typeof(AudioSource), typeof(MusicPlayer));
         Inspector.Set(music.GetComponent<MusicPlayer>(), "_backgroundMusic", new[] { new AudioClip("track1"), new AudioClip("track2"), new AudioClip("track3") });
-        Inspector.Set(parts.Sound, "_musicPlayer", music);
         GameObject parallax = LevelParts.Add("ParallaxClouds", null, true, typeof(SpriteRenderer), typeof(ParallaxObject));
         Inspector.Set(parallax.GetComponent<ParallaxObject>(), "_parallaxFactor", 0.5f);
         Inspector.Set(parts.Camera.GetComponent<MoveByDrag>(), "speed", 1f);

@@ -64,7 +64,6 @@ public static partial class Scenes
         GameObject button = LevelParts.Add("TowerButton" + number, p.Hud.transform, true, typeof(EventTrigger), typeof(Image), typeof(Button), typeof(GameButton), typeof(DragButton));
         button.GetComponent<Button>().onClick.AddListener(() => p.Interface.SelectBuyTowerButton(number));
         Inspector.Set(button.GetComponent<DragButton>(), "_type", number);
-        button.GetComponent<DragButton>().Delegate = p.Interface;
         LevelParts.Text("TowerButton" + number + "Price", button.transform);
         return button;
     }

@@ -50,8 +50,9 @@ public static partial class Scenes
     private static void Level()
     {
         LevelParts p = new LevelParts();
-        p.Camera = LevelParts.Add("Main Camera", null, true, typeof(Camera), typeof(CameraShaker), typeof(MoveByDrag));
+        p.Camera = LevelParts.Add("Main Camera", null, true, typeof(Camera), typeof(CameraShaker), typeof(MoveByDrag), typeof(ScreenFadeControl));
         p.Camera.tag = "MainCamera";
+        p.Camera.GetComponent<ScreenFadeControl>().fadeMaterial = new Material("ScreenFade") { color = new Color(0, 0, 0, 0) };
         p.Camera.transform.position = new Vector3(0, 0, -10);
         p.Camera.GetComponent<Camera>().orthographicSize = 16f;
 

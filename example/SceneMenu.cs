@@ -1,4 +1,6 @@
 // Scene "MainMenu": MainMenuController with its panels, buttons and texts, the Purchaser, and the select-level panel.
+using System;
+using System.IO;
 using System.Linq;
 using BraraRel.Localization;
 using UnityEngine;
@@ -47,6 +49,28 @@ public static partial class Scenes
         GameObject error = LevelParts.Add("ErrorPanel", canvas, false);
         Inspector.Set(menu, "_errorPanel", error);
         MenuButton("ErrorOkButton", error.transform, null, menu.DeactivateErrorPanel);
+    }
+
+    /// <summary>The block of level buttons (one per shipped level) and its button prefab: number, three stars, a flag.</summary>
+    private static void LevelButtons(Transform parent)
+    {
+        GameObject prefab = LevelParts.Prefab("LevelButton", typeof(Image), typeof(Button), typeof(LevelButtonController), typeof(ClickSound));
+        Inspector.Set(prefab.GetComponent<ClickSound>(), "_sound", new AudioClip("click"));
+        Inspector.Set(prefab.GetComponent<ClickSound>(), "_soundFail", new AudioClip("clickFail"));
+        LevelButtonController button = prefab.GetComponent<LevelButtonController>();
+        Inspector.Set(button, "_numberText", LevelParts.Text("Number", prefab.transform));
+        Inspector.Set(button, "_defaultStarColor", new Color(0.5f, 0.5f, 0.5f));
+        Inspector.Set(button, "_fullStarColor", new Color(1f, 0.85f, 0f));
+        Inspector.Set(button, "_selectedColor", new Color(0.5f, 1f, 0.5f));
+        Transform stars = LevelParts.Add("Stars", prefab.transform).transform;
+        for (int i = 1; i <= 3; i++)
+        {
+            LevelParts.Add("Star" + i, stars, true, typeof(Image));
+        }
+        LevelParts.Text("Flag", prefab.transform).gameObject.SetActive(false);
+        LevelButtonsBlockController block = LevelParts.Add("LevelButtons", parent).AddComponent<LevelButtonsBlockController>();
+        Inspector.Set(block, "_buttonPrefab", prefab);
+        Inspector.Set(block, "_buttonsCount", Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Levels"), "MyLevel*.xml").Length);
     }
 
     private static GameObject MenuButton(string name, Transform parent, string key, UnityAction onClick)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -91,13 +92,21 @@ public class ControlsTests
     }
 
     [Fact]
-    public void TappingADroppedCrystalCollectsIt()
+    public void ADroppedCrystalBobsWhereItFellAndATapCollectsIt()
     {
         using (var session = Level())
         {
             var abilities = GameSession.Find<SpecialAbilitiesController>();
             for (int i = 0; i < 100 && GameSession.Find<DropItemController>() == null; i++)
                 abilities.TryDropChanceAndDropItem(new Vector3(6.4f, 6.4f, 0));
+            Transform crystal = GameSession.Find<DropItemController>().transform;
+            var heights = new List<float>();
+            for (int i = 0; i < 150; i++)
+            {
+                session.Run("frames 1");
+                heights.Add(crystal.position.y);
+            }
+            Assert.True(heights.Max() > 6.5f && heights.Min() < 6.3f && heights.Max() < 7.4f && heights.Min() > 5.4f);
             int crystals = GameDataController.Instance.GetCrystals();
             session.Run("click 6.4 6.4");
 

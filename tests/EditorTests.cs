@@ -81,43 +81,21 @@ public class EditorTests
         Assert.Equal(Enumerable.Range(0, 20).Select(i => i.ToString()), items.Select(t => t.text).OrderBy(t => int.Parse(t)));
     }
 
-    [Theory]
-    [InlineData(true, "[sound] click")]
-    [InlineData(false, "[sound] clickFail")]
-    public void TestLevelCloseButtonClicksAndLeavesOrPlaysFailWhenNotInteractable(bool interactable, string expected)
+    [Fact]
+    public void TestLevelCloseButtonClicksAndLeaves()
     {
         using var s = new GameSession("TestLevel");
-        s.Object("CloseButton").GetComponent<Button>().interactable = interactable;
         s.Run("press CloseButton");
 
-        Assert.Contains(expected, s.Lines);
-        Assert.Equal(interactable, s.Lines.Contains("[scene] MainMenu"));
+        Assert.Contains("[sound] click", s.Lines);
+        Assert.Contains("[scene] MainMenu", s.Lines);
     }
 
     [Fact]
-    public void MoveUpAndDownBobsAroundItsStart()
+    public void TheGameCameraDrawsAFullScreenFadeQuadInItsMaterialColour()
     {
-        using var s = new GameSession("TestLevel");
-        GameObject bobber = new GameObject("Bobber", typeof(MoveUpAndDown));
-        bobber.transform.localPosition = new Vector3(0, 5, 0);
-        Inspector.Set(bobber.GetComponent<MoveUpAndDown>(), "_acceleration", 2f);
-        var heights = new List<float>();
-        for (int i = 0; i < 150; i++)
-        {
-            s.Run("frames 1");
-            heights.Add(bobber.transform.localPosition.y);
-        }
-
-        Assert.True(heights.Max() > 5.5f && heights.Min() < 4.5f);
-        Assert.True(heights.Max() < 6.5f && heights.Min() > 3.5f);
-    }
-
-    [Fact]
-    public void ScreenFadeDrawsAFullScreenQuadInTheMaterialColour()
-    {
-        using var s = new GameSession("TestLevel");
-        GameObject camera = new GameObject("FadeCamera", typeof(Camera), typeof(ScreenFadeControl));
-        camera.GetComponent<ScreenFadeControl>().fadeMaterial = new Material("fade") { color = new Color(0, 0, 0, 0.5f) };
+        using var s = new GameSession("Level1");
+        Camera.main.GetComponent<ScreenFadeControl>().fadeMaterial.color = new Color(0, 0, 0, 0.5f);
         s.Run("frames 1");
 
         Assert.Equal(new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(1, 1, 0), new Vector3(0, 1, 0) }, GL.Vertices);

@@ -66,6 +66,19 @@ public class LevelTests
     }
 
     [Fact]
+    public void OnALevelWithTwoRoadsAWaveEndsWhenTheEnemiesOfBothSpawnersAreGone()
+    {
+        string Road(int number, string y) => "press PathButton" + number + string.Concat(new[] { -9.6, -6.4, -3.2, 0, 3.2, 6.4, 9.6 }.Select(x => "\nclick " + x + " " + y));
+        string editor = "frames 1\n" + Road(1, "-3.2") + "\n" + Road(2, "3.2") + "\npress SaveButton\n";
+        using (var session = Level(0, _ => Program.Run(new[] { "Editor" }, new StringReader(editor))))
+        {
+            Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<EnemySpawner>().Length);
+            RunUntil(() => session.Text("WavesText") == "Wave 2");
+            Assert.Equal("10", session.Text("LivesText"));
+        }
+    }
+
+    [Fact]
     public void WithoutTowersTheGameOverWindowOpensAtZeroLivesWithLevelAndWave()
     {
         using (var session = Level())
@@ -99,19 +112,37 @@ public class LevelTests
     }
 
     [Theory]
-    [InlineData("RestartClickedAfterGameOver", 1, "LevelSelect", 1)]
+    [InlineData("RestartClickedOnPause", 2, "Level1", 2)]
+    [InlineData("RestartClickedAfterGameOver", 1, "Level1", 1)]
     [InlineData("MainMenuClicked", 1, "MainMenu", 1)]
-    [InlineData("NextLevelClicked", 0, "LevelSelect", 1)]
-    [InlineData("NextLevelClicked", 7, "Level1", 7)]
-    public void RestartMainMenuAndNextLevelLoadTheirScenesAndTheLastLevelShowsItsScreen(string method, int selected, string scene, int selectedAfter)
+    [InlineData("NextLevelClicked", 0, "Level1", 1)]
+    [InlineData("NextLevelClicked", 7, null, 7)]
+    public void RestartAndNextLevelPlayTheSelectedLevel_MainMenuLoadsTheMenu_TheLastLevelShowsItsScreen(string method, int selected, string scene, int selectedAfter)
     {
         using (var session = Level(selected))
         {
-            session.Run("press GameController " + method, "frames 1");
+            int before = session.Lines.Count;
+            session.Run("press GameController " + method, "frames 2");
 
-            Assert.Equal(scene, Engine.ActiveScene);
+            Assert.Equal(scene == null ? 0 : 1, session.Since(before).Count(l => l == "[scene] " + (scene ?? Engine.ActiveScene)));
             Assert.Equal(selectedAfter, GameController.SelectedLevel);
-            Assert.Equal(scene == "Level1", Open("LastLevelScreen"));
+            Assert.Equal(scene == null, Open("LastLevelScreen"));
+            if (scene == "Level1")
+                Assert.Equal((selectedAfter + 1).ToString(), session.Text("LevelNumberText"));
+        }
+    }
+
+    [Fact]
+    public void AfterARestartTheMusicPlaysAgainAndTheRateScreenIsNotShownAgain()
+    {
+        using (var session = Level(1))
+        {
+            Assert.True(Open("RateUsScreen"));
+            int before = session.Lines.Count;
+            session.Run("press GameController RestartClickedOnPause", "frames 30");
+
+            Assert.Contains("[sound] track1", session.Since(before));
+            Assert.False(Open("RateUsScreen"));
         }
     }
 

@@ -110,20 +110,20 @@ public class MenuTests
     [Fact]
     public void LevelSelect_TapOnOpenLevel_LoadsIt_LockedLevelRefuses()
     {
-        using var s = new GameSession("LevelSelect", _ => { Progress(1, 0, "1"); PlayerPrefs.SetInt("LevelStars1", 2); });
+        using var s = new GameSession("MainMenu", _ => { Progress(1, 0, "1"); PlayerPrefs.SetInt("LevelStars1", 2); });
         try
         {
-            s.Run("frames 1");
+            s.Run("frames 1", "press StartButton", "frames 1");
             var first = s.Object("LevelButton1");
             Assert.Equal("1", first.transform.Find("Number").GetComponent<Text>().text);
             Assert.Equal(new[] { true, true, false }, first.GetComponentsInChildren<Image>().Skip(1).Select(i => i.color.g > 0.6f && i.color.b < 0.1f));
             Assert.True(first.transform.Find("Flag").gameObject.activeSelf);
             Assert.Equal("★2", s.Object("LevelButton2").transform.Find("Number").GetComponent<Text>().text);
             s.Run("press LevelButton2");
-            Assert.Contains("[press] LevelButton2 is not interactable", s.Lines);
+            Assert.Equal(new[] { "> press LevelButton2", "[sound] clickFail", "[press] LevelButton2 is not interactable" }, s.Lines.TakeLast(3));
             GameController.SelectedLevel = 2;
             s.Run("press LevelButton1");
-            Assert.Contains("[scene] Level1", s.Lines);
+            Assert.Equal(new[] { "[sound] click", "[scene] Level1" }, s.Lines.TakeLast(2));
             Assert.Equal(0, GameController.SelectedLevel);
         }
         finally
@@ -136,8 +136,8 @@ public class MenuTests
     [InlineData(1, 1)]
     public void LevelSelect_OpensLevelsByTotalStars(int stars, int open)
     {
-        using var s = new GameSession("LevelSelect", _ => Progress(stars, 0));
-        s.Run("frames 1");
+        using var s = new GameSession("MainMenu", _ => Progress(stars, 0));
+        s.Run("frames 1", "press StartButton", "frames 1");
         var buttons = Object.FindObjectsOfType<LevelButtonController>();
         Assert.Equal(open, buttons.Count(b => b.GetComponent<Button>().interactable));
         Assert.All(buttons.Take(open), b => Assert.True(b.GetComponent<Button>().interactable));

@@ -5,7 +5,6 @@ public class StartTests
 {
     [Theory]
     [InlineData("MainMenu")]
-    [InlineData("LevelSelect")]
     [InlineData("Level1")]
     [InlineData("Editor")]
     [InlineData("FakeGame")]

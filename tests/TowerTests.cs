@@ -68,6 +68,29 @@ public class TowerTests
         }
     }
 
+    [Fact]
+    public void ATapOnAFreeCellBuildsOnlyATowerBeingPlaced_ThePanelIsForABuiltTower_APressedButtonCanBeDragged()
+    {
+        using (var session = Level(6))
+        {
+            bool PanelOpen() => session.Object("SelectedTowerPanel").activeInHierarchy;
+            session.Run("press TowerButton1");
+            Assert.False(PanelOpen());
+
+            session.Run("click 0 -3.2", "click 0 -3.2");
+            Assert.True(PanelOpen());
+            int gold = Gold;
+            session.Run("click 3.2 -3.2", "press TowerButton1", "frames 2");
+            Assert.Null(TowerAt(3.2f, -3.2f));
+            Assert.Equal(gold, Gold);
+            Assert.False(PanelOpen());
+
+            session.Run("click 20 20", "drag TowerButton1 3.2 -6 3.2 -3.2");
+            Assert.NotNull(TowerAt(3.2f, -3.2f));
+            Assert.Equal(gold - 25, Gold);
+        }
+    }
+
     [Theory]
     [InlineData("TowerButton1")]
     [InlineData("TowerButton8")]

@@ -506,7 +506,8 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
             _interfaceController.NextWaveCalled(_currentWave + 1, _waveBuilder.GetFriendlyDescription());
             // The interface gets the new wave number before the counter is raised.
             _currentWave++;
-            _enemiesToKillToStartNewWave = _waveBuilder.AddWave();
+            // Every spawner sends the whole wave.
+            _enemiesToKillToStartNewWave = _waveBuilder.AddWave() * (_useOnlyOneSpawnPointAtOnce ? 1 : _enemySpawners.Length);
             
             if (_currentWave == 1)
             {
@@ -528,7 +529,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
 
             _interfaceController.NextWaveCalled(_currentWave + 1, _waveBuilder.GetFriendlyDescription());
             _currentWave++;
-            _enemiesToKillToStartNewWave = _waveBuilder.AddWave();
+            _enemiesToKillToStartNewWave = _waveBuilder.AddWave() * (_useOnlyOneSpawnPointAtOnce ? 1 : _enemySpawners.Length);
 
             if (_currentWave == 1)
             {
@@ -815,7 +816,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
                     case BlockType.Stone:
                         // With no tower being placed, a click selects whatever tower is in the
                         // cell, or clears the selection.
-                        if (_selectedTower == null)
+                        if (_selectedTower == null || _selectedTower.IsActivated())
                         {
                             SelectTower(LevelBuilder2d.Instance.Grid.GetTowerInCell(gridPosition));
                             return;
@@ -856,7 +857,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
                     case BlockType.PathEnter:
                     case BlockType.Nothing:
                     case BlockType.Stone:
-                        if (_selectedTower == null)
+                        if (_selectedTower == null || _selectedTower.IsActivated())
                         {
                             SelectTower(LevelBuilder2d.Instance.Grid.GetTowerInCell(gridPosition));
                             return;

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using MK.Glow.Legacy;
 
@@ -161,6 +162,8 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
     {
         _levelNumberText.text = LevelsKeeper.Instance.GetCurrentLevelNumber().ToString();
         ShowHintAboutStartGame();
+        foreach (var button in _towerButtons)
+            button.GetComponent<DragButton>().Delegate = this;
     }
 
     private void Update()
@@ -427,6 +430,9 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     public bool DraggedButtonDropped(int number, Vector3 position)
     {
+        // A release over the HUD is a tap on the button, not a drop on the map.
+        if (EventSystem.current.IsPointerOverGameObject())
+            return false;
         var gold = _delegate.GetGold();
         _delegate.BuySelectedTower();
         return _delegate.GetGold() < gold;
@@ -468,7 +474,8 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     public void SetSelectedTower(TowerController tower)
     {
-        if (tower == null)
+        // The panel is for a tower on the map, not for one that is only being placed.
+        if (tower == null || !tower.IsActivated())
         {
             HideCurrentTowerPanel();
             return;

@@ -5,6 +5,13 @@ public class RateUsScreenController : MonoBehaviour
 {
     private void Start()
     {
+        // Shown once: the key saved at the first opening closes the screen at a later one.
+        if (PlayerPrefs.GetInt(DataKey.DeveloperRateUsShowed.ToString()) == 1)
+        {
+            base.gameObject.SetActive(false);
+            return;
+        }
+        PlayerPrefs.SetInt(DataKey.DeveloperRateUsShowed.ToString(), 1);
     }
 
     private void Update()

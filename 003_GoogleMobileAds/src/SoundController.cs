@@ -7,7 +7,6 @@ public class SoundController : MonoBehaviour
 
     [SerializeField] private AudioClip[] _sounds;
     [SerializeField] private AudioSource _effectsSource;
-    [SerializeField] private MusicPlayer _musicPlayer;
 
     private void Awake()
     {
@@ -23,7 +22,9 @@ public class SoundController : MonoBehaviour
 
     public void PlayMusic(bool play)
     {
-        if (_musicPlayer != null)
-            _musicPlayer.SetPlaying(play);
+        // The player kept across scenes (MusicPlayer.Awake), not the one the new scene brought.
+        var musicPlayer = FindObjectOfType<MusicPlayer>();
+        if (musicPlayer != null)
+            musicPlayer.SetPlaying(play);
     }
 }

@@ -146,7 +146,8 @@ public class SpecialAbilitiesController : MonoBehaviour, IDropItemDelegate, IDra
 
 	public bool DraggedButtonDropped(int number, Vector3 position)
 	{
-		if (_crystals < _skillPrice || _lightningTimer > 0f || FindNearlestTarget(position) == null)
+		// A release over the HUD is a tap on the button, not a drop on the map.
+		if (_crystals < _skillPrice || _lightningTimer > 0f || FindNearlestTarget(position) == null || UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject())
 			return false;
 		CreateLightning(position);
 		SpendCrystals(_skillPrice);
