@@ -54,8 +54,9 @@ public class DragButton : MonoBehaviour, IDragHandler, IPointerDownHandler
             return;
         }
         
-        // A drop counts only while the pointer is still over this button.
-        if (this._gameButton.isActive && this._gameButton.IsPointerOver)
+        // A drop counts only while the press on this button is held, and a release over the UI is
+        // a tap on the button, not a drop on the map.
+        if (this._gameButton.isActive && this._gameButton.IsPointerOver && !IsPointerOverUIObject(data.position))
         {
             if (Delegate.DraggedButtonDropped(_type, position))
             {

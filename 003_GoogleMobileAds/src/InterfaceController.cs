@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using MK.Glow.Legacy;
 
@@ -430,9 +429,6 @@ public class InterfaceController : MonoBehaviour, IDragButtonsDelegate
 
     public bool DraggedButtonDropped(int number, Vector3 position)
     {
-        // A release over the HUD is a tap on the button, not a drop on the map.
-        if (EventSystem.current.IsPointerOverGameObject())
-            return false;
         var gold = _delegate.GetGold();
         _delegate.BuySelectedTower();
         return _delegate.GetGold() < gold;

@@ -146,8 +146,7 @@ public class SpecialAbilitiesController : MonoBehaviour, IDropItemDelegate, IDra
 
 	public bool DraggedButtonDropped(int number, Vector3 position)
 	{
-		// A release over the HUD is a tap on the button, not a drop on the map.
-		if (_crystals < _skillPrice || _lightningTimer > 0f || FindNearlestTarget(position) == null || UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject())
+		if (_crystals < _skillPrice || _lightningTimer > 0f || FindNearlestTarget(position) == null)
 			return false;
 		CreateLightning(position);
 		SpendCrystals(_skillPrice);
