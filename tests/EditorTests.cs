@@ -29,6 +29,16 @@ public class EditorTests
     }
 
     [Fact]
+    public void TheSecondPathCanBeRecordedBeforeTheFirst()
+    {
+        using var s = new GameSession("Editor");
+        s.Run("press PathButton2", "click -9.6 0", "click -6.4 0", "press SaveButton");
+
+        Assert.Equal(new[] { new Vector2Int(2, 0), new Vector2Int(2, 1) }, Saved(s).path.Single());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
     public void TapOutsideTheGridUndoesTheLastDecoration()
     {
         using var s = new GameSession("Editor");

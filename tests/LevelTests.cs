@@ -41,6 +41,7 @@ public class LevelTests
             Assert.False(grid.IsCellEmpty(new Vector2Int(3, 3)));
             Assert.True(grid.IsCellEmpty(new Vector2Int(2, 3)));
             Assert.Equal("40", session.Text("GoldText"));
+            Assert.Equal(870, Constants.GetStartGold(41));
             Assert.Equal("20", session.Text("LivesText"));
             Assert.True(Open("RateUsScreen"));
             Assert.Empty(Engine.Exceptions);
@@ -58,6 +59,7 @@ public class LevelTests
             float startX = enemy.transform.position.x;
             session.Run("frames 90");
             Assert.True(enemy.transform.position.x > startX + 2f);
+            Assert.InRange(enemy.GetPassedDistance(), enemy.transform.position.x - startX - 0.1f, enemy.transform.position.x - startX + 0.1f);
 
             RunUntil(() => session.Text("WavesText") == "Wave 2");
             Assert.Equal("15", session.Text("LivesText"));

@@ -114,6 +114,27 @@ public class TowerTests
     }
 
     [Fact]
+    public void AHitShowsOnTheHealthBarAndAReusedEnemyIsNoLongerSlowed()
+    {
+        using (var session = Level())
+        {
+            for (int i = 0; i < 300 && Object.FindObjectOfType<EnemyController>() == null; i++)
+                session.Run("frames 1");
+            EnemyController enemy = Object.FindObjectOfType<EnemyController>();
+            Transform bar = GameSession.Field<Transform>(enemy, "_healthBar");
+            float full = bar.localScale.x;
+            enemy.SetDamage(GameSession.Field<float>(enemy, "_maxHealth") / 2, 0.5f);
+            session.Run("frames 1");
+            Assert.Equal(full / 2, bar.localScale.x, 3);
+
+            EnemiesKeeper.Instance.DespawnEnemy(enemy.transform);
+            enemy.gameObject.SetActive(true);
+            Assert.Equal(1f, GameSession.Field<float>(enemy, "_speedRatio"));
+            Assert.NotEqual(Color.blue, enemy.GetComponent<SpriteRenderer>().color);
+        }
+    }
+
+    [Fact]
     public void UpgradeRaisesTheLevelForItsPriceAndSellReturnsSixtyPercent()
     {
         using (var session = Level(12))

@@ -184,8 +184,7 @@ public class Constants
         if (level == 19) return 185;
         if (level == 20) return 189;
         if (level == 21) return 193;
-        // Past level 39 the total is a flat 24624. Level 40 then yields 24624 - 12312 = 12312, and
-        // every level after that yields 0.
+        // Past level 39 every level yields the 870 of level 39.
         return GetTotalStartGold(level) - GetTotalStartGold(level - 1);
     }
 
@@ -235,7 +234,7 @@ public class Constants
         if (level == 38) return 11442;
         if (level == 39) return 12312;
 
-        return 12312 * 2;
+        return 12312 + (level - 39) * 870;
     }
 
     /// <summary>

@@ -84,13 +84,13 @@ public class EditorController : MonoBehaviour, ILevelGridDelegate
 
     public void PathButtonClicked(int number)
     {
-        // Buttons are 1-based and paths are 0-based. Only one new path is appended, so buttons
-        // must be used in order or path[_pathNumber] is out of range.
+        // Buttons are 1-based and paths are 0-based. Paths up to this one are appended, so the
+        // buttons may be used in any order.
         _pathNumber = number - 1;
 
         _currentBlockType = BlockType.EmptyBlock;
 
-        if (_levelData.path.Count <= _pathNumber)
+        while (_levelData.path.Count <= _pathNumber)
             _levelData.path.Add(new List<Vector2Int>());
 
         ChangeBuildMode(1);

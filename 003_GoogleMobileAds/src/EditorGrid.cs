@@ -57,11 +57,11 @@ public partial class EditorGrid : MonoBehaviour, ILevelGridGeneratable
         if (_grid == null || position.x < 0 || position.y < 0 || position.x >= _grid.GetLength(0) || position.y >= _grid.GetLength(1))
             return false;
 
-        // Checks the size.x by size.y cells centred on position. A start index below zero ends the
-        // loop at once, which reports the cells as available.
-        for(int i = position.x - size.x / 2; i >= 0 && i < position.x + size.x / 2 && i < _grid.GetLength(0); i++)
+        // Checks the size.x by size.y cells centred on position; cells past the grid's edges are
+        // skipped.
+        for(int i = Mathf.Max(0, position.x - size.x / 2); i < position.x - size.x / 2 + size.x && i < _grid.GetLength(0); i++)
         {
-            for(int j = position.y - size.y / 2; j >= 0 && j < position.y + size.y / 2 && j < _grid.GetLength(1); j++)
+            for(int j = Mathf.Max(0, position.y - size.y / 2); j < position.y - size.y / 2 + size.y && j < _grid.GetLength(1); j++)
             {
                 if (_grid[i, j] != 0)
                     return false;
@@ -184,7 +184,7 @@ public partial class EditorGrid : MonoBehaviour, ILevelGridGeneratable
 
         _lineRenderer = GetComponent<LineRenderer>();
         if (_lineRenderer != null)
-            GameObject.Destroy(_lineRenderer);
+            GameObject.DestroyImmediate(_lineRenderer);
         // The old LineRenderer is destroyed and a new one added, so repeat calls start from fresh
         // settings.
         _lineRenderer = gameObject.AddComponent<LineRenderer>();

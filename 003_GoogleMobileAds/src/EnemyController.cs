@@ -64,8 +64,8 @@ public partial class EnemyController : MonoBehaviour
         _health = _maxHealth;
         _spriteRenderer.enabled = true;
         _collidedWithEndPoint = false;
-        // ChangeSpeedRatio keeps the smaller of old and new ratio, so this resets to 1 only if the
-        // ratio was already 1 or higher.
+        // ChangeSpeedRatio keeps the smaller of old and new ratio, so the old one is dropped first.
+        _speedRatio = 1;
         ChangeSpeedRatio(1);
     }
 
@@ -103,22 +103,18 @@ public partial class EnemyController : MonoBehaviour
 
     private void Update(){
 
-        _healthBar.position = _tr.position;
+        _healthBar.position = _tr.position + new Vector3(0, _healthAdditionalY, 0);
         // Scales the bar with sprite size: a sprite 3 units wide adds 0.1 * (3 - 1) = 0.2 to the
-        // initial scale.
-        _healthBar.localScale = new Vector3(_initialHealthScale + 0.1f * (_spriteRenderer.size.x - 1f), _initialHealthScale + 0.1f * (_spriteRenderer.size.y - 1f), 1);
+        // initial scale. Its width follows the health left.
+        _healthBar.localScale = new Vector3((_initialHealthScale + 0.1f * (_spriteRenderer.size.x - 1f)) * _health / _maxHealth, _initialHealthScale + 0.1f * (_spriteRenderer.size.y - 1f), 1);
 
-        // Squared distance, so _passedDistance and the thresholds below are in squared units, not
-        // world units.
-        var currentDistance = Vector3.SqrMagnitude(_tr.position - _targetMovePosition);
-        // Adds the change in squared distance to the current target since the last frame.
-        _passedDistance += currentDistance - _lastDistance;
+        var currentDistance = Vector3.Distance(_tr.position, _targetMovePosition);
+        // Adds how much closer to the current target the enemy came since the last frame.
+        _passedDistance += _lastDistance - currentDistance;
         _lastDistance = currentDistance;
 
         // Если до следующей точки осталось меньше чем - ищем следующую
         var distanceBetweenLastPointAndEndPoint = _movePointsKeeper.GetLastMovePointDistance();
-        // The two bounds are compared against squared distance while the constants read as plain
-        // lengths.
         if (currentDistance > distanceBetweenLastPointAndEndPoint + c_GoOutDistanceAfterLastPoint && currentDistance < _moveShift - c_GoInDistance)
         {
             GoOutMoving(distanceBetweenLastPointAndEndPoint);
@@ -209,7 +205,7 @@ public partial class EnemyController : MonoBehaviour
             _moveShift = c_GoOutDistanceAfterLastPoint;
         
         // Resets the baseline so switching targets does not add a jump to _passedDistance.
-        _lastDistance = Vector3.SqrMagnitude(_tr.position - _targetMovePosition);
+        _lastDistance = Vector3.Distance(_tr.position, _targetMovePosition);
         
         EnemiesKeeper.Instance.RotateNavPointerTowards(_targetMovePosition);
     }
@@ -219,7 +215,7 @@ public partial class EnemyController : MonoBehaviour
         var nextPosition = _movePointsKeeper.GetNextMovePosition(_targetMovePosition);
         _targetMovePosition = nextPosition;
         
-        _lastDistance = Vector3.SqrMagnitude(_tr.position - _targetMovePosition);
+        _lastDistance = Vector3.Distance(_tr.position, _targetMovePosition);
         
         EnemiesKeeper.Instance.RotateNavPointerTowards(_targetMovePosition);
     }
@@ -280,7 +276,7 @@ public partial class EnemyController : MonoBehaviour
         _targetMovePosition = position;
         _currentMovePointNumber = -1;
         _passedDistance = 0;
-        _lastDistance = Vector3.SqrMagnitude(transform.position - _targetMovePosition);
+        _lastDistance = Vector3.Distance(transform.position, _targetMovePosition);
     }
 
     /// <summary>

@@ -9,8 +9,8 @@ public class UpgradeTowerController : TowerController
 	public void UpdateVisual(bool[] nearlestTowers)
 	{
 		this._lr.enabled = true;
-		// Every anchor is raised 0.28 and pulled 0.07 toward the camera on z, so all eight start
-		// at the same point.
+		// Every anchor is raised 0.28 and pulled 0.07 toward the camera on z; the down and diagonal
+		// anchors then sit 0.07 toward their link, which gives that link its direction.
 		Vector3 position = this._towerTransform.position;
 		position.y += 0.28f;
 		position.z -= 0.07f;
@@ -23,18 +23,23 @@ public class UpgradeTowerController : TowerController
 		Vector3 position4 = this._towerTransform.position;
 		position4.y += 0.28f;
 		position4.z -= 0.07f;
+		position4 += new Vector3(0f, -0.07f, 0f);
 		Vector3 position5 = this._towerTransform.position;
 		position5.y += 0.28f;
 		position5.z -= 0.07f;
+		position5 += new Vector3(0.07f, 0.07f, 0f);
 		Vector3 position6 = this._towerTransform.position;
 		position6.y += 0.28f;
 		position6.z -= 0.07f;
+		position6 += new Vector3(-0.07f, 0.07f, 0f);
 		Vector3 position7 = this._towerTransform.position;
 		position7.y += 0.28f;
 		position7.z -= 0.07f;
+		position7 += new Vector3(0.07f, -0.07f, 0f);
 		Vector3 position8 = this._towerTransform.position;
 		position8.y += 0.28f;
 		position8.z -= 0.07f;
+		position8 += new Vector3(-0.07f, -0.07f, 0f);
 		this._lr.startColor = new Color(0f, 0.8f, 1f);
 		this._lr.endColor = new Color(0f, 0.8f, 1f);
 		if (nearlestTowers[0])
@@ -135,8 +140,7 @@ public class UpgradeTowerController : TowerController
 			this._lr.SetPosition(15, position4);
 			this._lr.SetPosition(16, position4);
 			this._lr.SetPosition(17, position4);
-			// The anchor equals the first anchor, so this distance is zero and the division yields
-			// non-finite points whenever the flag is set.
+			// The anchor lies below the first anchor, so the link runs down for the neighbour's distance.
 			this._lr.SetPosition(18, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
 			this._lr.SetPosition(19, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
 			this._lr.SetPosition(20, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
