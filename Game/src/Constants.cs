@@ -294,7 +294,7 @@ public class Constants
     public static int GetTowerOpened(int level)
     {
         if (level <= 5)
-            return (int)level / 4;
+            return level / 4;
         return level / 4 + 1;
     }
 

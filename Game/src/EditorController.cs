@@ -120,21 +120,20 @@ public class EditorController : MonoBehaviour, ILevelGridDelegate
         {
             if (_towersHelper == null)
                 return;
-            GameObject tmpObj;
+            GameObject placedObject;
             if (_buildMode == 2)
             {
-                tmpObj = Instantiate(_towersHelper.GetTowerBySecondaryTextureType(type), cellPosition, Quaternion.identity);
+                placedObject = Instantiate(_towersHelper.GetTowerBySecondaryTextureType(type), cellPosition, Quaternion.identity);
             }
             else
             {
-                tmpObj = Instantiate(_temporaryObjectPrefab, cellPosition, Quaternion.identity);
-                _temporaryObjects.Add(tmpObj);
+                placedObject = Instantiate(_temporaryObjectPrefab, cellPosition, Quaternion.identity);
+                _temporaryObjects.Add(placedObject);
             }
-            SpriteRenderer r = tmpObj.GetComponent<SpriteRenderer>();
-            r.sortingOrder = 1;
+            placedObject.GetComponent<SpriteRenderer>().sortingOrder = 1;
 
             if (_buildMode == 2)
-                _decorationObjects.Add(tmpObj);
+                _decorationObjects.Add(placedObject);
         }
 
         // Tower cells reuse the decoration object just added. This assumes the block above ran and
@@ -171,7 +170,7 @@ public class EditorController : MonoBehaviour, ILevelGridDelegate
 
     public bool IsCellEmpty(Vector2Int gridPosition)
     {
-        return _levelData.block[gridPosition.y, gridPosition.x] == 0;
+        return _levelData.block[gridPosition.y, gridPosition.x] == (int)BlockType.EmptyBlock;
     }
 
     /// <summary>
@@ -218,7 +217,7 @@ public class EditorController : MonoBehaviour, ILevelGridDelegate
             Destroy(_decorationObjects[i]);
             // Converts world position back to a block index: row = height - y and column = x +
             // width / 2. This only holds if objects sit at whole-unit positions.
-            _levelData.block[_levelData.gridSize.y - (int)_decorationObjects[i].transform.position.y, (int)_decorationObjects[i].transform.position.x + _levelData.gridSize.x / 2] = 0;
+            _levelData.block[_levelData.gridSize.y - (int)_decorationObjects[i].transform.position.y, (int)_decorationObjects[i].transform.position.x + _levelData.gridSize.x / 2] = (int)BlockType.EmptyBlock;
         }
         _decorationObjects = new List<GameObject>();
     }
@@ -228,7 +227,7 @@ public class EditorController : MonoBehaviour, ILevelGridDelegate
         if (_decorationObjects.Count > 0)
         {
             Destroy(_decorationObjects[_decorationObjects.Count - 1]);
-            _levelData.block[_levelData.gridSize.y / 2 + Mathf.RoundToInt(_decorationObjects[_decorationObjects.Count - 1].transform.position.y / 3.2f), Mathf.RoundToInt(_decorationObjects[_decorationObjects.Count - 1].transform.position.x / 3.2f) + _levelData.gridSize.x / 2] = 0;
+            _levelData.block[_levelData.gridSize.y / 2 + Mathf.RoundToInt(_decorationObjects[_decorationObjects.Count - 1].transform.position.y / 3.2f), Mathf.RoundToInt(_decorationObjects[_decorationObjects.Count - 1].transform.position.x / 3.2f) + _levelData.gridSize.x / 2] = (int)BlockType.EmptyBlock;
 
 
             // The object is removed from the list only after its block cell is cleared, because
@@ -243,7 +242,7 @@ public class EditorController : MonoBehaviour, ILevelGridDelegate
         for (int i = 0; i < _towerObjects.Count; i++)
         {
             Destroy(_towerObjects[i]);
-            _levelData.block[_levelData.gridSize.y - (int)_towerObjects[i].transform.position.y, (int)_towerObjects[i].transform.position.x + _levelData.gridSize.x / 2] = 0;
+            _levelData.block[_levelData.gridSize.y - (int)_towerObjects[i].transform.position.y, (int)_towerObjects[i].transform.position.x + _levelData.gridSize.x / 2] = (int)BlockType.EmptyBlock;
         }
         _towerObjects = new List<GameObject>();
     }
@@ -253,7 +252,7 @@ public class EditorController : MonoBehaviour, ILevelGridDelegate
         if (_towerObjects.Count > 0)
         {
             Destroy(_towerObjects[_towerObjects.Count - 1]);
-            _levelData.block[_levelData.gridSize.y - (int)_towerObjects[_towerObjects.Count - 1].transform.position.y, (int)_towerObjects[_towerObjects.Count - 1].transform.position.x + _levelData.gridSize.x / 2] = 0;
+            _levelData.block[_levelData.gridSize.y - (int)_towerObjects[_towerObjects.Count - 1].transform.position.y, (int)_towerObjects[_towerObjects.Count - 1].transform.position.x + _levelData.gridSize.x / 2] = (int)BlockType.EmptyBlock;
 
 
             _towerObjects.RemoveAt(_towerObjects.Count - 1);

@@ -63,7 +63,7 @@ public partial class EditorGrid : MonoBehaviour, ILevelGridGeneratable
         {
             for(int j = Mathf.Max(0, position.y - size.y / 2); j < position.y - size.y / 2 + size.y && j < _grid.GetLength(1); j++)
             {
-                if (_grid[i, j] != 0)
+                if (_grid[i, j] != (int)BlockType.EmptyBlock)
                     return false;
             }
         }

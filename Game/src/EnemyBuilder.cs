@@ -56,9 +56,9 @@ public class EnemyBuilder : IEnemyBuilder
 
     private void CreatePool()
     {
-        GameObject tmpObj = new GameObject();
-        tmpObj.AddComponent<ChooseEnemyPrefabRoot>().SetupPool();
-        _enemiesPool = tmpObj.GetComponent<ObjectsPool>();
+        GameObject poolRoot = new GameObject();
+        poolRoot.AddComponent<ChooseEnemyPrefabRoot>().SetupPool();
+        _enemiesPool = poolRoot.GetComponent<ObjectsPool>();
     }
 
     private void FillPool()
@@ -77,33 +77,31 @@ public class EnemyBuilder : IEnemyBuilder
         if (_enemiesPool == null)
             CreatePool();
 
-        GameObject tmpObj = _enemiesPool.GetObjectByType((int)type);
+        GameObject enemy = _enemiesPool.GetObjectByType((int)type);
 
         // If the pool is empty for this type a new enemy is made. It is registered in the pool and
         // then used at once.
-        if (tmpObj == null)
-            tmpObj = CreateEnemyFromPrefab(type);
+        if (enemy == null)
+            enemy = CreateEnemyFromPrefab(type);
 
         // Each enemy gets fresh move points from the keeper, which must be set before the first
         // spawn.
-        tmpObj.GetComponent<EnemyRoad>().Initialize(health, price, _movePointsKeeper.GetNewMovePoints(), enemyDelegate);
-        tmpObj.SetActive(true);
+        enemy.GetComponent<EnemyRoad>().Initialize(health, price, _movePointsKeeper.GetNewMovePoints(), enemyDelegate);
+        enemy.SetActive(true);
 
-        return tmpObj;
+        return enemy;
     }
 
     private GameObject CreateEnemyFromPrefab(EnemyType type)
     {
         GameObject enemyPrefab = _enemiesPool.GetPrefabByType((int)type);
-        Vector3 randomSpawnPosition = GenerateSpawnPosition();
-        GameObject tmpObj = GameObject.Instantiate(enemyPrefab, randomSpawnPosition, enemyPrefab.transform.rotation);
+        GameObject enemy = GameObject.Instantiate(enemyPrefab, GenerateSpawnPosition(), enemyPrefab.transform.rotation);
     
-        EnemyRoad component = tmpObj.AddComponent<EnemyRoad>();
-        component.enemyType = type;
-        tmpObj.SetActive(false);
-        this._enemiesPool.AddObjectToTypes((int)type, tmpObj);
+        enemy.AddComponent<EnemyRoad>().enemyType = type;
+        enemy.SetActive(false);
+        this._enemiesPool.AddObjectToTypes((int)type, enemy);
     
-        return tmpObj;
+        return enemy;
     }
 
     private Vector3 GenerateSpawnPosition()
@@ -121,13 +119,11 @@ public class EnemyBuilder : IEnemyBuilder
             // Parks pooled enemies in rows of 20 above the map. Each new object moves one step
             // right, and each full row of 20 moves the next row 0.25 units lower.
             x = (int)(-this._spawnRandomRange.x * 10 + (_enemiesPool.TotalObjectCount % 20) * this._spawnRandomRange.x);
-            y = (int)(_spawnPosition.y - (uint)((_enemiesPool.TotalObjectCount / 20)) * 2.5f);
+            y = (int)(_spawnPosition.y - _enemiesPool.TotalObjectCount / 20 * 2.5f);
             z = (int)(_spawnPosition.z - Random.Range(0, this._spawnRandomRange.z));
         }
 
         // Coordinates are computed in tenths so the int casts keep one decimal place.
-        Vector3 pos = new Vector3((x / 10f), (y / 10f), z);
-
-        return pos;
+        return new Vector3(x / 10f, y / 10f, z);
     }
 }

@@ -212,8 +212,7 @@ public partial class EnemyController : MonoBehaviour
 
     private void FindNextMovePointSimple()
     {
-        var nextPosition = _movePointsKeeper.GetNextMovePosition(_targetMovePosition);
-        _targetMovePosition = nextPosition;
+        _targetMovePosition = _movePointsKeeper.GetNextMovePosition(_targetMovePosition);
         
         _lastDistance = Vector3.Distance(_tr.position, _targetMovePosition);
         

@@ -32,7 +32,7 @@ public class EnemySpawner : MonoBehaviour
         // Spawns start after a random delay; the repeat interval is 1/AppearingRate plus random
         // jitter, picked once. With AppearingRate 0.5 and DelayRate 1, the interval is 2 to 3
         // seconds.
-        InvokeRepeating(nameof(SpawnEnemy), 0 + Random.Range(0, _currentWave.DelayRateFromMinToMax), 
+        InvokeRepeating(nameof(SpawnEnemy), Random.Range(0, _currentWave.DelayRateFromMinToMax), 
             1f / _currentWave.AppearingRate + Random.Range(0, _currentWave.DelayRate));
     }
 
@@ -47,9 +47,9 @@ public class EnemySpawner : MonoBehaviour
         {
             // Picks at random and removes without replacement, so each listed enemy spawns exactly
             // once in random order.
-            var random = Random.Range(0, _enemiesToSpawnList.Count);
-            enemyType = _enemiesToSpawnList[random];
-            _enemiesToSpawnList.RemoveAt(random);
+            var index = Random.Range(0, _enemiesToSpawnList.Count);
+            enemyType = _enemiesToSpawnList[index];
+            _enemiesToSpawnList.RemoveAt(index);
         }
 
         return enemyType;
@@ -60,8 +60,7 @@ public class EnemySpawner : MonoBehaviour
         // Once the list is empty, the next tick stops the trail and cancels further spawns.
         if (_enemiesToSpawnList.Count == 0)
         {
-            var trails = GetComponent<GameTrails>();
-            trails.DelayedStop();
+            GetComponent<GameTrails>().DelayedStop();
             CancelInvoke(nameof(SpawnEnemy));
             return;
         }

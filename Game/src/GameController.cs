@@ -159,13 +159,10 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         {
             foreach (var spawner in _enemySpawners)
             {
-                var trails = spawner.GetComponent<GameTrails>();
-                trails.DelayedStop();
+                spawner.GetComponent<GameTrails>().DelayedStop();
             }
             
-            var currentSpawner = _enemySpawners[_currentPathNumber];
-            var currentTrails = currentSpawner.GetComponent<GameTrails>();
-            currentTrails.DelayedPlay(4);
+            _enemySpawners[_currentPathNumber].GetComponent<GameTrails>().DelayedPlay(4);
         }
         else
             InvokeRepeating(nameof(CheckGameStartedAndInvokeFirstWaveAndHideHints), 0f, .2f);
@@ -310,8 +307,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
     {
         if (_buildMode == BuildMode.FlightBuild)
         {
-            GridCell cell = LevelBuilder2d.Instance.Grid.GetCell(gridPosition);
-            cell.EnterType = BlockType.Tower;
+            LevelBuilder2d.Instance.Grid.GetCell(gridPosition).EnterType = BlockType.Tower;
         }
         
         var towerInstance = _towersKeeper.SpawnTower(tower);
@@ -326,8 +322,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         var towerTransform = towerInstance.transform;
 
         // Snaps the tower to the grid before it is registered in the cell.
-        var correctedPosition = gridController.GetSnappedPositionFromRealTowerPosition(towerTransform.position);
-        towerTransform.position = correctedPosition;
+        towerTransform.position = gridController.GetSnappedPositionFromRealTowerPosition(towerTransform.position);
         
         
         gridController.AddTowerToGrid(towerInstance, gridPosition);
@@ -433,17 +428,16 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
 
     private void RemoveHintsAboutStartGame()
     {
-        var tween = _interfaceController.RemoveDescriptionPanel();
-        tween.SetDelay(1f);
+        _interfaceController.RemoveDescriptionPanel().SetDelay(1f);
     }
     
     public void WaveEnded()
     {
-        var complited = TutorialController.Instance.WaveCompleted(_currentWave);
-        if(complited!= null)
+        var waveCompletedPopup = TutorialController.Instance.WaveCompleted(_currentWave);
+        if(waveCompletedPopup!= null)
         {
-            complited.SetActive(true);
-            complited.GetComponent<PopAnimation>().Appear();
+            waveCompletedPopup.SetActive(true);
+            waveCompletedPopup.GetComponent<PopAnimation>().Appear();
         }
         
         var bonusGold = GetStartGoldForWave(_currentWave);
@@ -515,8 +509,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
             }
 
             //WAVE START
-            var spawnController1 = LevelsKeeper.Instance.GetSpawnController();
-            spawnController1.ApplyStageId(_currentWave);
+            LevelsKeeper.Instance.GetSpawnController().ApplyStageId(_currentWave);
 
             foreach (var spawner in _enemySpawners)
             {
@@ -537,8 +530,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
             }
 
             //WAVE START
-            var spawnController1 = LevelsKeeper.Instance.GetSpawnController();
-            spawnController1.ApplyStageId(_currentWave);
+            LevelsKeeper.Instance.GetSpawnController().ApplyStageId(_currentWave);
 
             foreach (var spawner in _enemySpawners)
             {
@@ -686,16 +678,16 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
     
     public void RestartClickedOnPause()
     {
-        GameObject complited = TutorialController.Instance.RestartGame();
+        GameObject restartPopup = TutorialController.Instance.RestartGame();
         LevelsKeeper.Instance.RestartLevel(_currentWave);
         _interfaceController.RestartAndUnpause();
         _soundController.PlayMusic(false);
         Time.timeScale = 1;
         // If the tutorial returns a popup, that popup's animation handles the scene change;
         // otherwise the scene reloads now.
-        if (complited != null)
+        if (restartPopup != null)
         {
-            complited.GetComponent<PopAnimation>().DisappearAndGoNextLevel(this);
+            restartPopup.GetComponent<PopAnimation>().DisappearAndGoNextLevel(this);
         }
         else
         {
@@ -714,7 +706,7 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
             ShowRestartAd();
             return;
         }
-        GameObject complited = TutorialController.Instance.RestartGame();
+        GameObject restartPopup = TutorialController.Instance.RestartGame();
         LevelsKeeper.Instance.RestartLevel(_currentWave);
         _interfaceController.RestartAndUnpause();
 
@@ -724,9 +716,9 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
         _lives = GetStartLives();
 
         Time.timeScale = 1;
-        if (complited != null)
+        if (restartPopup != null)
         {
-            complited.GetComponent<PopAnimation>().DisappearAndGoNextLevel(this);
+            restartPopup.GetComponent<PopAnimation>().DisappearAndGoNextLevel(this);
         }
         else
         {
@@ -937,13 +929,12 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
 
     private void HighlighTower(TowerController tower)
     {
-        var cursorPosition = _cursorTransform.position;
-        _cursorRangeTransform.position = new Vector3(cursorPosition.x, cursorPosition.y, cursorPosition.z);
+        _cursorRangeTransform.position = _cursorTransform.position;
     }
 
     public void TowerWasBuilt(TowerController tower, Vector2Int gridPosition)
     {
-        var towerGridPosition = new Vector2Int(gridPosition.x, gridPosition.y);
+        var towerGridPosition = gridPosition;
         var gridController = LevelBuilder2d.Instance.Grid;
         var towerTransform = tower.transform;
         
@@ -954,14 +945,11 @@ public partial class GameController : MonoBehaviour, ILevelBuilderDelegate, IEne
             towerGridPosition = new Vector2Int(gridPosition.x + tower.GetWidth() / 2, gridPosition.y + tower.GetHeight() / 2);
             var realPosition =
                 gridController.GetRealPositionFromCellPosition(towerGridPosition) + gridController.GetRealCellCenter();
-            var snappedRealPosition = gridController.GetSnappedPositionFromRealTowerPosition(realPosition);
-            towerTransform.position = snappedRealPosition;
+            towerTransform.position = gridController.GetSnappedPositionFromRealTowerPosition(realPosition);
         }
         else
         {
-            towerGridPosition = new Vector2Int(gridPosition.x, gridPosition.y);
-            var realPosition = gridController.GetRealPositionFromCellPosition(towerGridPosition);
-            towerTransform.position = realPosition;
+            towerTransform.position = gridController.GetRealPositionFromCellPosition(towerGridPosition);
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using BraraRel.Localization;
+using Landetor.Code.Shared.Constants;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -126,7 +127,7 @@ public class MainMenuController : MonoBehaviour, IPurchaserDelegate
     {
         PlayerPrefs.SetInt("showMessage", 1);
         PlayerPrefs.SetInt("sceneNum", 65);
-        SceneManager.LoadScene("Level1");
+        SceneManager.LoadScene(Scenes.GameScene);
     }
 
     public void DeactivateErrorPanel()

@@ -7,13 +7,13 @@ public class PathFinder : IMovePointsKeeper
 
     private int _maxNumber;
 
-    public void AddMovePoint(Vector3 vec, int number)
+    public void AddMovePoint(Vector3 position, int number)
     {
         if (this._movePointPositions == null || this._movePointPositions.Length <= number)
         {
             Array.Resize(ref this._movePointPositions, number + 1);
         }
-        this._movePointPositions[number] = vec;
+        this._movePointPositions[number] = position;
         this._maxNumber = Math.Max(this._maxNumber, number);
     }
 

@@ -71,7 +71,7 @@ public class TowersHelper : MonoBehaviour
 
 	public static float GetSlowRatio(TowerTypes type, int level)
 	{
-		return type == TowerTypes.Laser ? 0.7f - 0.1f * (float)level : 1f;
+		return type == TowerTypes.Laser ? 0.7f - 0.1f * level : 1f;
 	}
 
 	/// <summary>
@@ -124,7 +124,7 @@ public class TowersHelper : MonoBehaviour
 	{
 		// Sell refund is 60% of the current level's price, truncated toward zero; a price of 25
 		// sells for 15.
-		return (int)((float)TowersHelper.GetPrice(type, level) * 0.6f);
+		return (int)(TowersHelper.GetPrice(type, level) * 0.6f);
 	}
 
 	public static Vector2Int GetSize(TowerTypes type)
@@ -234,16 +234,7 @@ public class TowersHelper : MonoBehaviour
 	/// </summary>
 	public static int MaxLevel()
 	{
-		int result;
-		if (TowersHelper.TOWER_MAX_LEVEL == -1)
-		{
-			result = TowersHelper.SIMPLE_DAMAGES.Length - 1;
-		}
-		else
-		{
-			result = TowersHelper.TOWER_MAX_LEVEL;
-		}
-		return result;
+		return TowersHelper.TOWER_MAX_LEVEL == -1 ? TowersHelper.SIMPLE_DAMAGES.Length - 1 : TowersHelper.TOWER_MAX_LEVEL;
 	}
 
 	public static void ResetUpgradeTowersCount()

@@ -11,271 +11,201 @@ public class UpgradeTowerController : TowerController
 		this._lr.enabled = true;
 		// Every anchor is raised 0.28 and pulled 0.07 toward the camera on z; the down and diagonal
 		// anchors then sit 0.07 toward their link, which gives that link its direction.
-		Vector3 position = this._towerTransform.position;
-		position.y += 0.28f;
-		position.z -= 0.07f;
-		Vector3 position2 = this._towerTransform.position;
-		position2.y += 0.28f;
-		position2.z -= 0.07f;
-		Vector3 position3 = this._towerTransform.position;
-		position3.y += 0.28f;
-		position3.z -= 0.07f;
-		Vector3 position4 = this._towerTransform.position;
-		position4.y += 0.28f;
-		position4.z -= 0.07f;
-		position4 += new Vector3(0f, -0.07f, 0f);
-		Vector3 position5 = this._towerTransform.position;
-		position5.y += 0.28f;
-		position5.z -= 0.07f;
-		position5 += new Vector3(0.07f, 0.07f, 0f);
-		Vector3 position6 = this._towerTransform.position;
-		position6.y += 0.28f;
-		position6.z -= 0.07f;
-		position6 += new Vector3(-0.07f, 0.07f, 0f);
-		Vector3 position7 = this._towerTransform.position;
-		position7.y += 0.28f;
-		position7.z -= 0.07f;
-		position7 += new Vector3(0.07f, -0.07f, 0f);
-		Vector3 position8 = this._towerTransform.position;
-		position8.y += 0.28f;
-		position8.z -= 0.07f;
-		position8 += new Vector3(-0.07f, -0.07f, 0f);
+		Vector3 anchor = this._towerTransform.position;
+		anchor.y += 0.28f;
+		anchor.z -= 0.07f;
+		Vector3 upAnchor = this._towerTransform.position;
+		upAnchor.y += 0.28f;
+		upAnchor.z -= 0.07f;
+		Vector3 leftAnchor = this._towerTransform.position;
+		leftAnchor.y += 0.28f;
+		leftAnchor.z -= 0.07f;
+		Vector3 downAnchor = this._towerTransform.position;
+		downAnchor.y += 0.28f;
+		downAnchor.z -= 0.07f;
+		downAnchor += new Vector3(0f, -0.07f, 0f);
+		Vector3 upRightAnchor = this._towerTransform.position;
+		upRightAnchor.y += 0.28f;
+		upRightAnchor.z -= 0.07f;
+		upRightAnchor += new Vector3(0.07f, 0.07f, 0f);
+		Vector3 upLeftAnchor = this._towerTransform.position;
+		upLeftAnchor.y += 0.28f;
+		upLeftAnchor.z -= 0.07f;
+		upLeftAnchor += new Vector3(-0.07f, 0.07f, 0f);
+		Vector3 downRightAnchor = this._towerTransform.position;
+		downRightAnchor.y += 0.28f;
+		downRightAnchor.z -= 0.07f;
+		downRightAnchor += new Vector3(0.07f, -0.07f, 0f);
+		Vector3 downLeftAnchor = this._towerTransform.position;
+		downLeftAnchor.y += 0.28f;
+		downLeftAnchor.z -= 0.07f;
+		downLeftAnchor += new Vector3(-0.07f, -0.07f, 0f);
 		this._lr.startColor = new Color(0f, 0.8f, 1f);
 		this._lr.endColor = new Color(0f, 0.8f, 1f);
 		if (nearlestTowers[0])
 		{
-			Transform transform;
-			if (this._rightTower != null)
-			{
-				transform = this._rightTower.transform;
-			}
-			else
-			{
-				transform = null;
-			}
-			Transform transform2 = transform;
 			// A direction with no link collapses its points onto the anchor, which draws nothing
 			// there but keeps the point count fixed.
-			this._lr.SetPosition(0, position);
-			this._lr.SetPosition(1, position);
-			this._lr.SetPosition(2, position);
-			// Casting the nullable throws if the flag is set but the right neighbour is missing,
-			// so the flag must match the reference.
-			this._lr.SetPosition(3, (Vector3)((transform2 != null) ? new Vector3?(transform2.position) : null));
+			this._lr.SetPosition(0, anchor);
+			this._lr.SetPosition(1, anchor);
+			this._lr.SetPosition(2, anchor);
+			// This throws if the flag is set but the right neighbour is missing, so the flag must
+			// match the reference.
+			this._lr.SetPosition(3, this._rightTower.transform.position);
 		}
 		else
 		{
-			this._lr.SetPosition(0, position);
-			this._lr.SetPosition(1, position);
-			this._lr.SetPosition(2, position);
-			this._lr.SetPosition(3, position);
+			this._lr.SetPosition(0, anchor);
+			this._lr.SetPosition(1, anchor);
+			this._lr.SetPosition(2, anchor);
+			this._lr.SetPosition(3, anchor);
 		}
 		if (nearlestTowers[1])
 		{
-			Transform transform3;
-			if (this._upTower != null)
-			{
-				transform3 = this._upTower.transform;
-			}
-			else
-			{
-				transform3 = null;
-			}
-			Transform transform4 = transform3;
-			this._lr.SetPosition(4, position2);
-			this._lr.SetPosition(5, position2);
-			this._lr.SetPosition(6, position2);
-			this._lr.SetPosition(7, (Vector3)((transform4 != null) ? new Vector3?(transform4.position) : null));
-			this._lr.SetPosition(8, position2);
-			this._lr.SetPosition(9, position2);
-			this._lr.SetPosition(10, position2);
+			this._lr.SetPosition(4, upAnchor);
+			this._lr.SetPosition(5, upAnchor);
+			this._lr.SetPosition(6, upAnchor);
+			this._lr.SetPosition(7, this._upTower.transform.position);
+			this._lr.SetPosition(8, upAnchor);
+			this._lr.SetPosition(9, upAnchor);
+			this._lr.SetPosition(10, upAnchor);
 		}
 		else
 		{
-			this._lr.SetPosition(4, position2);
-			this._lr.SetPosition(5, position2);
-			this._lr.SetPosition(6, position2);
-			this._lr.SetPosition(7, position2);
-			this._lr.SetPosition(8, position2);
-			this._lr.SetPosition(9, position2);
-			this._lr.SetPosition(10, position2);
+			this._lr.SetPosition(4, upAnchor);
+			this._lr.SetPosition(5, upAnchor);
+			this._lr.SetPosition(6, upAnchor);
+			this._lr.SetPosition(7, upAnchor);
+			this._lr.SetPosition(8, upAnchor);
+			this._lr.SetPosition(9, upAnchor);
+			this._lr.SetPosition(10, upAnchor);
 		}
 		if (nearlestTowers[2])
 		{
-			Transform transform5;
-			if (this._leftTower != null)
-			{
-				transform5 = this._leftTower.transform;
-			}
-			else
-			{
-				transform5 = null;
-			}
-			Transform transform6 = transform5;
-			this._lr.SetPosition(11, position3);
-			this._lr.SetPosition(12, position3);
-			this._lr.SetPosition(13, position3);
-			this._lr.SetPosition(14, (Vector3)((transform6 != null) ? new Vector3?(transform6.position) : null));
+			this._lr.SetPosition(11, leftAnchor);
+			this._lr.SetPosition(12, leftAnchor);
+			this._lr.SetPosition(13, leftAnchor);
+			this._lr.SetPosition(14, this._leftTower.transform.position);
 		}
 		else
 		{
-			this._lr.SetPosition(11, position3);
-			this._lr.SetPosition(12, position3);
-			this._lr.SetPosition(13, position3);
-			this._lr.SetPosition(14, position3);
+			this._lr.SetPosition(11, leftAnchor);
+			this._lr.SetPosition(12, leftAnchor);
+			this._lr.SetPosition(13, leftAnchor);
+			this._lr.SetPosition(14, leftAnchor);
 		}
 		if (nearlestTowers[3])
 		{
-			float num;
-			if (this._downTower != null)
-			{
-				// For the down and diagonal links only the neighbour's distance is used, not its
-				// position.
-				num = Vector3.Distance(position4, this._downTower.transform.position);
-			}
-			else
-			{
-				num = 0f;
-			}
-			this._lr.SetPosition(15, position4);
-			this._lr.SetPosition(16, position4);
-			this._lr.SetPosition(17, position4);
-			// The anchor lies below the first anchor, so the link runs down for the neighbour's distance.
-			this._lr.SetPosition(18, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
-			this._lr.SetPosition(19, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
-			this._lr.SetPosition(20, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
-			this._lr.SetPosition(21, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
-			this._lr.SetPosition(22, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
-			this._lr.SetPosition(23, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
-			this._lr.SetPosition(24, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
-			this._lr.SetPosition(25, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
-			this._lr.SetPosition(26, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
-			this._lr.SetPosition(27, position4 + (position4 - position) / Vector3.Distance(position4, position) * num);
+			// For the down and diagonal links only the neighbour's distance is used, not its
+			// position.
+			float downDistance = (this._downTower != null) ? Vector3.Distance(downAnchor, this._downTower.transform.position) : 0f;
+			this._lr.SetPosition(15, downAnchor);
+			this._lr.SetPosition(16, downAnchor);
+			this._lr.SetPosition(17, downAnchor);
+			// The down anchor lies below the anchor, so the link runs down for the neighbour's distance.
+			this._lr.SetPosition(18, downAnchor + (downAnchor - anchor) / Vector3.Distance(downAnchor, anchor) * downDistance);
+			this._lr.SetPosition(19, downAnchor + (downAnchor - anchor) / Vector3.Distance(downAnchor, anchor) * downDistance);
+			this._lr.SetPosition(20, downAnchor + (downAnchor - anchor) / Vector3.Distance(downAnchor, anchor) * downDistance);
+			this._lr.SetPosition(21, downAnchor + (downAnchor - anchor) / Vector3.Distance(downAnchor, anchor) * downDistance);
+			this._lr.SetPosition(22, downAnchor + (downAnchor - anchor) / Vector3.Distance(downAnchor, anchor) * downDistance);
+			this._lr.SetPosition(23, downAnchor + (downAnchor - anchor) / Vector3.Distance(downAnchor, anchor) * downDistance);
+			this._lr.SetPosition(24, downAnchor + (downAnchor - anchor) / Vector3.Distance(downAnchor, anchor) * downDistance);
+			this._lr.SetPosition(25, downAnchor + (downAnchor - anchor) / Vector3.Distance(downAnchor, anchor) * downDistance);
+			this._lr.SetPosition(26, downAnchor + (downAnchor - anchor) / Vector3.Distance(downAnchor, anchor) * downDistance);
+			this._lr.SetPosition(27, downAnchor + (downAnchor - anchor) / Vector3.Distance(downAnchor, anchor) * downDistance);
 		}
 		else
 		{
-			this._lr.SetPosition(15, position4);
-			this._lr.SetPosition(16, position4);
-			this._lr.SetPosition(17, position4);
-			this._lr.SetPosition(18, position4);
-			this._lr.SetPosition(19, position4);
-			this._lr.SetPosition(20, position4);
-			this._lr.SetPosition(21, position4);
-			this._lr.SetPosition(22, position4);
-			this._lr.SetPosition(23, position4);
-			this._lr.SetPosition(24, position4);
-			this._lr.SetPosition(25, position4);
-			this._lr.SetPosition(26, position4);
-			this._lr.SetPosition(27, position4);
+			this._lr.SetPosition(15, downAnchor);
+			this._lr.SetPosition(16, downAnchor);
+			this._lr.SetPosition(17, downAnchor);
+			this._lr.SetPosition(18, downAnchor);
+			this._lr.SetPosition(19, downAnchor);
+			this._lr.SetPosition(20, downAnchor);
+			this._lr.SetPosition(21, downAnchor);
+			this._lr.SetPosition(22, downAnchor);
+			this._lr.SetPosition(23, downAnchor);
+			this._lr.SetPosition(24, downAnchor);
+			this._lr.SetPosition(25, downAnchor);
+			this._lr.SetPosition(26, downAnchor);
+			this._lr.SetPosition(27, downAnchor);
 		}
 		if (nearlestTowers[4])
 		{
-			float num2;
-			if (this._upRightTower != null)
-			{
-				num2 = Vector3.Distance(position5, this._upRightTower.transform.position);
-			}
-			else
-			{
-				num2 = 0f;
-			}
-			this._lr.SetPosition(28, position5);
-			this._lr.SetPosition(29, position5);
-			this._lr.SetPosition(30, position5);
-			this._lr.SetPosition(31, position5 + (position5 - position) / Vector3.Distance(position5, position) * num2);
-			this._lr.SetPosition(32, position5 + (position5 - position) / Vector3.Distance(position5, position) * num2);
-			this._lr.SetPosition(33, position5 + (position5 - position) / Vector3.Distance(position5, position) * num2);
+			float upRightDistance = (this._upRightTower != null) ? Vector3.Distance(upRightAnchor, this._upRightTower.transform.position) : 0f;
+			this._lr.SetPosition(28, upRightAnchor);
+			this._lr.SetPosition(29, upRightAnchor);
+			this._lr.SetPosition(30, upRightAnchor);
+			this._lr.SetPosition(31, upRightAnchor + (upRightAnchor - anchor) / Vector3.Distance(upRightAnchor, anchor) * upRightDistance);
+			this._lr.SetPosition(32, upRightAnchor + (upRightAnchor - anchor) / Vector3.Distance(upRightAnchor, anchor) * upRightDistance);
+			this._lr.SetPosition(33, upRightAnchor + (upRightAnchor - anchor) / Vector3.Distance(upRightAnchor, anchor) * upRightDistance);
 		}
 		else
 		{
-			this._lr.SetPosition(28, position5);
-			this._lr.SetPosition(29, position5);
-			this._lr.SetPosition(30, position5);
-			this._lr.SetPosition(31, position5);
-			this._lr.SetPosition(32, position5);
-			this._lr.SetPosition(33, position5);
+			this._lr.SetPosition(28, upRightAnchor);
+			this._lr.SetPosition(29, upRightAnchor);
+			this._lr.SetPosition(30, upRightAnchor);
+			this._lr.SetPosition(31, upRightAnchor);
+			this._lr.SetPosition(32, upRightAnchor);
+			this._lr.SetPosition(33, upRightAnchor);
 		}
 		if (nearlestTowers[5])
 		{
-			float num3;
-			if (this._upLeftTower != null)
-			{
-				num3 = Vector3.Distance(position6, this._upLeftTower.transform.position);
-			}
-			else
-			{
-				num3 = 0f;
-			}
-			this._lr.SetPosition(34, position6);
-			this._lr.SetPosition(35, position6);
-			this._lr.SetPosition(36, position6);
-			this._lr.SetPosition(37, position6 + (position6 - position) / Vector3.Distance(position6, position) * num3);
-			this._lr.SetPosition(38, position6 + (position6 - position) / Vector3.Distance(position6, position) * num3);
-			this._lr.SetPosition(39, position6 + (position6 - position) / Vector3.Distance(position6, position) * num3);
+			float upLeftDistance = (this._upLeftTower != null) ? Vector3.Distance(upLeftAnchor, this._upLeftTower.transform.position) : 0f;
+			this._lr.SetPosition(34, upLeftAnchor);
+			this._lr.SetPosition(35, upLeftAnchor);
+			this._lr.SetPosition(36, upLeftAnchor);
+			this._lr.SetPosition(37, upLeftAnchor + (upLeftAnchor - anchor) / Vector3.Distance(upLeftAnchor, anchor) * upLeftDistance);
+			this._lr.SetPosition(38, upLeftAnchor + (upLeftAnchor - anchor) / Vector3.Distance(upLeftAnchor, anchor) * upLeftDistance);
+			this._lr.SetPosition(39, upLeftAnchor + (upLeftAnchor - anchor) / Vector3.Distance(upLeftAnchor, anchor) * upLeftDistance);
 		}
 		else
 		{
-			this._lr.SetPosition(34, position6);
-			this._lr.SetPosition(35, position6);
-			this._lr.SetPosition(36, position6);
-			this._lr.SetPosition(37, position6);
-			this._lr.SetPosition(38, position6);
-			this._lr.SetPosition(39, position6);
+			this._lr.SetPosition(34, upLeftAnchor);
+			this._lr.SetPosition(35, upLeftAnchor);
+			this._lr.SetPosition(36, upLeftAnchor);
+			this._lr.SetPosition(37, upLeftAnchor);
+			this._lr.SetPosition(38, upLeftAnchor);
+			this._lr.SetPosition(39, upLeftAnchor);
 		}
 		if (nearlestTowers[6])
 		{
-			float num4;
-			if (this._downRightTower != null)
-			{
-				num4 = Vector3.Distance(position7, this._downRightTower.transform.position);
-			}
-			else
-			{
-				num4 = 0f;
-			}
-			this._lr.SetPosition(40, position7);
-			this._lr.SetPosition(41, position7);
-			this._lr.SetPosition(42, position7);
-			this._lr.SetPosition(43, position7 + (position7 - position) / Vector3.Distance(position7, position) * num4);
-			this._lr.SetPosition(44, position7 + (position7 - position) / Vector3.Distance(position7, position) * num4);
-			this._lr.SetPosition(45, position7 + (position7 - position) / Vector3.Distance(position7, position) * num4);
+			float downRightDistance = (this._downRightTower != null) ? Vector3.Distance(downRightAnchor, this._downRightTower.transform.position) : 0f;
+			this._lr.SetPosition(40, downRightAnchor);
+			this._lr.SetPosition(41, downRightAnchor);
+			this._lr.SetPosition(42, downRightAnchor);
+			this._lr.SetPosition(43, downRightAnchor + (downRightAnchor - anchor) / Vector3.Distance(downRightAnchor, anchor) * downRightDistance);
+			this._lr.SetPosition(44, downRightAnchor + (downRightAnchor - anchor) / Vector3.Distance(downRightAnchor, anchor) * downRightDistance);
+			this._lr.SetPosition(45, downRightAnchor + (downRightAnchor - anchor) / Vector3.Distance(downRightAnchor, anchor) * downRightDistance);
 		}
 		else
 		{
-			this._lr.SetPosition(40, position7);
-			this._lr.SetPosition(41, position7);
-			this._lr.SetPosition(42, position7);
-			this._lr.SetPosition(43, position7);
-			this._lr.SetPosition(44, position7);
-			this._lr.SetPosition(45, position7);
+			this._lr.SetPosition(40, downRightAnchor);
+			this._lr.SetPosition(41, downRightAnchor);
+			this._lr.SetPosition(42, downRightAnchor);
+			this._lr.SetPosition(43, downRightAnchor);
+			this._lr.SetPosition(44, downRightAnchor);
+			this._lr.SetPosition(45, downRightAnchor);
 		}
 		if (nearlestTowers[7])
 		{
-			float num5;
-			if (this._downLeftTower != null)
-			{
-				num5 = Vector3.Distance(position8, this._downLeftTower.transform.position);
-			}
-			else
-			{
-				num5 = 0f;
-			}
-			this._lr.SetPosition(46, position8);
-			this._lr.SetPosition(47, position8);
-			this._lr.SetPosition(48, position8);
-			this._lr.SetPosition(49, position8 + (position8 - position) / Vector3.Distance(position8, position) * num5);
-			this._lr.SetPosition(50, position8 + (position8 - position) / Vector3.Distance(position8, position) * num5);
-			this._lr.SetPosition(51, position8 + (position8 - position) / Vector3.Distance(position8, position) * num5);
+			float downLeftDistance = (this._downLeftTower != null) ? Vector3.Distance(downLeftAnchor, this._downLeftTower.transform.position) : 0f;
+			this._lr.SetPosition(46, downLeftAnchor);
+			this._lr.SetPosition(47, downLeftAnchor);
+			this._lr.SetPosition(48, downLeftAnchor);
+			this._lr.SetPosition(49, downLeftAnchor + (downLeftAnchor - anchor) / Vector3.Distance(downLeftAnchor, anchor) * downLeftDistance);
+			this._lr.SetPosition(50, downLeftAnchor + (downLeftAnchor - anchor) / Vector3.Distance(downLeftAnchor, anchor) * downLeftDistance);
+			this._lr.SetPosition(51, downLeftAnchor + (downLeftAnchor - anchor) / Vector3.Distance(downLeftAnchor, anchor) * downLeftDistance);
 			// Returning here skips the collapse below, which only runs when there is no down-left
 			// link.
 			return;
 		}
-		this._lr.SetPosition(46, position8);
-		this._lr.SetPosition(47, position8);
-		this._lr.SetPosition(48, position8);
-		this._lr.SetPosition(49, position8);
-		this._lr.SetPosition(50, position8);
-		this._lr.SetPosition(51, position8);
+		this._lr.SetPosition(46, downLeftAnchor);
+		this._lr.SetPosition(47, downLeftAnchor);
+		this._lr.SetPosition(48, downLeftAnchor);
+		this._lr.SetPosition(49, downLeftAnchor);
+		this._lr.SetPosition(50, downLeftAnchor);
+		this._lr.SetPosition(51, downLeftAnchor);
 	}
 
 	[SerializeField]
