@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8 and 10-14: speed and pause, the lightning ability, ads, tutorial, HUD panels and camera in the game level.</summary>
+/// <summary>Speed and pause, the lightning ability, ads, tutorial, HUD panels and camera in the game level.</summary>
 public class ControlsTests
 {
     /// <summary>The tutorial level (SelectedLevel 0): its restart goes through the tutorial's popup.</summary>

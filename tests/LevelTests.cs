@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1-4, 9 and 20: play a shipped level (level 1: a 7x5 map, road from cell (2,0) to the exit at (2,6)).</summary>
+/// <summary>Play a shipped level (level 1: a 7x5 map, road from cell (2,0) to the exit at (2,6)).</summary>
 public class LevelTests
 {
     private static GameSession Level(int selected = 0, Action<GameSession> prepare = null)

@@ -4,7 +4,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 15-18, 21, 22: main menu, links, no-ads purchase, level select, localisation, rate-us and community screens.</summary>
+/// <summary>Main menu, links, no-ads purchase, level select, localisation, rate-us and community screens.</summary>
 public class MenuTests
 {
     private static void Progress(int stars, int skulls, string finished = "")

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 5-7: build, fight, upgrade and sell towers in the game level, on a map of one straight road (row 3 of 8x6: world y 0).</summary>
+/// <summary>Build, fight, upgrade and sell towers in the game level, on a map of one straight road (row 3 of 8x6: world y 0).</summary>
 public class TowerTests
 {
     private static GameSession Level(int levelNumber = 1)
